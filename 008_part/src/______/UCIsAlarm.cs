@@ -1,0 +1,33 @@
+using DevExpress.XtraEditors;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace Solrerex.MyType.TreeExcel
+{
+    /// <summary>
+    /// 用来显示提醒信息的自定义控件
+    /// </summary>
+    public partial class UCIsAlarm : XtraUserControl
+    {
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public UCIsAlarm()
+        {
+            InitializeComponent();
+        }
+
+        [DesignerSerializationVisibilityAttribute(DesignerSerializationVisibility.Hidden)]
+        internal string Holder
+        {
+            set
+            {
+                if (value != "")
+                {
+                    label1.Text = value;
+                }
+            }
+        }
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace Solrerex.Data.QUAVABEX.ESAnalysis
+{
+    public class SQLStatement
+    {
+        public SQLStatement() 
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Data.SQLite;
+using Solrerex.Data.Entity.FileAssistant;
+
+namespace Solrerex.Data.FileAssistant.SQLite
+{
+    class AutoUpdateDatabase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Solrerex.TDMS.QUAVABEX
+{
+	internal class AutoUpdateDatabase
+	{
+		public AutoUpdateDatabase()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Solrerex.TDMS.QUAVABEX
+{
+	public class Error
+	{
+		public Error()
+		{
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace Solrerex.Data.QUAVABEX.LTAnalysis
+{
+    class AutoUpdateDatabase
+    {
+    }
+}

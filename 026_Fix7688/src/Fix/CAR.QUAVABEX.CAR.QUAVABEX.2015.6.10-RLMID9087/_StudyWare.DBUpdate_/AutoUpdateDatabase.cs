@@ -1,0 +1,13 @@
+using System.Data.Common;
+using System.Transactions;
+
+namespace Solrerex.CAR.QUAVABEX
+{
+    class AutoUpdateDatabase
+    {
+        public AutoUpdateDatabase()
+        {
+        }
+    }
+    
+}

@@ -1,0 +1,11 @@
+namespace Solrerex.Data.QUAVABEX.MainMES
+{
+    public class SQLStatement
+    {
+        public SQLStatement()
+        {
+          
+        }
+
+    }
+}

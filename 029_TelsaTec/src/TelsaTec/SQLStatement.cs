@@ -1,0 +1,6 @@
+namespace Solrerex.Data.QUAVABEX.TelsaTec
+{
+    public class SQLStatement
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Data.SQLite;
+using System.Data.Common;
+using System.Data.SqlTypes;
+namespace Solrerex.Data.FileSync.SQLite
+{
+	internal class AutoUpdateDatabase
+	{
+	}
+}
