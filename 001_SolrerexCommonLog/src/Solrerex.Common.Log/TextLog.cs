@@ -99,7 +99,7 @@ namespace Solrerex.Common.Log
                 theDateTime = theDateTime + "_" + mCurrentProcessID;
             }
 
-            string strSave = appPath + "\\Log\\" + theYear + "\\" + theMonth;
+            string strSave = Path.Combine(appPath, "Log", theYear, theMonth);
             string strAppLogFileName = "";
             lock (lockObject)
             {
@@ -109,7 +109,7 @@ namespace Solrerex.Common.Log
                     {
                         Directory.CreateDirectory(strSave);
                     }
-                    strAppLogFileName = strSave + "\\" + theDateTime;
+                    strAppLogFileName = Path.Combine(strSave, theDateTime);
 
                 }
                 catch (Exception ex)
