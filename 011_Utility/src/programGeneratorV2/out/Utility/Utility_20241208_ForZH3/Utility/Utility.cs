@@ -37,7 +37,7 @@ namespace Solrerex.EvneVan.Utility
 
         public static byte[] GetHash_SHA256(byte[] Data)
         {
-            return SHA256.HashData(Data);
+            return SHA256.Create().ComputeHash(Data);
         }
 
         public static string GetHashString_SHA256(byte[] Data)
@@ -65,7 +65,7 @@ namespace Solrerex.EvneVan.Utility
 
         public static byte[] GetHash_SHA1(byte[] Data)
         {
-            return SHA1.HashData(Data);
+            return SHA1.Create().ComputeHash(Data);
         }
 
 
@@ -90,7 +90,7 @@ namespace Solrerex.EvneVan.Utility
         /// <returns></returns>
         public static byte[] GetHash_MD5(byte[] Data)
         {
-            return MD5.HashData(Data);
+            return MD5.Create().ComputeHash(Data);
         }
         public static System.Data.DataTable CloneTable(System.Data.DataTable dt0)
         {
