@@ -27,7 +27,7 @@ namespace Solrerex.Protocol.gRPC
 
         public static ByteString GetByteStringFromDataTable(DataTable dt)
         {
-            return ByteString.FromStream(GetXMLFromDataTable_MemoryStream(dt));
+            return ByteString.CopyFrom(GetXMLFromDataTable_MemoryStream(dt).ToArray());
         }
 
         public static byte[] GetXMLFromDataTable_GZip(DataTable dt)
