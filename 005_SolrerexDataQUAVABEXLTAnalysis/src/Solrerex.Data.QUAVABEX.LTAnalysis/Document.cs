@@ -268,10 +268,10 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
         /// <summary>
         /// 启动并发锁
         /// </summary>
-        /// <param name="millisecondsTimeout">超时毫秒数，如果指定 0，则测试 ReaderWriterLock 的状态并立即返回。</param>
-        public void BeginTransaction(int millisecondsTimeout)
+        /// <param name="BusyTimeout">超时毫秒数，如果指定 0，则测试 ReaderWriterLock 的状态并立即返回。</param>
+        public void BeginTransaction(int BusyTimeout)
         {
-            readerWriterLock.AcquireWriterLock(millisecondsTimeout);
+            readerWriterLock.AcquireWriterLock(BusyTimeout);
         }
 
         public void EndTransaction()

@@ -5,10 +5,7 @@ using System.Data.SQLite;
 using Microsoft.Win32;
 using System.Security.Cryptography;
 using Solrerex.Data.Entity;
-using Solrerex.Data.Entity.SpecialPlan;
-using Solrerex.Data.Entity.Accounting;
 using Solrerex.Data.Entity.LTAnalysis;
-using Solrerex.Data.QUAVABEX.Support;
 using Solrerex.EvneVan.Utility;
 namespace Solrerex.Data.QUAVABEX.LTAnalysis
 {

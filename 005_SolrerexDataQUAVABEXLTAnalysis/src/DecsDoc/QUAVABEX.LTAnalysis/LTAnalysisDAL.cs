@@ -1,5 +1,6 @@
 using Solrerex.Data.Entity.ESAnalysis;
 using Solrerex.Data.Entity.LTAnalysis;
+using TreeDocumentEntity = Solrerex.Data.Entity.LTAnalysis.TreeDocumentEntity;
 using System;
 using System.Data;
 using System.Data.SQLite;

@@ -7,7 +7,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
 {
     public partial class LTAnalysisDAL
     {
-        private static void CopyTreeColumnConfig0ToTreeExcelRootID(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager
+        private static void CopyTreeColumnConfig0ToTreeExcelRootID(DecsDocFileManager decsDocFileManager
             , System.Data.DataTable dt
             , int TreeExcelRootID)
         {
@@ -76,7 +76,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
         }
 
-        private static System.Data.DataTable tTreeColumnConfigSelect0(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager
+        private static System.Data.DataTable tTreeColumnConfigSelect0(DecsDocFileManager decsDocFileManager
             , int TreeExcelRootID)
         {
             SQLiteConnection decsSQLiteConnection = decsDocFileManager.GetNewDbConnection();
@@ -121,7 +121,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
         }
 
-        public static System.Data.DataTable tTreeDictionariesSelect(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        public static System.Data.DataTable tTreeDictionariesSelect(DecsDocFileManager decsDocFileManager)
         {
             SQLiteConnection decsSQLiteConnection = decsDocFileManager.GetNewDbConnection();
             int DefaultTimeOut = 30;
@@ -168,7 +168,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             return "[" + (name ?? string.Empty).Replace("]", "]]") + "]";
         }
 
-        public static int tTreeDocumentUpdateOneByteField(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager
+        public static int tTreeDocumentUpdateOneByteField(DecsDocFileManager decsDocFileManager
             , int RID
             , string ByteFieldName
             , byte Value
@@ -233,7 +233,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
         }
 
-        public static int tTreeDocumentUpdateOneByteField2022(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager
+        public static int tTreeDocumentUpdateOneByteField2022(DecsDocFileManager decsDocFileManager
             , int RID
             , string ByteFieldName
             , byte Value
@@ -299,7 +299,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
         }
 
-        public static int tTreeDocumentUpdateOneStringField(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager
+        public static int tTreeDocumentUpdateOneStringField(DecsDocFileManager decsDocFileManager
             , int RID
             , string FieldName
             , string Value
@@ -362,7 +362,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
         }
 
         #region 2018-11-13升级定制需求
-        internal static void UpdateDB(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static void UpdateDB(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             try
@@ -435,7 +435,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
         }
 
-        internal static bool AddTable_tVideos(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool AddTable_tVideos(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             IsTrue = true;
@@ -454,7 +454,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
             return IsTrue;
         }
-        internal static bool AddTable_tVideoDatas(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool AddTable_tVideoDatas(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             IsTrue = true;
@@ -473,7 +473,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
             return IsTrue;
         }
-        internal static bool UpdatetRowExcel_IsDeleted_Field(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool UpdatetRowExcel_IsDeleted_Field(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             string TableName;
@@ -497,7 +497,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
             return IsTrue;
         }
-        internal static bool AddTable_tConfigForExcelSheet(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool AddTable_tConfigForExcelSheet(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             IsTrue = true;
@@ -516,7 +516,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
             return IsTrue;
         }
-        internal static bool AddTable_tCellControlForExcelSheet(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool AddTable_tCellControlForExcelSheet(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             IsTrue = true;
@@ -540,7 +540,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
             return IsTrue;
         }
-        internal static bool AddTable_tWorksheets(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool AddTable_tWorksheets(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             IsTrue = true;
@@ -565,7 +565,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             return IsTrue;
         }
 
-        internal static bool AddTable_tRTFDocument2(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool AddTable_tRTFDocument2(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             IsTrue = true;
@@ -586,7 +586,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             return IsTrue;
         }
 
-        public static int tRTFDocument2AddOne(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        public static int tRTFDocument2AddOne(DecsDocFileManager decsDocFileManager)
         {
             byte[] ba0 = new byte[0];
             SQLiteConnection decsSQLiteConnection = decsDocFileManager.GetNewDbConnection();
@@ -636,7 +636,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
         }
 
-        internal static bool AddTable_tConfig2(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool AddTable_tConfig2(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             IsTrue = true;
@@ -655,7 +655,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
             return IsTrue;
         }
-        internal static bool UpdatetRTFDocument(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager DecsDocFileManager1)
+        internal static bool UpdatetRTFDocument(DecsDocFileManager DecsDocFileManager1)
         {
             bool IsTrue = false;
             try
@@ -684,7 +684,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
             return IsTrue;
         }
-        internal static bool UpdatetRowMemo(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager DecsDocFileManager1)
+        internal static bool UpdatetRowMemo(DecsDocFileManager DecsDocFileManager1)
         {
             bool IsTrue = false;
             try
@@ -713,7 +713,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
             return IsTrue;
         }
-        internal static bool UpdatettConfig_TreeExcelRootID_Field(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool UpdatettConfig_TreeExcelRootID_Field(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             IsTrue = true;
@@ -741,7 +741,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
             return IsTrue;
         }
-        internal static bool UpdatettCellControlAddame_NoUse(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool UpdatettCellControlAddame_NoUse(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             IsTrue = true;
@@ -763,7 +763,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
             return IsTrue;
         }
-        internal static bool AddTable_tRowMemoForTreeExcel(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool AddTable_tRowMemoForTreeExcel(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             IsTrue = true;
@@ -782,7 +782,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
             return IsTrue;
         }
-        internal static bool AddTable_tRowMemoForDiagram(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool AddTable_tRowMemoForDiagram(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             IsTrue = true;
@@ -852,7 +852,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             }
             return IsTrue;
         }
-        internal static bool AddTable_tConfig(Solrerex.Data.Entity.ESAnalysis.DecsDocFileManager decsDocFileManager)
+        internal static bool AddTable_tConfig(DecsDocFileManager decsDocFileManager)
         {
             bool IsTrue = false;
             IsTrue = true;

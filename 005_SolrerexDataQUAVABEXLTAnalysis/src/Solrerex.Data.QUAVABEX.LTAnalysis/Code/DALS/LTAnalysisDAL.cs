@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SQLite;
-using Solrerex.Data.QUAVABEX.ModelConfig;
 using Solrerex.EvneVan.Utility;
 
 namespace Solrerex.Data.QUAVABEX.LTAnalysis

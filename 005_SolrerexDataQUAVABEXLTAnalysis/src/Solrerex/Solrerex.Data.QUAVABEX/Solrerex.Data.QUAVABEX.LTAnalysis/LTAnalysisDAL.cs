@@ -1,4 +1,3 @@
-using Solrerex.Data.QUAVABEX.DecsDocFileSystemManager.DocFileSystemManager;
 using Solrerex.Data.Entity.ESAnalysis;
 using Solrerex.EvneVan.Utility;
 using System;
