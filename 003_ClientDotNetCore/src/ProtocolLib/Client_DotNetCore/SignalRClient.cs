@@ -13,6 +13,9 @@ namespace Solrerex.SignalR.Client.QA
     {
         private static HubConnection? _connection;
 
+        //接收Server端廣播
+        public static event Action<OnbroadcastMessageData> OnSendRecieved;
+
         //初始化連線器
         public static async void IniSignalRClient(string singnalRServerURL)
         {
@@ -25,6 +28,7 @@ namespace Solrerex.SignalR.Client.QA
                 .WithAutomaticReconnect()
                 .AddMessagePackProtocol()
                 .Build();
+            _connection.On<OnbroadcastMessageData>("OnSendRecieved", (data) => OnSendRecieved?.Invoke(data));
 
             //啟動連線
             _connection.StartAsync();
@@ -138,7 +142,7 @@ namespace Solrerex.SignalR.Client.QA
         /// </summary>
         public static Task<string> GetSessionToken2(string UTT)
         {
-            return _connection.InvokeAsync<string>("GetSessionToken2", UTT);
+            return _connection.InvokeAsync<string>("GetSessionToken", UTT);
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ namespace Solrerex.SignalR.Client.QA
     {
         public static void IniSignalRClient(string singnalRServerURL)
         {
+            SignalRClient.OnSendRecieved += SignalRClient_OnSendRecieved;
             SignalRClient.IniSignalRClient(singnalRServerURL);
         }
 
@@ -58,7 +59,7 @@ namespace Solrerex.SignalR.Client.QA
         private static void SignalRClient_OnSendRecieved(OnbroadcastMessageData OnbroadcastMessageData1)
         {
             string name = OnbroadcastMessageData1.name;
-            string message = OnbroadcastMessageData1.data;
+            string message = System.Text.Encoding.UTF8.GetString(OnbroadcastMessageData1.data);
         }
     }
 }

@@ -73,11 +73,11 @@ namespace ChatSample.Hubs
                 {
                     switch (msg.Role)
                     {
-                        case Solrerex.SignalR.Protocol.ChatMessageRole.user:                            
+                        case Solrerex.SignalR.Protocol.ChatMessageRole.User:                            
                             OpenAI.Chat.ChatMessage um = OpenAI.Chat.ChatMessage.CreateUserMessage(msg.Message);
                             messages.Add(um);
                             break;
-                        case Solrerex.SignalR.Protocol.ChatMessageRole.assistant:
+                        case Solrerex.SignalR.Protocol.ChatMessageRole.Assistant:
                             OpenAI.Chat.ChatMessage am = OpenAI.Chat.ChatMessage.CreateAssistantMessage(msg.Message);
                             messages.Add(am);
                             break;
@@ -115,6 +115,26 @@ namespace ChatSample.Hubs
             try
             {
                 rst="2025.07.29.01";
+            }
+            catch (Exception ext)
+            {
+                rst = "";
+                Solrerex.Common.Log.CommonLog.WriteAppErrorLog(ext);
+            }
+            return rst;
+        }
+
+        //广播文字消息给所有客户端
+        public string Send(SendMessageRequst request)
+        {
+            string rst;
+            try
+            {
+                OnbroadcastMessageData data = new OnbroadcastMessageData();
+                data.name = request.name;
+                data.data = System.Text.Encoding.UTF8.GetBytes(request.message);
+                Clients.All.SendAsync("OnSendRecieved", data).GetAwaiter().GetResult();
+                rst = request.message;
             }
             catch (Exception ext)
             {
