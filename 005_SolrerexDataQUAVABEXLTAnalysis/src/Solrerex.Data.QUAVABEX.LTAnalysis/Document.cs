@@ -66,7 +66,35 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
 
         public void IniDBTempateFile()
         {
-            mMainDBTempateFile = mTreeExcelExePath + "\\Data\\Template\\main.db";
+            mMainDBTempateFile = System.IO.Path.Combine(mTreeExcelExePath, "Data", "Template", "main.db");
+            CreateDBTempateFile(mMainDBTempateFile);
+        }
+
+        /// <summary>
+        /// 模板文档不存在时，由同目录的架构脚本（main.sql）建立。
+        /// </summary>
+        internal static void CreateDBTempateFile(string TempateFile)
+        {
+            string SqlFile = System.IO.Path.ChangeExtension(TempateFile, ".sql");
+            if (System.IO.File.Exists(TempateFile) || !System.IO.File.Exists(SqlFile))
+            {
+                return;
+            }
+            string TempFile = TempateFile + "." + System.Guid.NewGuid().ToString("N");
+            using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + TempFile + ";Pooling=false;"))
+            {
+                connection.Open();
+                System.Data.SQLite.SQLiteCommand sqlitecommand = new System.Data.SQLite.SQLiteCommand(System.IO.File.ReadAllText(SqlFile), connection);
+                sqlitecommand.ExecuteNonQuery();
+            }
+            if (!System.IO.File.Exists(TempateFile))
+            {
+                System.IO.File.Move(TempFile, TempateFile);
+            }
+            else
+            {
+                System.IO.File.Delete(TempFile);
+            }
         }
 
 		public string DecsFileNamePath

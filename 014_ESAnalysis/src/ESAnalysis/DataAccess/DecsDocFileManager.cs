@@ -13,7 +13,8 @@ namespace Solrerex.Data.QUAVABEX.ESAnalysis
 
         public void IniDBTempateFile()
         {
-            mMainDBTempateFile = mTreeExcelExePath + @"\Data\Template\main.db";
+            mMainDBTempateFile = Path.Combine(mTreeExcelExePath, "Data", "Template", "main.db");
+            Solrerex.Data.QUAVABEX.LTAnalysis.DecsDocFileManager.CreateDBTempateFile(mMainDBTempateFile);
             
         }
 

@@ -16,27 +16,27 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
         /// <summary>
         /// 202304月份文档全文文本
         /// </summary>
-        public static string mString2023_04 = "";
+        public static string mString2023_04 = "Insert into tEvnevanSharp(RGUID,SharpType) Values (@RGUID,@SharpType)";
 
         /// <summary>
         /// 202305月份文档全文文本
         /// </summary>
-        public static string mString2023_05 = "";
+        public static string mString2023_05 = "Update tEvnevanSharp Set Data1=@Data1 where RGUID=@RGUID";
 
-        public static string mString2023_02 = "";
+        public static string mString2023_02 = "select RTFFile From tRTFDocument2";
 
-        public static string mString2023_03 = "";
+        public static string mString2023_03 = "Update tRTFDocument2 Set RTFFile=@RTFFile";
 
         /// <summary>
         ///202306月份文档全文文本
         /// </summary>
-        public static string mString2023_06 = "";
+        public static string mString2023_06 = "select * From tCellControl where D1=@TreeExcelRootID";
 
 
 
-        public static string mString2024_07 = "";
+        public static string mString2024_07 = "Insert into tTreeDocument(ParentID,RGUID,RowVersion,DisplaySort,Topic,Rstatus,Memo255,CreateDate,ModifyDate,Creator,IsHaveAttach) Values (@ParentID,@RGUID,@RowVersion,@DisplaySort,@Topic,@Rstatus,@Memo255,@CreateDate,@ModifyDate,@Creator,1)";
 
-        public static string mString2024_08 = "";
+        public static string mString2024_08 = "Insert into tTreeDocument(ParentID,RGUID,RowVersion,DisplaySort,Topic,Rstatus,Memo255,CreateDate,ModifyDate,Creator,IsHaveAttach) Values (@ParentID,@RGUID,@RowVersion,@DisplaySort,@Topic,@Rstatus,@Memo255,@CreateDate,@ModifyDate,@Creator,0)";
 
 
 
