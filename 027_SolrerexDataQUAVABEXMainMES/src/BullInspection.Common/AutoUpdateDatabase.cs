@@ -1,4 +1,3 @@
-using Solrerex.Log;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Security;

@@ -1,4 +1,3 @@
-using Solrerex.Log;
 using System;
 using System.Data;
 using System.Data.SQLite;

@@ -4,7 +4,6 @@ using System.Data.SQLite;
 using System.Threading;
 using System.Data.Common;
 using Solrerex.Data.Entity.FileAssistant;
-using Solrerex.Data.Entity.Aotu;
 namespace Solrerex.Data.FileAssistant.SQLite
 {
     /// <summary>
