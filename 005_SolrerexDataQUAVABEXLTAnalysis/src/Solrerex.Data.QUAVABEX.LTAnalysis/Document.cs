@@ -71,12 +71,13 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
         }
 
         /// <summary>
-        /// 模板文档不存在时，由同目录的架构脚本（main.sql）建立。
+        /// 模板文档不存在或旧于同目录的架构脚本（main.sql）时，由该脚本建立。
         /// </summary>
         internal static void CreateDBTempateFile(string TempateFile)
         {
             string SqlFile = System.IO.Path.ChangeExtension(TempateFile, ".sql");
-            if (System.IO.File.Exists(TempateFile) || !System.IO.File.Exists(SqlFile))
+            if (!System.IO.File.Exists(SqlFile) || (System.IO.File.Exists(TempateFile)
+                && System.IO.File.GetLastWriteTimeUtc(TempateFile) >= System.IO.File.GetLastWriteTimeUtc(SqlFile)))
             {
                 return;
             }
@@ -87,14 +88,8 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
                 System.Data.SQLite.SQLiteCommand sqlitecommand = new System.Data.SQLite.SQLiteCommand(System.IO.File.ReadAllText(SqlFile), connection);
                 sqlitecommand.ExecuteNonQuery();
             }
-            if (!System.IO.File.Exists(TempateFile))
-            {
-                System.IO.File.Move(TempFile, TempateFile);
-            }
-            else
-            {
-                System.IO.File.Delete(TempFile);
-            }
+            System.IO.File.Copy(TempFile, TempateFile, true);
+            System.IO.File.Delete(TempFile);
         }
 
 		public string DecsFileNamePath

@@ -101,6 +101,9 @@ CREATE TABLE [tRowExcel](
   [NodeRID] INTEGER PRIMARY KEY NOT NULL,
   [RGUID] CHAR(32) DEFAULT '',
   [ExcelFile] BLOB NOT NULL);
+-- An ESAnalysis document holds one workbook, updated in place (ESAnalysisDAL.tRowExcelUpdate);
+-- LTAnalysis tree nodes start at RID 1, so NodeRID 0 is no node's.
+INSERT INTO [tRowExcel]([NodeRID], [ExcelFile]) VALUES (0, x'');
 
 CREATE TABLE [tRowMemo]([NodeRID] INTEGER PRIMARY KEY NOT NULL, [RTFFile] BLOB_TEXT NOT NULL, [RTFFile2] BLOB DEFAULT NULL);
 
