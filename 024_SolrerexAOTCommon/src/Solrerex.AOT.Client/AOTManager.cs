@@ -11,8 +11,8 @@ namespace Solrerex.AOT.Client
         {
             lockObject = new object();
             mInputOutputSize = (nuint)(2 * 1024);
-            mptr_InputOutput = (IntPtr)NativeMemory.Alloc(mInputOutputSize);
-            mptr_OutputLength = (int*)NativeMemory.Alloc((nuint)4);
+            mptr_InputOutput = Marshal.AllocHGlobal((nint)mInputOutputSize);
+            mptr_OutputLength = (int*)Marshal.AllocHGlobal(4);
         }
         static IntPtr mptr_InputOutput;
         static nuint mInputOutputSize;
@@ -29,7 +29,7 @@ namespace Solrerex.AOT.Client
         internal static unsafe Dictionary<string, GCHandleData>? ProcessData(string methodName, Dictionary<string, GCHandleData>? dicInput)
         {
             Dictionary<string, GCHandleData>? result = null;
-            IntPtr ptr_Method = Marshal.StringToCoTaskMemUTF8(methodName);
+            IntPtr ptr_Method = Marshal.StringToCoTaskMemAnsi(methodName);
             try
             {
                 string jsonInput;
@@ -51,7 +51,7 @@ namespace Solrerex.AOT.Client
                 {
                     if (length_Input > 0 && (nuint)length_Input > mInputOutputSize)
                     {
-                        mptr_InputOutput = (IntPtr)NativeMemory.Realloc((void*)mptr_InputOutput, (nuint)length_Input);
+                        mptr_InputOutput = Marshal.ReAllocHGlobal(mptr_InputOutput, (nint)length_Input);
                         mInputOutputSize = (nuint)length_Input;
                     }
                     IntPtr ptr_InputOutput = mptr_InputOutput;
@@ -121,8 +121,8 @@ namespace Solrerex.AOT.Client
         internal static unsafe bool GetIsChanged(int Width1, int Height1, float zoomFactor, int Width2, int Height2, out int width50, out int height50)
         {
             bool result = false;
-            IntPtr ptr_width50 = (IntPtr)NativeMemory.Alloc((nuint)sizeof(int));
-            IntPtr ptr_height50 = (IntPtr)NativeMemory.Alloc((nuint)sizeof(int));
+            IntPtr ptr_width50 = Marshal.AllocHGlobal(sizeof(int));
+            IntPtr ptr_height50 = Marshal.AllocHGlobal(sizeof(int));
             try
             {
                 result = DllLibraryImport.GetIsChanged(Width1, Height1, zoomFactor, Width2, Height2, ptr_width50, ptr_height50) != 0;
@@ -131,8 +131,8 @@ namespace Solrerex.AOT.Client
             }
             finally
             {
-                NativeMemory.Free((void*)ptr_width50);
-                NativeMemory.Free((void*)ptr_height50);
+                Marshal.FreeHGlobal(ptr_width50);
+                Marshal.FreeHGlobal(ptr_height50);
             }
             return result;
         }
@@ -144,8 +144,8 @@ namespace Solrerex.AOT.Client
 
         internal static unsafe void GetNewWidthAndHeigth(int Width1, int Height1, float zoomFactor, out float width50, out float height50)
         {
-            IntPtr ptr_width50 = (IntPtr)NativeMemory.Alloc((nuint)sizeof(float));
-            IntPtr ptr_height50 = (IntPtr)NativeMemory.Alloc((nuint)sizeof(float));
+            IntPtr ptr_width50 = Marshal.AllocHGlobal(sizeof(float));
+            IntPtr ptr_height50 = Marshal.AllocHGlobal(sizeof(float));
             try
             {
                 DllLibraryImport.GetNewWidthAndHeigth(Width1, Height1, zoomFactor, ptr_width50, ptr_height50);
@@ -154,8 +154,8 @@ namespace Solrerex.AOT.Client
             }
             finally
             {
-                NativeMemory.Free((void*)ptr_width50);
-                NativeMemory.Free((void*)ptr_height50);
+                Marshal.FreeHGlobal(ptr_width50);
+                Marshal.FreeHGlobal(ptr_height50);
             }
         }
     }

@@ -1,7 +1,5 @@
 using DevExpress.XtraEditors;
 using Solrerex.AOT.Client.ExcelAnaysis;
-using Solrerex.CloudMarket;
-using Solrerex.CloudMarket.API.MyTreeExcel;
 using Solrerex.EvneVan.Utility;
 using Solrerex.MyType.TreeExcel;
 using System.Data;
@@ -12,7 +10,7 @@ namespace Solrerex.MyType.TreeExcel
 {
     public partial class frmOnlineBuyScan : DevExpress.XtraEditors.XtraForm
     {
-        internal const string mServer = "https://shop.example/";
+        internal static readonly string mServer = System.Configuration.ConfigurationManager.AppSettings["ShopServer"] ?? "https://shop.example/";
 
         internal static string mMachineNo = "";
         internal static string mProductID = "ixlalor";
@@ -302,7 +300,7 @@ namespace Solrerex.MyType.TreeExcel
                 response.EnsureSuccessStatusCode();
                 // 设置超时时间为10秒
                 var cts = new CancellationTokenSource(TimeSpan.FromSeconds(10));
-                result = await response.Content.ReadAsStringAsync(cts.Token);
+                result = await response.Content.ReadAsStringAsync();
             }
             catch (Exception)
             {
@@ -323,7 +321,7 @@ namespace Solrerex.MyType.TreeExcel
                 response.EnsureSuccessStatusCode();
                 // 设置超时时间为10秒
                 var cts = new CancellationTokenSource(TimeSpan.FromSeconds(10));
-                result = await response.Content.ReadAsStringAsync(cts.Token);
+                result = await response.Content.ReadAsStringAsync();
             }
             catch (Exception)
             {
@@ -346,7 +344,7 @@ namespace Solrerex.MyType.TreeExcel
                 response.EnsureSuccessStatusCode();
                 // 设置超时时间为10秒
                 var cts = new CancellationTokenSource(TimeSpan.FromSeconds(10));
-                result = await response.Content.ReadAsStringAsync(cts.Token);
+                result = await response.Content.ReadAsStringAsync();
             }
             catch (Exception)
             {
@@ -369,7 +367,7 @@ namespace Solrerex.MyType.TreeExcel
                 response.EnsureSuccessStatusCode();
                 // 设置超时时间为10秒
                 var cts = new CancellationTokenSource(TimeSpan.FromSeconds(10));
-                result = await response.Content.ReadAsStringAsync(cts.Token);
+                result = await response.Content.ReadAsStringAsync();
             }
             catch (Exception)
             {

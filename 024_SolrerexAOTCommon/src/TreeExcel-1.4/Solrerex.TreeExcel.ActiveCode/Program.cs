@@ -56,7 +56,7 @@ namespace Solrerex.IxlaLor.ActiveCode
         {
             System.Windows.Forms.Application.EnableVisualStyles();
             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
-            System.Windows.Forms.Application.SetHighDpiMode(HighDpiMode.SystemAware);
+            //System.Windows.Forms.Application.SetHighDpiMode(HighDpiMode.SystemAware); // .NET Core 3+ only, not on net48
         }
     }
 }

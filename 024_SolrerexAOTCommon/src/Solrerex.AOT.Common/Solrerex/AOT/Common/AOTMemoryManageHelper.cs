@@ -15,7 +15,7 @@ namespace Solrerex.AOT.Common
         {
             if (size > 0)
             {
-                SetHandle((IntPtr)NativeMemory.Alloc(size));
+                SetHandle(Marshal.AllocHGlobal((nint)size));
             }
         }
 
@@ -25,11 +25,11 @@ namespace Solrerex.AOT.Common
             {
                 if (isZeroed)
                 {
-                    SetHandle((IntPtr)NativeMemory.AllocZeroed(size));
+                    SetHandle(Marshal.AllocHGlobal((nint)size)); new Span<byte>(handle.ToPointer(), (int)size).Clear();
                 }
                 else
                 {
-                    SetHandle((IntPtr)NativeMemory.Alloc(size));
+                    SetHandle(Marshal.AllocHGlobal((nint)size));
                 }
             }
         }
@@ -40,7 +40,7 @@ namespace Solrerex.AOT.Common
         [Obfuscation(Feature = "renaming", Exclude = true)]
         protected unsafe override bool ReleaseHandle()
         {
-            NativeMemory.Free(handle.ToPointer());
+            Marshal.FreeHGlobal(handle);
             return true;
         }
     }

@@ -9,7 +9,7 @@ namespace Solrerex.AOT.Common
             if (GCHandleData1.mdataLength > 0)
             {
                 Span<byte> buffer = new((void*)(nint)GCHandleData1.mptr_GCHandle_Addr, GCHandleData1.mdataLength);
-                return Encoding.Unicode.GetString(buffer);
+                return Encoding.Unicode.GetString(buffer.ToArray());
             }
             return "";
         }
@@ -17,13 +17,13 @@ namespace Solrerex.AOT.Common
         public static unsafe int ReadInt32(GCHandleData GCHandleData1)
         {
             Span<byte> buffer = new((void*)(nint)GCHandleData1.mptr_GCHandle_Addr, GCHandleData1.mdataLength);
-            return BitConverter.ToInt32(buffer);
+            return BitConverter.ToInt32(buffer.ToArray(), 0);
         }
 
         public static unsafe DateTime ReadDateTime(GCHandleData GCHandleData1)
         {
             Span<byte> buffer = new((void*)(nint)GCHandleData1.mptr_GCHandle_Addr, GCHandleData1.mdataLength);
-            return new DateTime(BitConverter.ToInt64(buffer));
+            return new DateTime(BitConverter.ToInt64(buffer.ToArray(), 0));
         }
 
     }

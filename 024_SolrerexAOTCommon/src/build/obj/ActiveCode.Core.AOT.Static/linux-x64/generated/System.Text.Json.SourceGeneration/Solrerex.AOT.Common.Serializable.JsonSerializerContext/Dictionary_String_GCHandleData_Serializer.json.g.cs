@@ -16,14 +16,14 @@ namespace Solrerex.AOT.Common
     /// <summary>
     /// Provides a strongly-typed, source-generated implementation of <see cref="System.Text.Json.Serialization.JsonSerializerContext"/>.
     /// </summary>
-    [JsonSerializable(typeof(global::System.Collections.Generic.Dictionary<string, global::GCHandleData>))]
+    [JsonSerializable(typeof(global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>))]
     [global::System.CodeDom.Compiler.GeneratedCode("System.Text.Json.SourceGeneration", "9.0.12.41916")]
     public class Dictionary_String_GCHandleData_Serializer :
         JsonSerializerContext,
         IJsonTypeInfoResolver
     {
-        private JsonTypeInfo<global::GCHandleData>? _GCHandleData;
-        private JsonTypeInfo<global::System.Collections.Generic.Dictionary<string, global::GCHandleData>>? _DictionaryStringGCHandleData;
+        private JsonTypeInfo<global::Solrerex.AOT.Common.GCHandleData>? _GCHandleData;
+        private JsonTypeInfo<global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>>? _DictionaryStringGCHandleData;
         private JsonTypeInfo<int>? _Int32;
         private JsonTypeInfo<long>? _Int64;
         private JsonTypeInfo<string>? _String;
@@ -57,7 +57,7 @@ namespace Solrerex.AOT.Common
             if (dataLength > 0)
             {
                 Span<byte> span = new Span<byte>((void*)GCHandleData1.mptr_GCHandle_Addr, dataLength);
-                string json = System.Text.Encoding.Unicode.GetString(span);
+                string json = System.Text.Encoding.Unicode.GetString(span.ToArray());
                 return GetDictionary(json);
             }
             return null;
@@ -65,26 +65,26 @@ namespace Solrerex.AOT.Common
         /// <summary>
         /// Defines the source generated JSON serialization contract metadata for a given type.
         /// </summary>
-        public JsonTypeInfo<global::GCHandleData> GCHandleData
+        public JsonTypeInfo<global::Solrerex.AOT.Common.GCHandleData> GCHandleData
         {
-            get => _GCHandleData ??= (JsonTypeInfo<global::GCHandleData>)Options.GetTypeInfo(typeof(global::GCHandleData));
+            get => _GCHandleData ??= (JsonTypeInfo<global::Solrerex.AOT.Common.GCHandleData>)Options.GetTypeInfo(typeof(global::Solrerex.AOT.Common.GCHandleData));
         }
 
-        private JsonTypeInfo<global::GCHandleData> Create_GCHandleData(JsonSerializerOptions options)
+        private JsonTypeInfo<global::Solrerex.AOT.Common.GCHandleData> Create_GCHandleData(JsonSerializerOptions options)
         {
-            if (!TryGetTypeInfoForRuntimeCustomConverter<global::GCHandleData>(options, out JsonTypeInfo<global::GCHandleData> jsonTypeInfo))
+            if (!TryGetTypeInfoForRuntimeCustomConverter<global::Solrerex.AOT.Common.GCHandleData>(options, out JsonTypeInfo<global::Solrerex.AOT.Common.GCHandleData> jsonTypeInfo))
             {
-                var objectInfo = new JsonObjectInfoValues<global::GCHandleData>
+                var objectInfo = new JsonObjectInfoValues<global::Solrerex.AOT.Common.GCHandleData>
                 {
-                    ObjectCreator = static () => new global::GCHandleData(),
+                    ObjectCreator = static () => new global::Solrerex.AOT.Common.GCHandleData(),
                     ObjectWithParameterizedConstructorCreator = null,
                     PropertyMetadataInitializer = _ => GCHandleDataPropInit(options),
                     ConstructorParameterMetadataInitializer = null,
-                    ConstructorAttributeProviderFactory = static () => typeof(global::GCHandleData).GetConstructor(InstanceMemberBindingFlags, binder: null, global::System.Array.Empty<global::System.Type>(), modifiers: null),
+                    ConstructorAttributeProviderFactory = static () => typeof(global::Solrerex.AOT.Common.GCHandleData).GetConstructor(InstanceMemberBindingFlags, binder: null, global::System.Array.Empty<global::System.Type>(), modifiers: null),
                     SerializeHandler = GCHandleDataSerializeHandler
                 };
 
-                jsonTypeInfo = JsonMetadataServices.CreateObjectInfo<global::GCHandleData>(options, objectInfo);
+                jsonTypeInfo = JsonMetadataServices.CreateObjectInfo<global::Solrerex.AOT.Common.GCHandleData>(options, objectInfo);
                 jsonTypeInfo.NumberHandling = null;
             }
 
@@ -100,17 +100,17 @@ namespace Solrerex.AOT.Common
                 IsProperty = true,
                 IsPublic = true,
                 IsVirtual = false,
-                DeclaringType = typeof(global::GCHandleData),
+                DeclaringType = typeof(global::Solrerex.AOT.Common.GCHandleData),
                 Converter = null,
-                Getter = static (obj) => ((global::GCHandleData)obj).mptr_GCHandle,
-                Setter = static (obj, value) => global::System.Runtime.CompilerServices.Unsafe.Unbox<global::GCHandleData>(obj).mptr_GCHandle = value,
+                Getter = static (obj) => ((global::Solrerex.AOT.Common.GCHandleData)obj).mptr_GCHandle,
+                Setter = static (obj, value) => global::System.Runtime.CompilerServices.Unsafe.Unbox<global::Solrerex.AOT.Common.GCHandleData>(obj).mptr_GCHandle = value,
                 IgnoreCondition = null,
                 HasJsonInclude = false,
                 IsExtensionData = false,
                 NumberHandling = null,
                 PropertyName = "mptr_GCHandle",
                 JsonPropertyName = "a",
-                AttributeProviderFactory = static () => typeof(global::GCHandleData).GetProperty("mptr_GCHandle", InstanceMemberBindingFlags, binder: null, typeof(long), global::System.Array.Empty<global::System.Type>(), modifiers:null),
+                AttributeProviderFactory = static () => typeof(global::Solrerex.AOT.Common.GCHandleData).GetProperty("mptr_GCHandle", InstanceMemberBindingFlags, binder: null, typeof(long), global::System.Array.Empty<global::System.Type>(), modifiers:null),
             };
             properties[0] = JsonMetadataServices.CreatePropertyInfo(options, info0);
 
@@ -119,17 +119,17 @@ namespace Solrerex.AOT.Common
                 IsProperty = true,
                 IsPublic = true,
                 IsVirtual = false,
-                DeclaringType = typeof(global::GCHandleData),
+                DeclaringType = typeof(global::Solrerex.AOT.Common.GCHandleData),
                 Converter = null,
-                Getter = static (obj) => ((global::GCHandleData)obj).mptr_GCHandle_Addr,
-                Setter = static (obj, value) => global::System.Runtime.CompilerServices.Unsafe.Unbox<global::GCHandleData>(obj).mptr_GCHandle_Addr = value,
+                Getter = static (obj) => ((global::Solrerex.AOT.Common.GCHandleData)obj).mptr_GCHandle_Addr,
+                Setter = static (obj, value) => global::System.Runtime.CompilerServices.Unsafe.Unbox<global::Solrerex.AOT.Common.GCHandleData>(obj).mptr_GCHandle_Addr = value,
                 IgnoreCondition = null,
                 HasJsonInclude = false,
                 IsExtensionData = false,
                 NumberHandling = null,
                 PropertyName = "mptr_GCHandle_Addr",
                 JsonPropertyName = "b",
-                AttributeProviderFactory = static () => typeof(global::GCHandleData).GetProperty("mptr_GCHandle_Addr", InstanceMemberBindingFlags, binder: null, typeof(long), global::System.Array.Empty<global::System.Type>(), modifiers:null),
+                AttributeProviderFactory = static () => typeof(global::Solrerex.AOT.Common.GCHandleData).GetProperty("mptr_GCHandle_Addr", InstanceMemberBindingFlags, binder: null, typeof(long), global::System.Array.Empty<global::System.Type>(), modifiers:null),
             };
             properties[1] = JsonMetadataServices.CreatePropertyInfo(options, info1);
 
@@ -138,24 +138,24 @@ namespace Solrerex.AOT.Common
                 IsProperty = true,
                 IsPublic = true,
                 IsVirtual = false,
-                DeclaringType = typeof(global::GCHandleData),
+                DeclaringType = typeof(global::Solrerex.AOT.Common.GCHandleData),
                 Converter = null,
-                Getter = static (obj) => ((global::GCHandleData)obj).mdataLength,
-                Setter = static (obj, value) => global::System.Runtime.CompilerServices.Unsafe.Unbox<global::GCHandleData>(obj).mdataLength = value,
+                Getter = static (obj) => ((global::Solrerex.AOT.Common.GCHandleData)obj).mdataLength,
+                Setter = static (obj, value) => global::System.Runtime.CompilerServices.Unsafe.Unbox<global::Solrerex.AOT.Common.GCHandleData>(obj).mdataLength = value,
                 IgnoreCondition = null,
                 HasJsonInclude = false,
                 IsExtensionData = false,
                 NumberHandling = null,
                 PropertyName = "mdataLength",
                 JsonPropertyName = "c",
-                AttributeProviderFactory = static () => typeof(global::GCHandleData).GetProperty("mdataLength", InstanceMemberBindingFlags, binder: null, typeof(int), global::System.Array.Empty<global::System.Type>(), modifiers:null),
+                AttributeProviderFactory = static () => typeof(global::Solrerex.AOT.Common.GCHandleData).GetProperty("mdataLength", InstanceMemberBindingFlags, binder: null, typeof(int), global::System.Array.Empty<global::System.Type>(), modifiers:null),
             };
             properties[2] = JsonMetadataServices.CreatePropertyInfo(options, info2);
 
             return properties;
         }
 
-        private void GCHandleDataSerializeHandler(Utf8JsonWriter writer, global::GCHandleData value)
+        private void GCHandleDataSerializeHandler(Utf8JsonWriter writer, global::Solrerex.AOT.Common.GCHandleData value)
         {
             writer.WriteStartObject();
             writer.WriteNumber(PropName_a, value.mptr_GCHandle);
@@ -167,29 +167,29 @@ namespace Solrerex.AOT.Common
         /// <summary>
         /// Defines the source generated JSON serialization contract metadata for a given type.
         /// </summary>
-        public JsonTypeInfo<global::System.Collections.Generic.Dictionary<string, global::GCHandleData>> DictionaryStringGCHandleData
+        public JsonTypeInfo<global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>> DictionaryStringGCHandleData
         {
-            get => _DictionaryStringGCHandleData ??= (JsonTypeInfo<global::System.Collections.Generic.Dictionary<string, global::GCHandleData>>)Options.GetTypeInfo(typeof(global::System.Collections.Generic.Dictionary<string, global::GCHandleData>));
+            get => _DictionaryStringGCHandleData ??= (JsonTypeInfo<global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>>)Options.GetTypeInfo(typeof(global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>));
         }
 
-        private JsonTypeInfo<global::System.Collections.Generic.Dictionary<string, global::GCHandleData>> Create_DictionaryStringGCHandleData(JsonSerializerOptions options)
+        private JsonTypeInfo<global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>> Create_DictionaryStringGCHandleData(JsonSerializerOptions options)
         {
-            if (!TryGetTypeInfoForRuntimeCustomConverter<global::System.Collections.Generic.Dictionary<string, global::GCHandleData>>(options, out JsonTypeInfo<global::System.Collections.Generic.Dictionary<string, global::GCHandleData>> jsonTypeInfo))
+            if (!TryGetTypeInfoForRuntimeCustomConverter<global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>>(options, out JsonTypeInfo<global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>> jsonTypeInfo))
             {
-                var collectionInfo = new JsonCollectionInfoValues<global::System.Collections.Generic.Dictionary<string, global::GCHandleData>>
+                var collectionInfo = new JsonCollectionInfoValues<global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>>
                 {
-                    ObjectCreator = static () => new global::System.Collections.Generic.Dictionary<string, global::GCHandleData>(),
+                    ObjectCreator = static () => new global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>(),
                     SerializeHandler = DictionaryStringGCHandleDataSerializeHandler
                 };
 
-                jsonTypeInfo = JsonMetadataServices.CreateDictionaryInfo<global::System.Collections.Generic.Dictionary<string, global::GCHandleData>, string, global::GCHandleData>(options, collectionInfo);
+                jsonTypeInfo = JsonMetadataServices.CreateDictionaryInfo<global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>, string, global::Solrerex.AOT.Common.GCHandleData>(options, collectionInfo);
                 jsonTypeInfo.NumberHandling = null;
             }
 
             jsonTypeInfo.OriginatingResolver = this;
             return jsonTypeInfo;
         }
-        private void DictionaryStringGCHandleDataSerializeHandler(Utf8JsonWriter writer, global::System.Collections.Generic.Dictionary<string, global::GCHandleData>? value)
+        private void DictionaryStringGCHandleDataSerializeHandler(Utf8JsonWriter writer, global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>? value)
         {
             if (value == null)
             {
@@ -198,7 +198,7 @@ namespace Solrerex.AOT.Common
             else
             {
                 writer.WriteStartObject();
-                foreach (global::System.Collections.Generic.KeyValuePair<string, global::GCHandleData> entry in value)
+                foreach (global::System.Collections.Generic.KeyValuePair<string, global::Solrerex.AOT.Common.GCHandleData> entry in value)
                 {
                     writer.WritePropertyName(entry.Key);
                     GCHandleDataSerializeHandler(writer, entry.Value!);
@@ -341,11 +341,11 @@ namespace Solrerex.AOT.Common
 
         JsonTypeInfo? IJsonTypeInfoResolver.GetTypeInfo(Type type, JsonSerializerOptions options)
         {
-            if (type == typeof(global::GCHandleData))
+            if (type == typeof(global::Solrerex.AOT.Common.GCHandleData))
             {
                 return Create_GCHandleData(options);
             }
-            if (type == typeof(global::System.Collections.Generic.Dictionary<string, global::GCHandleData>))
+            if (type == typeof(global::System.Collections.Generic.Dictionary<string, global::Solrerex.AOT.Common.GCHandleData>))
             {
                 return Create_DictionaryStringGCHandleData(options);
             }

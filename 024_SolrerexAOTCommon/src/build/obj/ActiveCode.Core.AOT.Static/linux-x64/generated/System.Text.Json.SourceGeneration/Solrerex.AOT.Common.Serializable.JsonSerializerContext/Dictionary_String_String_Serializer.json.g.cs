@@ -55,7 +55,7 @@ namespace Solrerex.AOT.Common
             if (GCHandleData1.mdataLength > 0)
             {
                 Span<byte> span = new Span<byte>((void*)GCHandleData1.mptr_GCHandle_Addr, GCHandleData1.mdataLength);
-                string json = System.Text.Encoding.Unicode.GetString(span);
+                string json = System.Text.Encoding.Unicode.GetString(span.ToArray());
                 var dic = GetDictionary(json);
                 return dic;
             }
