@@ -89,8 +89,8 @@ internal class FileLinkCellControl : BaseCellControl
     internal static void SetControlColor(UCFileLink checkEdit, TreeListNode eNode)
     {
         Int32 RowColor = UCDecsDocument.GetRowColor(eNode);
-        checkEdit.ForeColorSolmeto = UCDecsDocument.GetForeColor(RowColor);
-        checkEdit.BackColorSolmeto = UCDecsDocument.GetBackColor(RowColor);
+        checkEdit.ForeColorWyz = UCDecsDocument.GetForeColor(RowColor);
+        checkEdit.BackColorWyz = UCDecsDocument.GetBackColor(RowColor);
     }
 
     protected internal override Control? CustomDrawNodeCell(CustomDrawNodeCellEventArgs e)

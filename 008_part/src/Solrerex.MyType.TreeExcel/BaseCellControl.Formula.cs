@@ -212,8 +212,8 @@ internal class FormulaCellControl : BaseCellControl
     internal static void SetControlColor(UCFormula UCFormula1, TreeListNode eNode)
     {
         Int32 RowColor = UCDecsDocument.GetRowColor(eNode);
-        UCFormula1.ForeColorSolmeto = UCDecsDocument.GetForeColor(RowColor);
-        UCFormula1.BackColorSolmeto = UCDecsDocument.GetBackColor(RowColor);
+        UCFormula1.ForeColorWyz = UCDecsDocument.GetForeColor(RowColor);
+        UCFormula1.BackColorWyz = UCDecsDocument.GetBackColor(RowColor);
     }
 
     protected internal override void Reset()

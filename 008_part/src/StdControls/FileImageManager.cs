@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using DevExpress.Utils.Helpers;
 using DevExpress.XtraTreeList.Nodes;
 
 using System.IO;

@@ -5,12 +5,10 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using Solrerex.EvneVan.Document;
 using Solrerex.CATD.Utility;
 using Solrerex.EvneVan.Utility;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.Utils.Helpers;
 
 
 namespace Solrerex.MyType.TreeExcel
@@ -167,7 +165,7 @@ namespace Solrerex.MyType.TreeExcel
 
 
 
-                var Filepath = Path.GetFullPath(FileNameText, mUCDecsDocument.mDecsDocFileManager.DecsFilePath);
+                var Filepath = Path.GetFullPath(Path.Combine(mUCDecsDocument.mDecsDocFileManager.DecsFilePath, FileNameText));
 
 
 

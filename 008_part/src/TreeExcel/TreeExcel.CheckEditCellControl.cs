@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Drawing;
 using Solrerex.EvneVan.Utility;
-using Solrerex.EvneVan.GFEnumHelper;
 
 namespace Solrerex.MyType.TreeExcel
 {

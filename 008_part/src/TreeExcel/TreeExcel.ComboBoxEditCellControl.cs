@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Solrerex.EvneVan.Utility;
 using DevExpress.XtraEditors.Repository;
-using Solrerex.EvneVan.GFEnumHelper;
 
 namespace Solrerex.MyType.TreeExcel
 {

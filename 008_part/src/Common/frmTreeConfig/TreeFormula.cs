@@ -400,7 +400,7 @@ public class TreeFormula
     internal static int GetAbsoluteIndex(DevExpress.XtraTreeList.Columns.TreeListColumn TreeListColumn1)
     {
         var ColumnName = TreeListColumn1.Name;
-        var TopIndex1 = char.Parse(ColumnName.Replace("Col", "", StringComparison.OrdinalIgnoreCase));
+        var TopIndex1 = char.Parse(System.Text.RegularExpressions.Regex.Replace(ColumnName, "Col", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
         return TopIndex1 - 65 + UCDecsDocument.ColumnAAbsoluteIndex;
     }
 
@@ -453,19 +453,19 @@ public class TreeFormula
     {
         displayText = displayText.Replace('（', '(').Replace('）', ')').Replace('％', '%').TrimEnd();
         decimal DecimalValue;
-        if (displayText.EndsWith('%'))
+        if (displayText.EndsWith("%"))
         {
             displayText = displayText.TrimEnd('%');
             var tp1 = decimal.TryParse(displayText, out DecimalValue);
             DecimalValue = (DecimalValue / 100);//注意这里是为了方便表达式计算/100
         }
-        else if (displayText.EndsWith(')'))
+        else if (displayText.EndsWith(")"))
         {
             var index1 = displayText.IndexOf('(');
             if (index1 >= 0)
             {
                 displayText = displayText.Substring(index1 + 1, displayText.Length - index1 - 2);
-                if (displayText.EndsWith('%'))
+                if (displayText.EndsWith("%"))
                 {
                     displayText = displayText.TrimEnd('%');
                     var tp1 = decimal.TryParse(displayText, out DecimalValue);

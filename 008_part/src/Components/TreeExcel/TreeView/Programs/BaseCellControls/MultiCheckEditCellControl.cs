@@ -4,7 +4,6 @@ using DevExpress.XtraEditors;
 using System.Windows.Forms;
 using Solrerex.EvneVan.Utility;
 using System.Drawing;
-using DevExpress.Utils.Drawing;
 using System.Collections.Generic;
 
 namespace Solrerex.MyType.TreeExcel

@@ -1,0 +1,13 @@
+namespace Solrerex.MyType.TreeExcel
+{
+    /// <summary>
+    /// 文档类型
+    /// </summary>
+    public enum DocumentTypeEnum
+    {
+        TreeExcel,
+        FlowChart,
+        PURL,
+        ChatGPT,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Solrerex.MyType.TreeExcel
+{
+    internal enum IconSizeType
+    {
+        Small,
+        Large,
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for DevExpress.XtraEditors.ListBoxControl (DevExpress is not served here): a WinForms ListBox whose
+// SelectedValue is the selected item (no data source needed).
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+    public class ListBoxControl : ListBox, ISupportInitialize
+    {
+        public new object SelectedValue
+        {
+            get { return SelectedItem; }
+            set { SelectedIndex = value == null ? -1 : Items.IndexOf(value); }
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+    }
+}
