@@ -133,6 +133,10 @@ namespace Solrerex.Foundation.Tests
             Assert.Equal("=A2", LTAnalysisDAL.tCellControlSelectOne(doc, 2, 4, 1, 7).Rows[0]["ItemContent"]);
             Assert.Equal(1, LTAnalysisDAL.tCellControlDelete(doc, 2, 3, 1, 7));
             Assert.Equal(3, LTAnalysisDAL.tCellControlSelect(doc, 7).Rows.Count);
+
+            LTAnalysisDAL.tCellControlAdd(doc, new CellControlEntity { NodeRID = 1, ColumnIndex = 2, NodeType = 1, ControlType = 101, BaseControlType = 101, ItemContent = "=C1", D1 = 0, S1 = "", ControlName = "", Memo255 = "", Column1Name = "", Column1Value = "", Column2Name = "", Column2Value = "" });
+            Assert.Equal("=C1", LTAnalysisDAL.tCellControlSelect(doc, 8).Rows[0]["ItemContent"]);
+            Assert.Equal(1, LTAnalysisDAL.tCellControlSelectOne(doc, 1, 2, 1, 8).Rows.Count);
             doc.Close(false);
         }
 

@@ -127,7 +127,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             DataTable dt = tCellControlSelect0(decsDocFileManager, TreeExcelRootID);
             if (dt.Rows.Count == 0 && TreeExcelRootID > 0)
             {
-                DataTable ConfigDT0 = tTreeColumnConfigSelect0(decsDocFileManager, 0);
+                DataTable ConfigDT0 = tCellControlSelect0(decsDocFileManager, 0);
                 if (ConfigDT0.Rows.Count > 0)
                 {
                     CopyCellControl0ToTreeExcelRootID(decsDocFileManager, ConfigDT0, TreeExcelRootID);
@@ -187,6 +187,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
                     Command.Parameters["NodeRID"].Value = dr["NodeRID"];
                     Command.Parameters["ControlType"].Value = dr["ControlType"];
                     Command.Parameters["BaseControlType"].Value = dr["BaseControlType"];
+                    Command.Parameters["NodeType"].Value = dr["NodeType"];
                     Command.Parameters["ShowType"].Value = dr["ShowType"];
                     Command.Parameters["ItemContent"].Value = dr["ItemContent"];
                     Command.Parameters["D1"].Value = TreeExcelRootID;
