@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.XtraEditors.CheckEdit (DevExpress is not served here): a WinForms CheckBox whose
-// Properties.Caption is its text; a read-only one does not change when clicked.
+// Properties.Caption is its text; Click is raised before the check changes, and a read-only one does not change.
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -27,12 +27,13 @@ namespace DevExpress.XtraEditors
 
         protected override void OnClick(EventArgs e)
         {
-            if (Properties.ReadOnly)
-            {
-                AutoCheck = false;
-            }
+            // Click is raised with the state before the click; the state then changes unless read-only.
+            AutoCheck = false;
             base.OnClick(e);
-            AutoCheck = true;
+            if (!Properties.ReadOnly)
+            {
+                Checked = !Checked;
+            }
         }
     }
 }
