@@ -7,5 +7,12 @@ namespace DevExpress.XtraEditors
     public class LabelControl : Label
     {
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        /// <summary>None keeps the size set by the caller; otherwise the label sizes itself to its text.</summary>
+        public new LabelAutoSizeMode AutoSizeMode
+        {
+            get { return AutoSize ? LabelAutoSizeMode.Default : LabelAutoSizeMode.None; }
+            set { AutoSize = value != LabelAutoSizeMode.None; }
+        }
     }
 }
