@@ -1,5 +1,3 @@
-using DevExpress.Skins;
-using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Solrerex.EvneVan.Utility;
 using System.ComponentModel;
 

@@ -5,13 +5,9 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraRichEdit;
-using DevExpress.XtraRichEdit.Export;
-using DevExpress.XtraRichEdit.API.Native;
 using System.Linq;
 using DevExpress.XtraSpreadsheet;
 using Solrerex.EvneVan.Utility;
-using DevExpress.XtraLayout;
 
 namespace Solrerex.MyType.ExcelSheet2024
 {

@@ -4,12 +4,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraRichEdit;
-using DevExpress.XtraRichEdit.Export;
-using DevExpress.XtraRichEdit.API.Native;
 using DevExpress.XtraSpreadsheet;
 using Solrerex.EvneVan.Utility;
-using DevExpress.XtraLayout;
 using Solrerex.Common;
 
 namespace Solrerex.MyType.ExcelSheet2024

@@ -4,7 +4,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.Utils.Drawing;
 
 namespace Solrerex.MyType.ExcelSheet2024
 {

@@ -40,7 +40,7 @@ namespace Solrerex.MyType.ExcelSheet2024
                 //注册表的根目录找到扩展名的子项
                 var appMainKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(sValue);
 
-                IntPtr large = 0, small = 0;
+                IntPtr large = IntPtr.Zero, small = IntPtr.Zero;
                 NativeMethods.ExtractIconEx(mShell32Path, 2, ref large, ref small, 1);
 
 
@@ -83,7 +83,7 @@ namespace Solrerex.MyType.ExcelSheet2024
                         iconIndex = 0;
                     }
                 };
-                IntPtr large = 0, small = 0;
+                IntPtr large = IntPtr.Zero, small = IntPtr.Zero;
                 NativeMethods.ExtractIconEx(iconInfo[0].Trim('"'), iconIndex, ref large, ref small, 1);
 
                 if (large.ToInt32() > 0)
@@ -119,7 +119,7 @@ namespace Solrerex.MyType.ExcelSheet2024
                 //注册表的根目录找到扩展名的子项
                 var appMainKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(sValue);
 
-                IntPtr large = 0, small = 0;
+                IntPtr large = IntPtr.Zero, small = IntPtr.Zero;
                 NativeMethods.ExtractIconEx(mShell32Path, 2, ref large, ref small, 1);
 
 
@@ -158,7 +158,7 @@ namespace Solrerex.MyType.ExcelSheet2024
                         iconIndex = 0;
                     }
                 };
-                IntPtr large = 0, small = 0;
+                IntPtr large = IntPtr.Zero, small = IntPtr.Zero;
                 NativeMethods.ExtractIconEx(iconInfo[0].Trim('"'), iconIndex, ref large, ref small, 1);
 
                 if (small.ToInt32() > 0)
@@ -179,7 +179,7 @@ namespace Solrerex.MyType.ExcelSheet2024
                     iconIndex = 0;
                 }
             };
-            IntPtr large = 0, small = 0;
+            IntPtr large = IntPtr.Zero, small = IntPtr.Zero;
             NativeMethods.ExtractIconEx(iconInfo[0].Trim('"'), iconIndex, ref large, ref small, 1);
 
             if (small.ToInt32() > 0)
@@ -197,7 +197,7 @@ namespace Solrerex.MyType.ExcelSheet2024
         internal static void GetDefaultIcon(out Icon smallIcon)
         {
             smallIcon = null;
-            IntPtr large = 0, small = 0;
+            IntPtr large = IntPtr.Zero, small = IntPtr.Zero;
             NativeMethods.ExtractIconEx(mShell32Path, 0, ref large, ref small, 1);
 
 

@@ -136,7 +136,7 @@ namespace Solrerex.MyType.ExcelSheet2024
         internal static decimal GetDecimalValue(string displayText)
         {
             decimal dValue;
-            if (displayText.EndsWith('%'))
+            if (displayText.EndsWith("%"))
             {
                 displayText = displayText.TrimEnd('%');
                 decimal.TryParse(displayText, out dValue);

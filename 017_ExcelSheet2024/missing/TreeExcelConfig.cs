@@ -1,0 +1,106 @@
+using System;
+using Solrerex.Data.QUAVABEX.LTAnalysis;
+
+namespace Solrerex.MyType.ExcelSheet2024
+{
+    /// <summary>
+    /// 文档的界面配置（视图、分隔条位置、是否显示表单组件等），保存在文档的 tConfigForExcelSheet 表中
+    /// </summary>
+    internal class TreeExcelConfig
+    {
+        internal DecsDocFileManager mDecsDocFileManager;
+
+        private string mViewType = "Excel";
+        private bool mIsUseCheckList;
+        private bool mIsShowInDesktop;
+        private int mTreeExcelSplitterPosition = 400;
+        private int mTreeMemoSplitterPosition = 400;
+        private int mRowMemoSplitterPosition = 200;
+
+        internal TreeExcelConfig(DecsDocFileManager decsDocFileManager)
+        {
+            mDecsDocFileManager = decsDocFileManager;
+        }
+
+        /// <summary>
+        /// 从文档读出配置
+        /// </summary>
+        internal void Ini()
+        {
+            mViewType = Read("ViewType", mViewType);
+            mIsUseCheckList = Read("IsUseCheckList", mIsUseCheckList ? "1" : "0") == "1";
+            mIsShowInDesktop = Read("IsShowInDesktop", mIsShowInDesktop ? "1" : "0") == "1";
+            mTreeExcelSplitterPosition = ReadInt("TreeExcelSplitterPosition", mTreeExcelSplitterPosition);
+            mTreeMemoSplitterPosition = ReadInt("TreeMemoSplitterPosition", mTreeMemoSplitterPosition);
+            mRowMemoSplitterPosition = ReadInt("RowMemoSplitterPosition", mRowMemoSplitterPosition);
+        }
+
+        internal string ViewType
+        {
+            get { return mViewType; }
+            set { mViewType = value; Write("ViewType", value); }
+        }
+
+        internal bool IsUseCheckList
+        {
+            get { return mIsUseCheckList; }
+            set { mIsUseCheckList = value; Write("IsUseCheckList", value ? "1" : "0"); }
+        }
+
+        internal bool IsShowInDesktop
+        {
+            get { return mIsShowInDesktop; }
+            set { mIsShowInDesktop = value; Write("IsShowInDesktop", value ? "1" : "0"); }
+        }
+
+        internal int TreeExcelSplitterPosition
+        {
+            get { return mTreeExcelSplitterPosition; }
+            set { mTreeExcelSplitterPosition = value; Write("TreeExcelSplitterPosition", value.ToString()); }
+        }
+
+        internal int TreeMemoSplitterPosition
+        {
+            get { return mTreeMemoSplitterPosition; }
+            set { mTreeMemoSplitterPosition = value; Write("TreeMemoSplitterPosition", value.ToString()); }
+        }
+
+        internal int RowMemoSplitterPosition
+        {
+            get { return mRowMemoSplitterPosition; }
+            set { mRowMemoSplitterPosition = value; Write("RowMemoSplitterPosition", value.ToString()); }
+        }
+
+        /// <summary>
+        /// 屏幕宽度变小时，分隔条位置不超过屏幕的一半
+        /// </summary>
+        internal void CheckScreenWidth(int width)
+        {
+            if (mTreeExcelSplitterPosition > width / 2)
+            {
+                TreeExcelSplitterPosition = width / 2;
+            }
+            if (mTreeMemoSplitterPosition > width / 2)
+            {
+                TreeMemoSplitterPosition = width / 2;
+            }
+        }
+
+        private string Read(string key, string defaultValue)
+        {
+            string value = LTAnalysisDAL.tConfigForExcelSheetSelectValueWithKey(mDecsDocFileManager, key).Trim();
+            return value == "" ? defaultValue : value;
+        }
+
+        private int ReadInt(string key, int defaultValue)
+        {
+            int value;
+            return int.TryParse(Read(key, ""), out value) ? value : defaultValue;
+        }
+
+        private void Write(string key, string value)
+        {
+            LTAnalysisDAL.tConfigForExcelSheetUpdate(mDecsDocFileManager, key, value);
+        }
+    }
+}
