@@ -27,9 +27,13 @@ namespace Solrerex.TreeExcel.Tests
         public Host(Solrerex.Data.QUAVABEX.LTAnalysis.DecsDocFileManager document = null)
         {
             Document = new UCDecsDocument(new TreeExcelConfig(), Tree, 7) { Dock = DockStyle.Fill, mDecsDocFileManager = document };
-            foreach (string name in new[] { "RID", "ParentRID", "DisplaySort", "Topic", "Judgement", "Memo", "ColA", "ColB", "ColC" })
+            foreach (string name in new[] { "RID", "ParentRID", "DisplaySort", "Topic", "Judgement", "Memo" })
             {
-                Tree.Columns.Add(new TreeListColumn { FieldName = name, Name = name == "Topic" ? "Topic" : name, Caption = name, Visible = name == "Topic" || name.StartsWith("Col"), Width = 150 });
+                Tree.Columns.Add(new TreeListColumn { FieldName = name, Name = name, Caption = name, Visible = name == "Topic", Width = 150 });
+            }
+            for (char c = 'A'; c <= 'Z'; c++)
+            {
+                Tree.Columns.Add(new TreeListColumn { FieldName = "Col" + c, Name = "Col" + c, Caption = c.ToString(), Visible = c <= 'C', Width = 150 });
             }
             Parent = Tree.AppendNode(new object[] { 1, 0, 1, "合计", 0, "", "", "", "" }, null);
             Children = Enumerable.Range(0, 3)
