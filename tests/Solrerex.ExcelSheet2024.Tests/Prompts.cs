@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Solrerex.ExcelSheet2024.Tests
+{
+    /// <summary>
+    /// Answers the message boxes the editor opens while an action runs (closing one answers Cancel) and keeps their
+    /// texts, so prompts can be checked without a person at the screen.
+    /// </summary>
+    internal static class Prompts
+    {
+        internal static List<string> Answer(Action action)
+        {
+            var texts = new List<string>();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    texts.Add(string.Join(" ", form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(form) as string)));
+                    form.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+                Host.Pump();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return texts;
+        }
+    }
+}
