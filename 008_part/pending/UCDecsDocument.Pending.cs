@@ -16,6 +16,7 @@ namespace Solrerex.MyType.TreeExcel
         internal TreeExcelConfig mTreeExcelConfig;
         internal DecsDocFileManager mDecsDocFileManager;
         internal static int ColumnAAbsoluteIndex = 6;
+        internal static string[] mColumnsOriginalCaption = null;
         internal TreeList tlFolder;
         private DocumentTypeEnum mDocumentType;
         private int mTreeExcelRootID;
