@@ -13,24 +13,58 @@ namespace Solrerex.AOT.Tests
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
 
+        private static readonly object sLock = new object();
+        private static Form sHost;
+
+        /// <summary>
+        /// One UI thread for the whole run: Mono's WindowsFormsSynchronizationContext posts to the first GUI thread,
+        /// so every test body runs there, inside its message loop.
+        /// </summary>
+        private static Form Host
+        {
+            get
+            {
+                lock (sLock)
+                {
+                    if (sHost == null)
+                    {
+                        using (var ready = new ManualResetEventSlim())
+                        {
+                            var thread = new Thread(() =>
+                            {
+                                var host = new Form { ShowInTaskbar = false, Text = "test host" };
+                                host.Load += (s, e) => ready.Set();
+                                sHost = host;
+                                Application.Run(host);
+                            });
+                            thread.IsBackground = true;
+                            thread.SetApartmentState(ApartmentState.STA);
+                            thread.Start();
+                            ready.Wait();
+                        }
+                    }
+                    return sHost;
+                }
+            }
+        }
+
         public static void Run(Func<Task> body)
         {
-            Exception error = null;
-            var thread = new Thread(() =>
+            var done = new TaskCompletionSource<bool>();
+            Host.BeginInvoke(new Action(async () =>
             {
-                var host = new Form { ShowInTaskbar = false, Text = "test host" };
-                host.Load += async (s, e) =>
+                try
                 {
-                    try { await body(); }
-                    catch (Exception ex) { error = ex; }
-                    finally { host.Close(); }
-                };
-                Application.Run(host);
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            if (!thread.Join(120000)) throw new TimeoutException("the UI test did not finish");
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+                    await body();
+                    done.SetResult(true);
+                }
+                catch (Exception ex)
+                {
+                    done.SetException(ex);
+                }
+            }));
+            if (!((IAsyncResult)done.Task).AsyncWaitHandle.WaitOne(120000)) throw new TimeoutException("the UI test did not finish; open: " + OpenForms());
+            if (done.Task.IsFaulted) ExceptionDispatchInfo.Capture(done.Task.Exception.InnerException).Throw();
         }
 
         public static async Task<T> WaitFor<T>(Func<T> probe, int timeoutMs = 20000) where T : class
@@ -40,9 +74,15 @@ namespace Solrerex.AOT.Tests
             {
                 T value = probe();
                 if (value != null) return value;
-                if (DateTime.Now > end) throw new TimeoutException("waited in vain for " + typeof(T).Name);
+                if (DateTime.Now > end) throw new TimeoutException("waited in vain for " + typeof(T).Name + "; open: " + OpenForms());
                 await Task.Delay(50);
             }
+        }
+
+        private static string OpenForms()
+        {
+            return string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "" : " (hidden)")
+                + (f.GetType().Name == "MessageBoxForm" ? " '" + f.GetType().GetField("msgbox_text", Members).GetValue(f) + "'" : "")));
         }
 
         public static Task<T> WaitForForm<T>() where T : Form
@@ -70,9 +110,25 @@ namespace Solrerex.AOT.Tests
             throw new MissingMemberException(owner.GetType().Name, name);
         }
 
-        public static void Click(object owner, string button)
+        /// <summary>Clicks a button from the message loop, so that a modal dialog it opens doesn't block the test.</summary>
+        public static void Click(object owner, string name)
         {
-            Get<Button>(owner, button).PerformClick();
+            Button button = Get<Button>(owner, name);
+            button.BeginInvoke(new Action(button.PerformClick));
+        }
+
+        /// <summary>Waits for a FolderBrowserDialog, picks this folder and presses OK.</summary>
+        public static async Task ChooseFolder(string folder)
+        {
+            Form form = await WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && Owner(f) is FolderBrowserDialog));
+            var dialog = (FolderBrowserDialog)Owner(form);
+            dialog.SelectedPath = folder;
+            Get<Button>(dialog, "okButton").PerformClick();
+        }
+
+        private static object Owner(Form form)
+        {
+            return form.GetType().GetField("owner", Members)?.GetValue(form);
         }
     }
 }
