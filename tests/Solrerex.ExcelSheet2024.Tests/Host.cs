@@ -81,7 +81,7 @@ namespace Solrerex.ExcelSheet2024.Tests
             throw new MissingFieldException(owner.GetType().Name, name);
         }
 
-        /// <summary>Configures control row RID (its CellArea, ControlType, ItemData) and lets the editor show it.</summary>
+        /// <summary>Configures a control row (its CellArea, ControlType, ItemData) as the grid does; ShowControls applies.</summary>
         internal DataRow SetControl(int controlNo, string cellArea, int controlType, string itemData = "", bool isUseText = false)
         {
             DataTable dt = ConfigRows;
@@ -90,9 +90,34 @@ namespace Solrerex.ExcelSheet2024.Tests
             dr["ControlType"] = controlType;
             dr["ItemData"] = itemData;
             dr["IsUseText"] = isUseText;
-            Editor.UclocOpenShortForRecipe1_OnRowChanged(dt);
-            Pump();
             return dr;
+        }
+
+        /// <summary>Edits a row of the control grid and leaves it, as the user does.</summary>
+        internal void EditRow(int rowHandle, string cellArea, int controlType)
+        {
+            var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(Config, "gridView2");
+            view.FocusedRowHandle = rowHandle;
+            DataRow dr = view.GetDataRow(rowHandle);
+            dr["CellArea"] = cellArea;
+            dr["ControlType"] = controlType;
+            view.FocusedRowHandle = rowHandle + 1;
+            Pump();
+        }
+
+        /// <summary>A control row as the document holds it, for the active sheet.</summary>
+        internal DataRow SavedRow(int controlNo, Worksheet sheet = null)
+        {
+            int worksheetRID = (int)(sheet ?? Sheet.ActiveWorksheet).Tag;
+            return LTAnalysisDAL.tCellControlForExcelSheetSelect(Document, 0, worksheetRID, UCLOCNewOpenShortForRecipe.mString1)
+                .Rows.Cast<DataRow>().First(r => Convert.ToInt32(r["ControlNo"]) == controlNo);
+        }
+
+        /// <summary>The grid's rows changed: the editor names their cells and makes their in-cell controls.</summary>
+        internal void ShowControls()
+        {
+            Editor.UclocOpenShortForRecipe1_OnRowChanged(ConfigRows);
+            Pump();
         }
 
         /// <summary>The in-cell control the manager made for a control row.</summary>
@@ -101,6 +126,22 @@ namespace Solrerex.ExcelSheet2024.Tests
             var manager = Field<object>(Editor, "mCellControlsManager1");
             var controls = Field<System.Collections.Generic.Dictionary<int, BaseCellControl>>(manager, "mCellsControls");
             return (T)controls[Convert.ToInt32(dr["RID"])];
+        }
+
+        /// <summary>Types a value into a cell through the sheet's cell editor, as the user does.</summary>
+        internal void TypeIntoCell(string a1, string text)
+        {
+            Sheet.Selection = Sheet.ActiveWorksheet.Cells[a1];
+            Sheet.GetType().GetMethod("OpenCellEditor", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Sheet, null);
+            Sheet.Controls.OfType<TextBox>().First().Text = text;
+            Sheet.CloseCellEditor(CellEditorEnterValueMode.Default);
+            Pump();
+        }
+
+        internal T OpenForm<T>() where T : Form
+        {
+            Pump();
+            return Application.OpenForms.OfType<T>().Last();
         }
 
         internal static void Pump()
