@@ -41,5 +41,56 @@ namespace Solrerex.ExcelSheet2024.Tests
                 Assert.Equal("", host.SavedRow(9)["CellArea"].ToString());
             }
         }
+
+        [Fact]
+        public void RangeAndOptionsAreSetThroughTheirDialogs()
+        {
+            using (var host = new Host())
+            {
+                var view = Host.Field<GridView>(host.Config, "gridView2");
+                host.EditRow(0, "", 2);
+                host.Sheet.Selection = host.Sheet.ActiveWorksheet.Range["B2:D2"];
+                view.FocusedRowHandle = 0;
+
+                Prompts.Fill<frmGetSelecton>(() => view.FocusedColumn = view.Columns["CellArea"], f => f.cmdOK.PerformClick());
+                Assert.Equal("B2:D2", host.SavedRow(1)["CellArea"]);
+
+                Prompts.Fill<frmItemData>(() => view.FocusedColumn = view.Columns["ItemData"], f =>
+                {
+                    f.txtItemData.Text = "红\r\n绿";
+                    f.cmdOK.PerformClick();
+                });
+                Assert.Equal("红;绿", host.SavedRow(1)["ItemData"]);
+                var multi = host.CellControl<UCMultiCheckEdit>(host.ConfigRows.Rows[0]);
+                Assert.Equal(2, Host.Field<System.Collections.Generic.List<DevExpress.XtraEditors.CheckEdit>>(multi, "mCheckEdits").Count);
+            }
+        }
+
+        [Fact]
+        public void DictionaryControlsTakeTheirOptionsFromTheDictionarySheet()
+        {
+            using (var host = new Host())
+            {
+                var dictionary = host.Sheet.Document.Worksheets.Add("字典表");
+                dictionary.Cells[0, 1].Value = "颜色";
+                dictionary.Cells[1, 1].Value = "红";
+                dictionary.Cells[2, 1].Value = "绿";
+                dictionary.Cells[3, 1].Value = "蓝";
+                host.Config.UpdateDictionayWorksheet();
+                DataRow row = host.SetControl(1, "B2", 33);
+                host.ShowControls();
+
+                var form = frmDictionaryName.SelectDictionaryName(host.Sheet, Host.Field<NameManager>(host.Editor, "NameManager1"),
+                    Convert.ToInt32(row["RID"]), row, host.Document, "", host.Editor);
+                form.lstDictionaryName.SelectedItem = "颜色";
+                form.cmdOK.PerformClick();
+                Host.Pump();
+
+                Assert.Equal("颜色", host.SavedRow(1)["ItemData"]);
+                var radio = host.CellControl<UCRadioGroup>(host.ConfigRows.Rows[0]);
+                Host.Field<DevExpress.XtraEditors.RadioGroup>(radio, "RadioGroup1").SelectedIndex = 2;
+                Assert.Equal(3, host.Sheet.ActiveWorksheet.Cells["B2"].Value.NumericValue);
+            }
+        }
     }
 }

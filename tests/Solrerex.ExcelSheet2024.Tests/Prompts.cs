@@ -12,6 +12,32 @@ namespace Solrerex.ExcelSheet2024.Tests
     /// </summary>
     internal static class Prompts
     {
+        /// <summary>Runs an action that opens a modal form T, and fills and confirms that form while it shows.</summary>
+        internal static void Fill<T>(Action action, Action<T> fill) where T : Form
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form != null)
+                {
+                    timer.Stop();
+                    fill(form);
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+                Host.Pump();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
         internal static List<string> Answer(Action action)
         {
             var texts = new List<string>();
