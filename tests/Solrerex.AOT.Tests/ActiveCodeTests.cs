@@ -181,5 +181,39 @@ namespace Solrerex.AOT.Tests
                 form.Close();
             });
         }
+
+        [Fact]
+        public void MyOrdersWithoutLoginOrOrdersShowsNoList()
+        {
+            mShop.PutOrders(mMachineNo, new DataTable("OrderList"));
+            Ui.Run(async () =>
+            {
+                // the login QR code closed by the user: no order list is asked for
+                var form = new frmOnlineBuyScan();
+                form.Show();
+                await QrCodeShown(form);
+                var history = Ui.Get<Button>(form, "cmdShowHistory");
+                Ui.Click(form, "cmdShowHistory");
+                frmLoginScan closed = await Ui.WaitForForm<frmLoginScan>();
+                await QrCodeShown(closed);
+                string token = mShop.TokenFor(mMachineNo);
+                closed.Close();
+                await Ui.WaitFor(() => history.Text == "查看我的订单" ? history : null);
+                Assert.Null(mShop.FindLog(l => l.StartsWith("GET /wxb2/GetOrderList?token=" + token), 0));
+                form.Close();
+
+                // logged in, but no orders
+                form = new frmOnlineBuyScan();
+                form.Show();
+                await QrCodeShown(form);
+                Ui.Click(form, "cmdShowHistory");
+                frmLoginScan login = await Ui.WaitForForm<frmLoginScan>();
+                await QrCodeShown(login);
+                Ui.Click(login, "cmdShowHistory");
+                Assert.Equal("没有历史订单记录，请重试或联系客服。", await Ui.AnswerMessageBox());
+                Assert.DoesNotContain(Application.OpenForms.OfType<frmOrdersList>(), f => f.Visible);
+                form.Close();
+            });
+        }
     }
 }
