@@ -5,7 +5,7 @@ namespace Solrerex.MyType.ExcelSheet2024
 {
     partial class UCLOCNewOpenShortForRecipe
     {
-        public static string mString1 = "";
+        public static string mString1 = "select * From tCellControlForExcelSheet where tRowExcelRID=@tRowExcelRID and WorksheetID=@WorksheetID order by ControlNo";
         public static string mString2 = "";
         public static string mString3 = "";
         internal static int ShowUCHideRowColumnCount = 0;

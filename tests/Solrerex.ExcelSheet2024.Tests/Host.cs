@@ -24,9 +24,6 @@ namespace Solrerex.ExcelSheet2024.Tests
         static Host()
         {
             Directory.CreateDirectory(LogPath);
-            // the program gives the editor the query of a sheet's control rows
-            UCLOCNewOpenShortForRecipe.mString1 =
-                "select * From tCellControlForExcelSheet where tRowExcelRID=@tRowExcelRID and WorksheetID=@WorksheetID order by ControlNo";
             Solrerex.EvneVan.Utility.Logger.SetAppPath(LogPath, 0);
         }
 
