@@ -10,7 +10,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Web;
-using Solrerex.Common.Controls;
+using RibbonButtonMenu = Solrerex.Common.Controls.RibbonButtonMenu;
 using Solrerex.EvneVan.Utility;
 using Solrerex.Data.QUAVABEX.LTAnalysis;
 using System.Threading.Tasks;
@@ -938,7 +938,7 @@ namespace Solrerex.MyType.TreeExcel
             }
         }
 
-        private void PasteFromClip2(TreeListNode focusedNode, DataTable dtData, bool IsAddWithBrother = false, bool isNeedConfirm = true)
+        internal void PasteFromClip2(TreeListNode focusedNode, DataTable dtData, bool IsAddWithBrother = false, bool isNeedConfirm = true)
         {
             try
             {

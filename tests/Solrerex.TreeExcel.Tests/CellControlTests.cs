@@ -144,9 +144,9 @@ namespace Solrerex.TreeExcel.Tests
             {
                 Host host = new Host();
                 FormulaCellControl cellControl = new FormulaCellControl(host.Document, host.Document.Controls, host.Tree);
-                // sum (CalcType 1) of the first-level children (RowType 1) of column B (absolute index 7)
-                cellControl.ChangeItemContent(2, "{\"Priority\":1,\"CalcType\":1,\"RowType\":1,\"CalcColmun\":7}", false);
-                cellControl.IniCellControlData(8, 1);
+                // sum (CalcType 1) of the first-level children (RowType 1) of column B
+                cellControl.ChangeItemContent(2, "{\"Priority\":1,\"CalcType\":1,\"RowType\":1,\"CalcColmun\":" + host.Column("ColB").AbsoluteIndex + "}", false);
+                cellControl.IniCellControlData(host.Column("ColC").AbsoluteIndex, 1);
                 cellControl.RefreshFomula();
                 Assert.Equal("60", host.Parent["ColC"]);
             });

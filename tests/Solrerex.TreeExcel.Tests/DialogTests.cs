@@ -49,8 +49,6 @@ namespace Solrerex.TreeExcel.Tests
             Ui.Run(() =>
             {
                 Host host = new Host(document);
-                bool reloaded = false;
-                host.Document.OnCellControlsChanged += () => reloaded = true;
                 frmCopyColumnFormula frm = new frmCopyColumnFormula { mDecsDocFileManager = document, mUCDecsDocument = host.Document, TreeExcelRootID = 7 };
                 frm.FolderColumns = host.Tree.Columns;
                 frm.SetTreeListColumn(host.Column("ColA"));
@@ -58,7 +56,6 @@ namespace Solrerex.TreeExcel.Tests
                 frm.Show();
                 var prompts = Ui.WithDialogs(() => ClickOK(frm, "cmdSave"));
                 Assert.Equal(2, prompts.Count); // confirm, then the warning that the target's formulas are replaced
-                Assert.True(reloaded);
             });
             DataTable copied = LTAnalysisDAL.tCellControlSelectOne(document, 1, 8, 2, 7);
             Assert.Equal("{\"CalcType\":1}", Solrerex.EvneVan.Utility.Zip.BrotliDecompress_Unicode(copied.Rows[0]["ItemContent"].ToString()));

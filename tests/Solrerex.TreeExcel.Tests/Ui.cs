@@ -15,11 +15,14 @@ namespace Solrerex.TreeExcel.Tests
     internal static class Ui
     {
         private static readonly BlockingCollection<Action> sQueue = new BlockingCollection<Action>();
+        private static Exception sThreadError;
 
         static Ui()
         {
             Thread thread = new Thread(() =>
             {
+                // an exception in an event (paint, timer) is the step's error, as Mono would otherwise end the application
+                Application.ThreadException += (s, e) => sThreadError = sThreadError ?? e.Exception;
                 foreach (Action action in sQueue.GetConsumingEnumerable())
                 {
                     action();
@@ -39,11 +42,16 @@ namespace Solrerex.TreeExcel.Tests
                 {
                     try
                     {
+                        sThreadError = null;
                         body();
+                        if (sThreadError != null)
+                        {
+                            error = sThreadError;
+                        }
                     }
                     catch (Exception ex)
                     {
-                        error = ex;
+                        error = sThreadError ?? ex;
                     }
                     finally
                     {

@@ -8,7 +8,7 @@ namespace Solrerex.MyType.TreeExcel;
 
 public partial class UCDecsDocument : DevExpress.XtraEditors.XtraUserControl
 {
-    private static DataTable ConverToDataTable(string[] aryData2)
+    internal static DataTable ConverToDataTable(string[] aryData2)
     {
         int j = aryData2.Length;
         string text2;

@@ -12,7 +12,6 @@ using Solrerex.MyType.TreeExcel.Properties;
 using System.Text.Json;
 
 using DevExpress.XtraTreeList.Columns;
-using DevExpress.XtraTreeList.StyleFormatConditions;
 
 using Solrerex.Data.QUAVABEX.LTAnalysis;
 using DevExpress.XtraGrid.Columns;
@@ -1005,7 +1004,7 @@ namespace Solrerex.MyType.TreeExcel
                     }
 
                     TreeListNode focusedNode = tlFolder.FocusedNode;
-                    string focusedTopic = this.GetTopicWithNear3(focusedNode);
+                    string focusedTopic = GetTopicWithNear3(focusedNode);
                     fbcn.CurrentRow = focusedTopic;
                     fbcn.TreeRowFont = mTreeExcelConfig.TreeRowFont;
                     sdm.ShowDialog(fbcn);

@@ -1,23 +1,16 @@
-using static Solrerex.EvneVan.Utility.CommonConsts;
-using static Solrerex.EvneVan.Utility.FastSharp;
-using static Solrerex.Common.Log.WriteLogManager;
 
-using Common.XtraBars;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.EditForm.Helpers;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Menu;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.XtraTreeList.StyleFormatConditions;
 using DevExpress.XtraTreeList.ViewInfo;
 using Solrerex.Data.QUAVABEX.LTAnalysis;
 using Solrerex.Data.Entity.LTAnalysis;
@@ -129,7 +122,7 @@ namespace Solrerex.MyType.TreeExcel
                         {
                             return false;
                         }
-                        this.Paste(IsMove: true);
+                        this.Paste(IsPasteWithBrother: true);
                         IsHandled = true;
                         break;
                     case Keys.N:
@@ -209,7 +202,7 @@ namespace Solrerex.MyType.TreeExcel
                             {
                                 return false;
                             }
-                            this.Paste(IsMove: false);
+                            this.Paste(IsPasteWithBrother: false);
 
                             IsHandled = true;
                             break;
@@ -250,7 +243,7 @@ namespace Solrerex.MyType.TreeExcel
                             IsHandled = true;
                             break;
                         case Keys.P:
-                            this.ShowFastCellControl(IsF2: false);
+                            this.ShowFastCellControl(IsFromMenu: false);
                             IsHandled = true;
                             break;
                         case Keys.E:
@@ -258,7 +251,7 @@ namespace Solrerex.MyType.TreeExcel
                             IsHandled = true;
                             break;
                         case Keys.I:
-                            this.ShowFastCellControl(IsF2: false);
+                            this.ShowFastCellControl(IsFromMenu: false);
                             IsHandled = true;
                             break;
 
@@ -366,7 +359,7 @@ namespace Solrerex.MyType.TreeExcel
                         break;
 
                     case Keys.F6:
-                        this.ShowFastCellControl(IsF2: false);
+                        this.ShowFastCellControl(IsFromMenu: false);
                         IsHandled = true;
                         break;
                     case Keys.F8:

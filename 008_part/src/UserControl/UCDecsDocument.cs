@@ -1,26 +1,16 @@
 using System;
 using System.Collections.Generic;
-using DevExpress.Data;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using Solrerex.Common.QUAVABEX;
-using Solrerex.Common.QUAVABEX.LTAnalysis;
-using Solrerex.Common.UI;
-using Solrerex.Common.Utility;
-using Solrerex.EvneVan.FileManager;
 using Solrerex.EvneVan.Utility;
-using Solrerex.Utility;
-using Solrerex.EvneVan.WinForms;
 using System.Data;
 using System.Drawing;
 using System.Net.NetworkInformation;
 using System.Threading;
 using System.Windows.Forms;
 using Solrerex.Data.QUAVABEX.LTAnalysis;
-using UnitTestProject1;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraEditors.DXErrorProvider;
 
 namespace Solrerex.MyType.TreeExcel
 {
@@ -366,12 +356,12 @@ namespace Solrerex.MyType.TreeExcel
 
         public void DoShortcut_Up()
         {
-            UpDownNode(upDown: true, isShowAll: false);
+            UpDownNode(isUp: true, isMoveUpToToporBottom: false);
         }
 
         public void DoShortcut_Down()
         {
-            UpDownNode(upDown: false, isShowAll: false);
+            UpDownNode(isUp: false, isMoveUpToToporBottom: false);
         }
 
         public void DoShortcut_Left()
@@ -398,7 +388,7 @@ namespace Solrerex.MyType.TreeExcel
             }
             else
             {
-                var v = GetDataTableFromClipboard(isCtrlV: false);
+                var v = GetDataTableFromClipboard(IsClear: false);
                 if (v != null)
                 {
                     isPaste = true;
@@ -407,7 +397,7 @@ namespace Solrerex.MyType.TreeExcel
 
             if (isPaste)
             {
-                Paste(isCtrlV: false);
+                Paste(IsPasteWithBrother: false);
             }
         }
 

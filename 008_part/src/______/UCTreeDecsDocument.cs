@@ -5,8 +5,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using Solrerex.Common.CommonFunction;
-using Solrerex.Data.CommonType;
 using Solrerex.MyType.TreeExcel;
 using System;
 using System.ComponentModel;

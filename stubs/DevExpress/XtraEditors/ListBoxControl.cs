@@ -2,6 +2,7 @@
 // SelectedValue is the selected item (no data source needed).
 using System.ComponentModel;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors
 {
@@ -11,6 +12,13 @@ namespace DevExpress.XtraEditors
         {
             get { return SelectedItem; }
             set { SelectedIndex = value == null ? -1 : Items.IndexOf(value); }
+        }
+
+        public new ListBoxItemCollection Items => (ListBoxItemCollection)base.Items;
+
+        protected override ObjectCollection CreateItemCollection()
+        {
+            return new ListBoxItemCollection(this);
         }
 
         public void BeginInit()

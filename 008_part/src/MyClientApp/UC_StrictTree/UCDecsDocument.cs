@@ -54,7 +54,7 @@ namespace Solrerex.MyType.TreeExcel
             if (this.onNodeRIDChangeed != null)
             {
                 int nodeRID = this.GetNodeRID(node);
-                string topicWithNear3 = this.GetTopicWithNear3(node);
+                string topicWithNear3 = GetTopicWithNear3(node);
                 this.onNodeRIDChangeed(nodeRID, topicWithNear3, node);
             }
         }
@@ -65,7 +65,7 @@ namespace Solrerex.MyType.TreeExcel
             {
                 int rID = this.GetNodeRID(node);
                 string oldText = GetColumnValue(node, "Topic");
-                string topicWithNear3 = this.GetTopicWithNear3(node);
+                string topicWithNear3 = GetTopicWithNear3(node);
                 this.onNodeTopicChangeed(rID, topicWithNear3, node, oldText);
             }
         }
@@ -107,7 +107,7 @@ namespace Solrerex.MyType.TreeExcel
                 this.tlFolder.SelectNode(TreeListNode1);
                 this.tlFolder.MakeNodeVisible(TreeListNode1);
                 this.tlFolder.FocusedNode = null;
-                int color = this.GetRowColor(TreeListNode1);
+                int color = GetRowColor(TreeListNode1);
                 if (!this.mNodeOldColor.ContainsKey(TreeListNode1))
                 {
                     this.mNodeOldColor.Add(TreeListNode1, color);

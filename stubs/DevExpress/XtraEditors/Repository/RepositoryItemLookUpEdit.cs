@@ -18,6 +18,10 @@ namespace DevExpress.XtraEditors.Repository
         public int PopupWidth { get; set; }
         public int DropDownRows { get; set; } = 7;
         public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
+        public bool ShowHeader { get; set; } = true;
+        public System.Drawing.Size PopupFormMinSize { get; set; }
+        public BestFitMode BestFitMode { get; set; }
+        public object Tag { get; set; }
 
         public event EventHandler EditValueChanged;
 

@@ -1,5 +1,9 @@
 // Stand-in for DevExpress.XtraTreeList.Columns.TreeListColumn (DevExpress is not served here): a column of the TreeList;
 // FieldName names the value each node holds for it.
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraTreeList.Data;
+
 namespace DevExpress.XtraTreeList.Columns
 {
     public class TreeListColumn
@@ -13,6 +17,28 @@ namespace DevExpress.XtraTreeList.Columns
         public string Name { get; set; } = "";
         public int AbsoluteIndex { get; internal set; } = -1;
         public TreeList TreeList { get; internal set; }
+        public UnboundColumnType UnboundType { get; set; }
+        public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
+        public int MinWidth { get; set; }
+        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
+        public FormatInfo Format { get; } = new FormatInfo();
+        private System.Windows.Forms.SortOrder mSortOrder;
+
+        /// <summary>The tree shows siblings in the order of the sorted column.</summary>
+        public System.Windows.Forms.SortOrder SortOrder
+        {
+            get { return mSortOrder; }
+            set
+            {
+                mSortOrder = value;
+                TreeList?.ColumnSet(this);
+            }
+        }
+        public int SortIndex { get; set; } = -1;
+        public DevExpress.XtraGrid.ColumnSortMode SortMode { get; set; }
+        public RepositoryItem ColumnEdit { get; set; }
+        public FixedStyle Fixed { get; set; }
 
         public bool Visible
         {
@@ -49,7 +75,7 @@ namespace DevExpress.XtraTreeList.Columns
             set
             {
                 mWidth = value;
-                TreeList?.Invalidate();
+                TreeList?.ColumnWidthSet(this);
             }
         }
 

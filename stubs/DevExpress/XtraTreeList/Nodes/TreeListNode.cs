@@ -30,6 +30,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public int StateImageIndex { get; set; } = -1;
         public CheckState CheckState { get; set; }
         public int CurrentSearchCount { get; set; }
+        public NodeCheckBoxStyle ChildrenCheckBoxStyle { get; set; }
 
         public bool Checked
         {
@@ -46,8 +47,12 @@ namespace DevExpress.XtraTreeList.Nodes
             get { return mExpanded; }
             set
             {
+                if (mExpanded == value || (TreeList != null && !TreeList.CanChangeExpanded(this, value)))
+                {
+                    return;
+                }
                 mExpanded = value;
-                TreeList?.Invalidate();
+                TreeList?.ExpandedChanged(this);
             }
         }
 
@@ -111,7 +116,7 @@ namespace DevExpress.XtraTreeList.Nodes
                 return;
             }
             mValues[key] = value;
-            TreeList?.Invalidate();
+            TreeList?.ValueSet(this, key);
         }
 
         public string GetDisplayText(object columnId)

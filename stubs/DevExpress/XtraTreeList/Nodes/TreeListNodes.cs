@@ -30,6 +30,19 @@ namespace DevExpress.XtraTreeList.Nodes
             return mNodes.IndexOf(node);
         }
 
+        internal void RemoveOnly(TreeListNode node)
+        {
+            mNodes.Remove(node);
+        }
+
+        /// <summary>Stable sort of the nodes.</summary>
+        internal void Sort(System.Comparison<TreeListNode> comparison)
+        {
+            List<TreeListNode> sorted = System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(mNodes, n => n, Comparer<TreeListNode>.Create(comparison)));
+            mNodes.Clear();
+            mNodes.AddRange(sorted);
+        }
+
         public void Remove(TreeListNode node)
         {
             if (mNodes.Remove(node))

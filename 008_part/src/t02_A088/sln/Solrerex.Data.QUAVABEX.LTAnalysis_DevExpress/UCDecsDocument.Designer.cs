@@ -1,5 +1,4 @@
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
@@ -19,7 +18,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using System.Runtime.InteropServices.JavaScript;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 
@@ -1073,7 +1071,7 @@ namespace Solrerex.MyType.TreeExcel
             if (this.onNodeAddOrTopicChangeed != null)
             {
                 int tag = GetNodeRID(node);
-                string topicValue = this.GetColumnValue(node, "Topic");
+                string topicValue = GetColumnValue(node, "Topic");
                 onNodeAddOrTopicChangeed(tag, topicValue, node);
             }
         }

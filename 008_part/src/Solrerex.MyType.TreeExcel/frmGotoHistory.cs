@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using Solrerex.EvneVan.Utility;
+
+namespace Solrerex.MyType.TreeExcel
+{
+    /// <summary>
+    /// 浏览历史：列出选过的行，双击转到该行
+    /// </summary>
+    public partial class frmGotoHistory : XtraForm
+    {
+        internal TreeList tlFolder;
+
+        public frmGotoHistory()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// 显示历史（最近的在前，已删除的行不显示）
+        /// </summary>
+        internal void ShowData(IEnumerable<TreeListNode> SelectedHistory)
+        {
+            listBoxControl1.Items.Clear();
+            List<TreeListNode> nodes = new List<TreeListNode>(SelectedHistory);
+            nodes.Reverse();
+            foreach (TreeListNode node in nodes)
+            {
+                if (node.TreeList == tlFolder && tlFolder.FindNodeByFieldValue("RID", node.GetValue("RID")) == node)
+                {
+                    listBoxControl1.Items.Add(new HistoryItem(node));
+                }
+            }
+        }
+
+        private void listBoxControl1_DoubleClick(object sender, EventArgs e)
+        {
+            try
+            {
+                HistoryItem item = listBoxControl1.SelectedItem as HistoryItem;
+                if (item != null)
+                {
+                    tlFolder.MakeNodeVisible(item.Node);
+                    tlFolder.FocusedNode = item.Node;
+                    this.Hide();
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteAppErrorLog(ex);
+            }
+        }
+
+        private void frmGotoHistory_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                this.Hide();
+            }
+        }
+
+        private class HistoryItem
+        {
+            internal readonly TreeListNode Node;
+
+            internal HistoryItem(TreeListNode node)
+            {
+                Node = node;
+            }
+
+            public override string ToString()
+            {
+                return UCDecsDocument.GetTopicWithNear3(Node);
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            this.listBoxControl1 = new ListBoxControl();
+            this.SuspendLayout();
+            this.listBoxControl1.Dock = DockStyle.Fill;
+            this.listBoxControl1.Name = "listBoxControl1";
+            this.listBoxControl1.DoubleClick += new EventHandler(this.listBoxControl1_DoubleClick);
+            this.ClientSize = new Size(360, 420);
+            this.Controls.Add(this.listBoxControl1);
+            this.Name = "frmGotoHistory";
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "浏览历史";
+            this.FormClosing += new FormClosingEventHandler(this.frmGotoHistory_FormClosing);
+            this.ResumeLayout(false);
+        }
+
+        internal ListBoxControl listBoxControl1;
+    }
+}
