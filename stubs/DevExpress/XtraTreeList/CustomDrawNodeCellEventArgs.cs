@@ -8,24 +8,18 @@ using DevExpress.XtraTreeList.Nodes;
 
 namespace DevExpress.XtraTreeList
 {
-    public class CustomDrawNodeCellEventArgs : EventArgs
+    public class CustomDrawNodeCellEventArgs : CustomDrawEventArgs
     {
         public CustomDrawNodeCellEventArgs(Graphics graphics, TreeListNode node, TreeListColumn column, Rectangle bounds, AppearanceObject appearance)
+            : base(graphics, bounds, appearance)
         {
-            Graphics = graphics;
             Node = node;
             Column = column;
-            Bounds = bounds;
-            Appearance = appearance;
             CellText = node.GetDisplayText(column);
         }
 
-        public Graphics Graphics { get; }
         public TreeListNode Node { get; }
         public TreeListColumn Column { get; }
-        public Rectangle Bounds { get; }
-        public AppearanceObject Appearance { get; }
         public string CellText { get; set; }
-        public bool Handled { get; set; }
     }
 }
