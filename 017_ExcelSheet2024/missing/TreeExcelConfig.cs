@@ -4,20 +4,19 @@ using Solrerex.Data.QUAVABEX.LTAnalysis;
 namespace Solrerex.MyType.ExcelSheet2024
 {
     /// <summary>
-    /// 文档的界面配置（视图、分隔条位置、是否显示表单组件等），保存在文档的 tConfigForExcelSheet 表中
+    /// 文档的界面配置：树表部分（视图、检查框、行字体、行高）见 TreeExcel 的 TreeExcelConfig；
+    /// 这里加上 2024 表格的是否显示表单组件、分隔条位置，保存在文档的 tConfigForExcelSheet 表中
     /// </summary>
-    internal class TreeExcelConfig
+    public class TreeExcelConfig : Solrerex.MyType.TreeExcel.TreeExcelConfig
     {
         internal DecsDocFileManager mDecsDocFileManager;
 
-        private string mViewType = "Excel";
-        private bool mIsUseCheckList;
         private bool mIsShowInDesktop;
         private int mTreeExcelSplitterPosition = 400;
         private int mTreeMemoSplitterPosition = 400;
         private int mRowMemoSplitterPosition = 200;
 
-        internal TreeExcelConfig(DecsDocFileManager decsDocFileManager)
+        internal TreeExcelConfig(DecsDocFileManager decsDocFileManager) : base(decsDocFileManager, 0)
         {
             mDecsDocFileManager = decsDocFileManager;
         }
@@ -25,26 +24,13 @@ namespace Solrerex.MyType.ExcelSheet2024
         /// <summary>
         /// 从文档读出配置
         /// </summary>
-        internal void Ini()
+        internal new void Ini()
         {
-            mViewType = Read("ViewType", mViewType);
-            mIsUseCheckList = Read("IsUseCheckList", mIsUseCheckList ? "1" : "0") == "1";
+            base.Ini();
             mIsShowInDesktop = Read("IsShowInDesktop", mIsShowInDesktop ? "1" : "0") == "1";
             mTreeExcelSplitterPosition = ReadInt("TreeExcelSplitterPosition", mTreeExcelSplitterPosition);
             mTreeMemoSplitterPosition = ReadInt("TreeMemoSplitterPosition", mTreeMemoSplitterPosition);
             mRowMemoSplitterPosition = ReadInt("RowMemoSplitterPosition", mRowMemoSplitterPosition);
-        }
-
-        internal string ViewType
-        {
-            get { return mViewType; }
-            set { mViewType = value; Write("ViewType", value); }
-        }
-
-        internal bool IsUseCheckList
-        {
-            get { return mIsUseCheckList; }
-            set { mIsUseCheckList = value; Write("IsUseCheckList", value ? "1" : "0"); }
         }
 
         internal bool IsShowInDesktop

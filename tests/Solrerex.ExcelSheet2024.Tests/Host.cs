@@ -176,13 +176,19 @@ namespace Solrerex.ExcelSheet2024.Tests
 
         public void Dispose()
         {
-            foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != Form).ToList())
+            Close(Form, Document);
+        }
+
+        /// <summary>Closes the host's form, the dialogs left open and the document.</summary>
+        internal static void Close(Form form, DecsDocFileManager document)
+        {
+            foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
             {
                 open.Close();
             }
-            Form.Close();
-            Form.Dispose();
-            Document.Close(false);
+            form.Close();
+            form.Dispose();
+            document.Close(false);
         }
     }
 }

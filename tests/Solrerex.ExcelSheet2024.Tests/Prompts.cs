@@ -38,7 +38,7 @@ namespace Solrerex.ExcelSheet2024.Tests
             }
         }
 
-        internal static List<string> Answer(Action action)
+        internal static List<string> Answer(Action action, bool isOK = false)
         {
             var texts = new List<string>();
             var timer = new Timer { Interval = 50 };
@@ -48,7 +48,14 @@ namespace Solrerex.ExcelSheet2024.Tests
                 {
                     texts.Add(string.Join(" ", form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
                         .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(form) as string)));
-                    form.Close();
+                    if (isOK)
+                    {
+                        form.DialogResult = DialogResult.OK;
+                    }
+                    else
+                    {
+                        form.Close();
+                    }
                 }
             };
             timer.Start();

@@ -43,6 +43,62 @@ namespace Solrerex.MyType.ExcelSheet2024.Properties {
             }
         }
         
+        internal static global::System.Drawing.Bitmap Add {
+            get {
+                object obj = ResourceManager.GetObject("Add", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap AddSubNode {
+            get {
+                object obj = ResourceManager.GetObject("AddSubNode", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap Cut {
+            get {
+                object obj = ResourceManager.GetObject("Cut", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap delete {
+            get {
+                object obj = ResourceManager.GetObject("delete", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap MoveDown {
+            get {
+                object obj = ResourceManager.GetObject("MoveDown", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap MoveUp {
+            get {
+                object obj = ResourceManager.GetObject("MoveUp", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap _112_LeftArrowLong_Green_16x16_72 {
+            get {
+                object obj = ResourceManager.GetObject("_112_LeftArrowLong_Green_16x16_72", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap _112_RightArrowShort_Green_16x16_72 {
+            get {
+                object obj = ResourceManager.GetObject("_112_RightArrowShort_Green_16x16_72", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static global::System.Drawing.Bitmap Close_16 {
             get {
                 object obj = ResourceManager.GetObject("Close_16", resourceCulture);

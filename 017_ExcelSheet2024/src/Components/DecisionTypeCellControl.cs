@@ -1,16 +1,10 @@
 using DevExpress.Spreadsheet;
-using DevExpress.XtraSplashScreen;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using Solrerex.Data.QUAVABEX.LTAnalysis.QUAVABEXClient;
-using Solrerex.Data.QUAVABEX.LTAnalysis.QUAVABEXDataEntity.LTStructureTreeData;
-using Solrerex.Data.QUAVABEX.LTAnalysis.QUAVABEXDataEntity.SysData;
-using Solrerex.Data.QUAVABEX.LTAnalysis.QUAVABEXDataEntity.SystemData;
 using Solrerex.EvneVan.Utility;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using static Solrerex.MyType.ExcelSheet2024.QUAVABEXFrmWorkStructTreeSearchForLT;
 
 namespace Solrerex.MyType.ExcelSheet2024
 {

@@ -1,4 +1,3 @@
-using DevExpress.Utils.Controls;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
@@ -8,6 +7,7 @@ using Solrerex.EvneVan.Utility;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList.Nodes;
+using UCCheckEdit0 = Solrerex.MyType.TreeExcel.UCCheckEdit;
 
 namespace Solrerex.MyType.ExcelSheet2024
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using DevExpress.Utils.Behaviors;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraTreeList;
@@ -11,6 +10,7 @@ using DevExpress.XtraTreeList.Nodes;
 using Solrerex.Common.Controls.RibbonButtonMenu;
 using Solrerex.Data.QUAVABEX.LTAnalysis;
 using Solrerex.EvneVan.Utility;
+using Solrerex.MyType.TreeExcel;
 using Solrerex.MyType.ExcelSheet2024;
 
 namespace Solrerex.MyType.ExcelSheet2024

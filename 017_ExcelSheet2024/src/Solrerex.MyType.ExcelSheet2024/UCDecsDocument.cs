@@ -8,11 +8,11 @@ using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
 
 using DevExpress.XtraSpreadsheet;
-using DevExpress.XtraSpreadsheet.Commands;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Solrerex.Data.Entity.ESAnalysis;
 using Solrerex.EvneVan.Utility;
+using Solrerex.MyType.TreeExcel;
 using Solrerex.MyType.ExcelSheet2024;
 using Solrerex.MyType.ExcelSheet2024.Properties;
 
@@ -372,7 +372,7 @@ namespace Solrerex.MyType.ExcelSheet2024
             theEntity.CreateDate = DateTime.Now;
             theEntity.ModifyDate = theEntity.CreateDate;
             theEntity.DisplaySort = DisplaySort;
-
+            returnvalue = AddCopiedNode(connection, theEntity, ParentNode);
 
             return returnvalue;
         }

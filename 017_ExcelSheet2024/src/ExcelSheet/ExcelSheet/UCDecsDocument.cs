@@ -11,9 +11,7 @@ using DevExpress.Utils;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraSplashScreen;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Data;
@@ -123,6 +121,10 @@ namespace Solrerex.MyType.ExcelSheet2024
 
                     entity.Rstatus = Convert.ToByte(mFolderType);
                     entity.DisplaySort = GetNodeDisplaySortValue(node);
+                    if (addNew)
+                    {
+                        isValid = Solrerex.Data.QUAVABEX.ESAnalysis.ESAnalysisDAL.tTreeDocumentAdd(mDecsDocFileManager.GetNewDbConnection(), entity) == 1;
+                    }
 
                     if (!addNew)
                     {
@@ -770,17 +772,17 @@ namespace Solrerex.MyType.ExcelSheet2024
                 int intValue = 0;
                 foreach (DataRow row in dt.Rows)
                 {
-                    colName = row[0].ToString();
+                    colName = row["FieldName"].ToString();
                     if (colName=="DisplaySort") continue;
 
                     TreeListColumn column = ci.ColumnByFieldName(colName);
                     if (column != null)
                     {
-                        intValue = Convert.ToInt32(row[1]);
+                        intValue = Convert.ToInt32(row["VisibleIndex"]);
                         column.VisibleIndex = intValue;
                         mColumnVisibleIndex[colName] = intValue;                        
 
-                        intValue = Convert.ToInt32(row[2]);
+                        intValue = Convert.ToInt32(row["ColumnWidth"]);
                         column.Width = intValue;
 
                         string newCaption = row["ColumnCaption"].ToString().Trim();

@@ -5,16 +5,12 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections.Generic;
 
-using DevExpress.Data;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.Utils.Drawing;
-using DevExpress.Utils.Commands;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.Utils.Extensions;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraTreeList.Menu;
 using Solrerex.Data.QUAVABEX.LTAnalysis;
 using Solrerex.Data.Entity.ESAnalysis;

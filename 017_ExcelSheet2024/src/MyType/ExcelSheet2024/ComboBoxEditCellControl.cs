@@ -108,7 +108,7 @@ namespace Solrerex.MyType.ExcelSheet2024 {
 
         protected internal override void ChangeItemContent(int NodeType, string ItemContent) {
             mNodeType = NodeType;
-            string[] ary = ItemContent.Split("；");
+            string[] ary = ItemContent.Split('；');
             List<string> lst = new();
 
             foreach (string s in ary) {

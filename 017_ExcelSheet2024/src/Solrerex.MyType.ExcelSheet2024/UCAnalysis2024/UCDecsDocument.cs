@@ -11,6 +11,7 @@ using Microsoft.Win32;
 using Solrerex.Data.QUAVABEX.LTAnalysis;
 using Solrerex.Data.Entity.ESAnalysis;
 using Solrerex.EvneVan.Utility;
+using Solrerex.MyType.TreeExcel;
 using System;
 using System.ComponentModel;
 using System.Data.Common;
@@ -324,6 +325,7 @@ namespace Solrerex.MyType.ExcelSheet2024
             xNodeDef.CreateDate = DateTime.Now;
             xNodeDef.ModifyDate = xNodeDef.CreateDate;
             xNodeDef.DisplaySort = DisplaySort;
+            AddCopiedNode(mDecsDocFileManager.GetNewDbConnection(), xNodeDef, ParentNode);
         }
         void FocusSearchTextbox()
         {

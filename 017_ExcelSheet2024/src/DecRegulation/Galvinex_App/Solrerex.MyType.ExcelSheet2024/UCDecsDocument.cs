@@ -237,7 +237,7 @@ namespace Solrerex.MyType.ExcelSheet2024
             try
             {
                 this.mTreeListNodesWithRID.Clear();
-                DataTable dtFolder = null;
+                DataTable dtFolder = LTAnalysisDAL.tTreeDocumentSelect(mDecsDocFileManager, mFolderType, "select RID,DisplaySort,Topic,DecisionStatus,DecisionStage,Judgement,ColA,ColB,ColC,ColD,ColE,ColF,ColG,ColH,ColI,ColJ,ColK,ColL,ColM,ColN,ColO,ColP,ColQ,ColR,ColS,ColT,ColU,ColV,ColW,ColX,ColY,ColZ,Memo255,CreateDate,ModifyDate,IsLockEdit,ParentID From tTreeDocument");
                 DataRow newRow = dtFolder.NewRow();
                 newRow["RID"] = int.MaxValue;
                 newRow["DisplaySort"] = int.MaxValue;

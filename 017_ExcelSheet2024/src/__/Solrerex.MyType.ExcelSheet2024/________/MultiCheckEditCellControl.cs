@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using DevExpress.XtraTreeList.Columns;
+using UCMultiCheckEdit1 = Solrerex.MyType.TreeExcel.UCMultiCheckEdit;
 
 namespace Solrerex.MyType.ExcelSheet2024;
 

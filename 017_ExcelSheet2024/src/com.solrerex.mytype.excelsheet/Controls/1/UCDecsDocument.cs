@@ -8,6 +8,7 @@ using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using Solrerex.Data.QUAVABEX.LTAnalysis;
 using Solrerex.EvneVan.Utility;
+using Solrerex.MyType.TreeExcel;
 using Solrerex.MyType.ExcelSheet2024.Properties;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,58 @@
+using System.Drawing;
+using DevExpress.Utils;
+using DevExpress.XtraEditors;
+using Solrerex.EvneVan.Utility;
+
+namespace Solrerex.MyType.ExcelSheet2024
+{
+    /// <summary>
+    /// 树表设置：行高、行字体大小、标题字体大小，保存在文档中并立即用于树表
+    /// </summary>
+    internal class frmTreeConfig : frmDialogBase
+    {
+        private readonly TreeExcelConfig mTreeExcelConfig;
+        internal UCDecsDocument formTree;
+        internal AppearanceObject FolderAppearanceHead;
+        internal AppearanceObject FolderAppearanceRow;
+        internal readonly TextEdit txtRowHeight = new TextEdit { Location = new Point(0, 0), Width = 100 };
+        internal readonly TextEdit txtRowFontSize = new TextEdit { Location = new Point(110, 0), Width = 100 };
+        internal readonly TextEdit txtHeadFontSize = new TextEdit { Location = new Point(220, 0), Width = 100 };
+
+        public frmTreeConfig(TreeExcelConfig treeExcelConfig) : base("树表设置", "行高、行字体大小、标题字体大小：", new Size(320, 30))
+        {
+            mTreeExcelConfig = treeExcelConfig;
+            System.Windows.Forms.Panel panel = new System.Windows.Forms.Panel { Size = new Size(320, 30) };
+            panel.Controls.AddRange(new System.Windows.Forms.Control[] { txtRowHeight, txtRowFontSize, txtHeadFontSize });
+            AddInput(panel);
+        }
+
+        internal void Ini(int RowHeight)
+        {
+            txtRowHeight.EditValue = RowHeight;
+            txtRowFontSize.EditValue = (FolderAppearanceRow.Font ?? mTreeExcelConfig.TreeRowFont).Size;
+            txtHeadFontSize.EditValue = (FolderAppearanceHead.Font ?? mTreeExcelConfig.TreeHeadFont).Size;
+        }
+
+        protected override bool DoOK()
+        {
+            int rowHeight;
+            float rowFontSize, headFontSize;
+            if (!int.TryParse(txtRowHeight.Text.Trim(), out rowHeight) || rowHeight < 10 || rowHeight > 200
+                || !float.TryParse(txtRowFontSize.Text.Trim(), out rowFontSize) || rowFontSize < 6 || rowFontSize > 72
+                || !float.TryParse(txtHeadFontSize.Text.Trim(), out headFontSize) || headFontSize < 6 || headFontSize > 72)
+            {
+                DialogForm.ShowPrompt("行高请输入10到200，字体大小请输入6到72。", this);
+                return false;
+            }
+            mTreeExcelConfig.TreeRowFont = new Font(mTreeExcelConfig.TreeRowFont.Name, rowFontSize);
+            mTreeExcelConfig.TreeHeadFont = new Font(mTreeExcelConfig.TreeHeadFont.Name, headFontSize);
+            mTreeExcelConfig.SaveFonts();
+            mTreeExcelConfig.TreeRowHeight = rowHeight;
+            FolderAppearanceRow.Font = mTreeExcelConfig.TreeRowFont;
+            FolderAppearanceHead.Font = mTreeExcelConfig.TreeHeadFont;
+            formTree.TreeRowHeight = rowHeight;
+            formTree.RefreshFolder();
+            return true;
+        }
+    }
+}

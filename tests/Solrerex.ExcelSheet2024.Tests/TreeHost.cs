@@ -1,0 +1,114 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using Solrerex.Data.QUAVABEX.LTAnalysis;
+using Solrerex.MyType.ExcelSheet2024;
+
+namespace Solrerex.ExcelSheet2024.Tests
+{
+    /// <summary>
+    /// The short host of the 2024 tree document: a form with the tree (UCDecsDocument) on the left and the spreadsheet
+    /// pane (UCTreeExcel2024) showing the workbook of the selected row, on a document made from the shipped template.
+    /// </summary>
+    internal sealed class TreeHost : IDisposable
+    {
+        internal readonly Form Form;
+        internal readonly UCTreeExcel2024 Excel;
+        internal readonly UCDecsDocument Tree;
+        internal readonly DecsDocFileManager Document;
+        internal readonly string DocumentFile;
+        internal readonly DevExpress.XtraEditors.TextEdit Search;
+
+        internal TreeHost(string documentFile = null, int userType = 1)
+        {
+            DocumentFile = documentFile ?? Host.NewDocumentFile();
+            Document = new DecsDocFileManager(DocumentFile, "");
+            Form = new Form { Width = 1400, Height = 900 };
+            Excel = new UCTreeExcel2024(true) { Dock = DockStyle.Fill };
+            Form.Controls.Add(Excel);
+            Form.Show();
+            Excel.Ini();
+            Excel.OpenFile(Document, userType);
+            Excel.IniView();
+
+            var config = new TreeExcelConfig(Document);
+            Tree = new UCDecsDocument(Excel, userType, config) { Dock = DockStyle.Left, Width = 600 };
+            Tree.CurrentDecsDocFileManager = Document;
+            Tree.IniTreeListColumns(config);
+            Tree.onNodeRIDChangeed += (rid, topic) =>
+            {
+                Excel.AotoSaveExcelFile();
+                Excel.ShowExcelFile(rid, LTAnalysisDAL.tRowExcelSelectExcelFileWithNodeRID(Document, rid));
+            };
+            Search = new DevExpress.XtraEditors.TextEdit { Dock = DockStyle.Top };
+            Search.EditValueChanged += (s, e) => Tree.txtSearch_EditValueChanged(Search);
+            Search.KeyDown += Tree.txtSearch_KeyDown;
+            Form.Controls.Add(Tree);
+            Form.Controls.Add(Search);
+            Host.Pump();
+            //the window is laid out once the document is loaded (as when the program maximizes it): saved widths apply
+            Form.Height += 20;
+            Host.Pump();
+        }
+
+        internal TreeList TreeList => Host.Field<TreeList>(Tree, "tlFolder");
+
+        /// <summary>The rows the user sees at the top level, by topic (the recycle bin last).</summary>
+        internal string[] Topics(TreeListNodes nodes = null) =>
+            (nodes ?? TreeList.Nodes).Cast<TreeListNode>().Select(n => n["Topic"].ToString().Trim()).ToArray();
+
+        internal TreeListNode Node(string topic) =>
+            TreeList.FindNodeByFieldValue("Topic", topic);
+
+        /// <summary>Focuses a row, as a click on it does (the row is selected alone).</summary>
+        internal void Select(string topic)
+        {
+            TreeList.FocusedNode = Node(topic);
+            Host.Pump();
+        }
+
+        internal T OpenForm<T>() where T : Form
+        {
+            Host.Pump();
+            return Application.OpenForms.OfType<T>().Last();
+        }
+
+        /// <summary>Calls one of the document's private handlers (menu items, buttons) as the UI would.</summary>
+        internal void Click(string handler)
+        {
+            Tree.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(Tree, new object[] { null, EventArgs.Empty });
+            Host.Pump();
+        }
+
+        /// <summary>Types a topic into the focused row, as the user does in its Topic cell.</summary>
+        internal void TypeTopic(string topic)
+        {
+            if (TreeList.ActiveEditor == null)
+            {
+                Click("tlFolder_DoubleClick");
+            }
+            TreeList.ActiveEditor.EditValue = topic;
+            TreeList.CloseEditor();
+            Host.Pump();
+        }
+
+        /// <summary>Adds rows at the top level, one after the other, as the user does with "add after" and typing.</summary>
+        internal void AddRows(params string[] topics)
+        {
+            foreach (string topic in topics)
+            {
+                Click("mnuAddWithAfter_Click");
+                TypeTopic(topic);
+            }
+        }
+
+        public void Dispose()
+        {
+            Host.Close(Form, Document);
+        }
+    }
+}
