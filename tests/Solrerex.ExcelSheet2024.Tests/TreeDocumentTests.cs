@@ -138,6 +138,27 @@ namespace Solrerex.ExcelSheet2024.Tests
         }
 
         [Fact]
+        public void CutRowsMoveUnderTheRowTheyArePastedOn()
+        {
+            string file;
+            using (var host = new TreeHost())
+            {
+                file = host.DocumentFile;
+                host.AddRows("a", "b");
+                host.Select("a");
+                host.Click("mnuCut_Click");
+                host.Select("b");
+                host.Click("mnuPaste_Click");
+                Assert.Equal(new[] { "b", "回收站" }, host.Topics());
+            }
+            using (var host = new TreeHost(file))
+            {
+                Assert.Equal(new[] { "b", "回收站" }, host.Topics());
+                Assert.Equal(new[] { "a" }, host.Topics(host.Node("b").Nodes));
+            }
+        }
+
+        [Fact]
         public void SearchShowsTheMatchingRowsUntilCancelled()
         {
             using (var host = new TreeHost())
@@ -252,6 +273,23 @@ namespace Solrerex.ExcelSheet2024.Tests
                         .Invoke(form, new object[] { null, System.EventArgs.Empty });
                 });
                 Assert.Contains("RemoveEncrypt", Host.ErrorLog());
+            }
+        }
+
+        [Fact]
+        public void TheOpenDocumentIsBackedUpOnItsTimer()
+        {
+            using (var host = new TreeHost())
+            {
+                string backup = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData),
+                    "Solrerex", "Backup", host.Document.mFilename) + @"\maindb" + @"\main";
+                System.Func<string[]> copies = () => System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(backup))
+                    ? System.IO.Directory.GetFiles(System.IO.Path.GetDirectoryName(backup)).Where(f => f.StartsWith(backup)).OrderBy(f => f).ToArray()
+                    : new string[0];
+                int before = copies().Length;
+                host.Click("tmrOpenTimeCounter_Tick");
+                Assert.Equal(before + 1, copies().Length);
+                Assert.Equal(new System.IO.FileInfo(host.Document.DecsFullFileName).Length, new System.IO.FileInfo(copies().Last()).Length);
             }
         }
     }

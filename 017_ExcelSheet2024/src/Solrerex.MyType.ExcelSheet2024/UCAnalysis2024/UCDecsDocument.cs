@@ -484,7 +484,7 @@ namespace Solrerex.MyType.ExcelSheet2024
                 tmrOpenTimeCounter.Enabled = false;
                 if (mDecsDocFileManager != null)
                 {
-                    string mDBPath = "";
+                    string mDBPath = mDecsDocFileManager.DecsFullFileName;
                     string backupRootPath = SolreRexCommon.GetBackupFolder(mDecsDocFileManager.mFilename);
                     backupRootPath = backupRootPath + @"\maindb";
                     if (!Directory.Exists(backupRootPath))
