@@ -52,6 +52,25 @@ namespace Solrerex.ExcelSheet2024.Tests
         }
 
         [Fact]
+        public void TheRowContextMenuInsertsBeforeTheRowClicked()
+        {
+            using (var host = new TreeHost())
+            {
+                host.AddRows("a", "b");
+                DevExpress.XtraTreeList.Menu.TreeListMenu shown = null;
+                host.TreeList.PopupMenuShowing += (s, e) => shown = e.Menu;
+                var cell = host.TreeList.GetCellBounds(host.Node("b"), host.TreeList.Columns["Topic"]);
+                host.TreeList.GetType().GetMethod("ShowPopupMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(host.TreeList, new object[] { new System.Drawing.Point(cell.X + 5, cell.Y + 5) });
+                var item = shown.Items.First(i => i.Caption == "新增(在前面插入)");
+                ((System.Windows.Forms.ToolStripItem)item.GetType().GetMethod("CreateToolStripItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(item, null)).PerformClick();
+                host.TypeTopic("a0");
+                Assert.Equal(new[] { "a", "a0", "b", "回收站" }, host.Topics());
+            }
+        }
+
+        [Fact]
         public void DeletedRowsGoToTheRecycleBinWhichCanBeEmptied()
         {
             string file;

@@ -347,22 +347,24 @@ namespace Solrerex.MyType.ExcelSheet2024
                     isAddSubNode = false;
                 }
                 TreeListNode parentNode;
-                int displaySort;
+                TreeListNode prevNode;
                 if (isAddSubNode && focusedNode != null)
                 {
                     parentNode = focusedNode;
-                    displaySort = parentNode.HasChildren ? GetNodeDisplaySortValue(parentNode.Nodes[parentNode.Nodes.Count - 1]) + 100 : 100;
+                    prevNode = parentNode.HasChildren ? parentNode.Nodes[parentNode.Nodes.Count - 1] : null;
+                }
+                else if (focusedNode != null)
+                {
+                    parentNode = focusedNode.ParentNode;
+                    prevNode = isInsertBefore ? focusedNode.PrevNode : focusedNode;
                 }
                 else
                 {
-                    parentNode = focusedNode == null ? null : focusedNode.ParentNode;
-                    int parentRID = GetNodeRID(parentNode);
-                    displaySort = GetDisplaySort(parentRID, isInsertBefore || focusedNode == null ? focusedNode : focusedNode.NextNode);
-                    if (focusedNode != null && !isInsertBefore && focusedNode.NextNode == null)
-                    {
-                        displaySort = GetNodeDisplaySortValue(focusedNode) + 100;
-                    }
+                    //加在回收站前
+                    parentNode = null;
+                    prevNode = mGarbageNode == null ? null : mGarbageNode.PrevNode;
                 }
+                int displaySort = GetDisplaySortAfter(GetNodeRID(parentNode), prevNode, true);
                 object[] itemNode = new object[ShowColumnsCount];
                 for (int index = 0; index < ShowColumnsCount; index++)
                 {
@@ -427,16 +429,20 @@ namespace Solrerex.MyType.ExcelSheet2024
         }
 
         /// <summary>
-        /// 放在 nextNode 之前的显示顺序：之后的兄弟行在文档中后移
+        /// 放在 currrentNode 的前一行之后的显示顺序：currrentNode 后面还有行时，之后的兄弟行在文档中后移
         /// </summary>
-        private int GetDisplaySort(int parentID, TreeListNode nextNode)
+        private int GetDisplaySort(int parentID, TreeListNode currrentNode)
         {
-            if (nextNode == null || IsGarbageNode(nextNode))
+            return GetDisplaySortAfter(parentID, currrentNode == null ? null : currrentNode.PrevNode, currrentNode != null && currrentNode.NextNode != null);
+        }
+
+        private int GetDisplaySortAfter(int parentID, TreeListNode prevNode, bool isMoveNextNodes)
+        {
+            int retValue = prevNode == null ? 0 : GetNodeDisplaySortValue(prevNode);
+            if (isMoveNextNodes)
             {
-                return 100;
+                this.AddNextNodedisplaySort(parentID, retValue + 1, 200);
             }
-            int retValue = nextNode.PrevNode == null ? 0 : GetNodeDisplaySortValue(nextNode.PrevNode);
-            this.AddNextNodedisplaySort(parentID, retValue + 1, 200);
             return retValue + 100;
         }
 
