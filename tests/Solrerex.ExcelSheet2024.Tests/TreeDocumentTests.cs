@@ -239,7 +239,7 @@ namespace Solrerex.ExcelSheet2024.Tests
         }
 
         [Fact]
-        public void CellInputControlAndAppearanceAreSetThroughTheirDialogs()
+        public void CellInputControlShowsOverItsCellsAndAppearanceIsSetThroughTheirDialogs()
         {
             string file;
             using (var host = new TreeHost())
@@ -256,6 +256,13 @@ namespace Solrerex.ExcelSheet2024.Tests
                 });
                 int column = host.TreeList.Columns["ColA"].AbsoluteIndex;
                 Assert.True(LTAnalysisDAL.tCellControlGetRID(host.Document, 0, column, 0, 0) > 0);
+                host.TreeList.Refresh();
+                host.WaitTimers();
+                var check = host.Tree.Controls.OfType<Solrerex.MyType.TreeExcel.UCCheckEdit>().First(c => c.Visible);
+                var box = Host.Field<DevExpress.XtraEditors.CheckEdit>(check, "checkEdit1");
+                box.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(box, new object[] { System.EventArgs.Empty });
+                Assert.Equal("1", host.Node("a")["ColA"]);
 
                 host.Click("mnuShowTreeConfig_Click");
                 var config = host.OpenForm<frmTreeConfig>();

@@ -96,6 +96,16 @@ namespace Solrerex.ExcelSheet2024.Tests
             Host.Pump();
         }
 
+        /// <summary>Lets the document's short timers run (the cell controls show after painting).</summary>
+        internal void WaitTimers()
+        {
+            for (int i = 0; i < 20; i++)
+            {
+                System.Threading.Thread.Sleep(20);
+                Application.DoEvents();
+            }
+        }
+
         /// <summary>Adds rows at the top level, one after the other, as the user does with "add after" and typing.</summary>
         internal void AddRows(params string[] topics)
         {
