@@ -21,8 +21,8 @@ namespace Solrerex.TreeExcel.Tests
     {
         public const int RootID = 0;
         public readonly Form Form = new Form { Size = new Size(1000, 600) };
-        public readonly DecsDocFileManager Manager;
-        public readonly TreeExcelConfig Config;
+        public DecsDocFileManager Manager;
+        public TreeExcelConfig Config;
         public UCDecsDocument Document;
         public TreeListNode Parent;
         public TreeListNode[] Children;
@@ -57,6 +57,7 @@ namespace Solrerex.TreeExcel.Tests
         {
             Document = new UCDecsDocument(this, 0, Config, RootID) { Dock = DockStyle.Fill };
             Document.CurrentDecsDocFileManager = Manager;
+            Document.FolderStateImageList = StateImages();
             Document.IniTreeListColumns(Config);
             Form.Controls.Add(Document);
             if (!Form.Visible)
@@ -64,7 +65,112 @@ namespace Solrerex.TreeExcel.Tests
                 Form.Show();
             }
             Document.Visible = true;
-            Ui.Pump();
+            Wait(300);
+        }
+
+        /// <summary>Closes the document control and the document, opens both again (as a new start of the host).</summary>
+        public void Reopen()
+        {
+            Close();
+            string path = Manager.DecsFullFileName;
+            Manager.Close(false);
+            Manager = new DecsDocFileManager(path, "");
+            Config = new TreeExcelConfig(Manager, RootID);
+            Open();
+        }
+
+        /// <summary>Lets the control's timers and messages run for a while.</summary>
+        public static void Wait(int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        public TreeListNode Node(string topic) => Tree.FindNodeByFieldValue("Topic", topic);
+
+        public List<string> TopicsUnder(TreeListNode parent) => (parent == null ? Tree.Nodes : parent.Nodes).Select(n => n.GetDisplayText("Topic")).ToList();
+
+        /// <summary>Topics of the rows in the document under a parent row (by RID), in display order.</summary>
+        public List<string> SavedTopicsUnder(int parentRID) => LTAnalysisDAL.tTreeDocumentSelect(Manager, 0, UCDecsDocument.mString1).Select("ParentID=" + parentRID, UCDecsDocument.mString2)
+            .Select(r => r["Topic"].ToString().Trim()).ToList();
+
+        public int RID(TreeListNode node) => Convert.ToInt32(node["RID"]);
+
+        /// <summary>Right click on the row (left of its text) and click the popup menu's item whose caption starts so.</summary>
+        public void RowMenu(TreeListNode node, string caption)
+        {
+            Tree.FocusedNode = node;
+            Rectangle cell = Tree.GetCellBounds(node, Column("Topic"));
+            Menu(new Point(2, cell.Top + 2), caption);
+        }
+
+        /// <summary>Right click on the cell and click the popup menu's item whose caption starts so.</summary>
+        public void CellMenu(TreeListNode node, string fieldName, string caption)
+        {
+            Tree.FocusedNode = node;
+            Rectangle cell = Tree.GetCellBounds(node, Column(fieldName));
+            Tree.FocusedColumn = Column(fieldName);
+            Menu(new Point(cell.Left + 2, cell.Top + 2), caption);
+        }
+
+        private void Menu(Point point, string caption)
+        {
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Right, 1, point.X, point.Y, 0);
+            Ui.Raise(Tree, "OnMouseDown", e);
+            Ui.Raise(Tree, "OnMouseUp", e);
+            ToolStripMenuItem item = Items(Tree.ShownMenu.Items).FirstOrDefault(i => i.Text.StartsWith(caption));
+            if (item == null)
+            {
+                throw new Exception("no menu item " + caption + " in " + string.Join("|", Items(Tree.ShownMenu.Items).Select(i => i.Text)));
+            }
+            Tree.ShownMenu.Close();
+            item.PerformClick();
+            Wait(100);
+        }
+
+        private static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripMenuItem item in items.OfType<ToolStripMenuItem>())
+            {
+                yield return item;
+                foreach (ToolStripMenuItem sub in Items(item.DropDownItems))
+                {
+                    yield return sub;
+                }
+            }
+        }
+
+        /// <summary>Edits the cell in place: opens the editor, types the text, closes the editor.</summary>
+        public void Edit(TreeListNode node, string fieldName, string text)
+        {
+            Tree.FocusedNode = node;
+            Tree.FocusedColumn = Column(fieldName);
+            Tree.ShowEditor();
+            Tree.ActiveEditor.Text = text;
+            Tree.CloseEditor();
+            Wait(100);
+        }
+
+        /// <summary>A key pressed in the document control.</summary>
+        public void Key(Keys keys)
+        {
+            Document.frmTree_KeyDown(new KeyEventArgs(keys));
+            Wait(100);
+        }
+
+        /// <summary>The host's row icons: recycle bin and the five decision stages.</summary>
+        public static ImageList StateImages()
+        {
+            ImageList images = new ImageList();
+            foreach (string key in new[] { "garbage", "T11", "T12", "T13", "T14", "T15" })
+            {
+                images.Images.Add(key, new Bitmap(16, 16));
+            }
+            return images;
         }
 
         /// <summary>Closes the document control as the host does on exit.</summary>

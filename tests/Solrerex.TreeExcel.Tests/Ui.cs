@@ -17,8 +17,21 @@ namespace Solrerex.TreeExcel.Tests
         private static readonly BlockingCollection<Action> sQueue = new BlockingCollection<Action>();
         private static Exception sThreadError;
 
+        /// <summary>Where the control's error log goes (Log/yyyy/MM/… under it).</summary>
+        public static readonly string LogFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "treeexcel-tests-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>The errors the control has logged so far.</summary>
+        public static string ErrorLog()
+        {
+            string folder = System.IO.Path.Combine(LogFolder, "Log");
+            return System.IO.Directory.Exists(folder)
+                ? string.Join("\n", System.IO.Directory.GetFiles(folder, "*", System.IO.SearchOption.AllDirectories).Where(f => !f.Contains("RunLog") && !f.Contains("AutoUpdate")).Select(System.IO.File.ReadAllText))
+                : "";
+        }
+
         static Ui()
         {
+            Solrerex.EvneVan.Utility.Logger.SetAppPath(LogFolder, 0);
             Thread thread = new Thread(() =>
             {
                 // an exception in an event (paint, timer) is the step's error, as Mono would otherwise end the application
@@ -77,13 +90,25 @@ namespace Solrerex.TreeExcel.Tests
             List<string> messages = new List<string>();
             Queue<Action<Form>> queue = new Queue<Action<Form>>(answers);
             HashSet<Form> seen = new HashSet<Form>();
+            Exception answerError = null;
+            DateTime deadline = DateTime.Now.AddSeconds(20);
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (!form.Visible || !form.Modal || seen.Contains(form))
+                    if (!form.Visible || !form.Modal)
                     {
+                        continue;
+                    }
+                    if (seen.Contains(form))
+                    {
+                        // a dialog its answer left open: closed at the deadline so that the step ends
+                        if (DateTime.Now > deadline)
+                        {
+                            answerError = answerError ?? new TimeoutException("dialog left open: " + form.Text);
+                            form.Hide();
+                        }
                         continue;
                     }
                     seen.Add(form);
@@ -92,9 +117,28 @@ namespace Solrerex.TreeExcel.Tests
                         messages.Add(MessageText(form));
                         form.DialogResult = DialogResult.OK;
                     }
+                    else if (queue.Count == 0)
+                    {
+                        answerError = answerError ?? new InvalidOperationException("unexpected dialog: " + form.Text);
+                        form.Hide();
+                    }
                     else
                     {
-                        queue.Dequeue()(form);
+                        // answered from the message loop, so that a prompt the answer brings is answered too
+                        Action<Form> answer = queue.Dequeue();
+                        Form dialog = form;
+                        dialog.BeginInvoke((Action)(() =>
+                        {
+                            try
+                            {
+                                answer(dialog);
+                            }
+                            catch (Exception ex)
+                            {
+                                answerError = answerError ?? ex;
+                                dialog.Hide();
+                            }
+                        }));
                     }
                 }
             };
@@ -107,6 +151,10 @@ namespace Solrerex.TreeExcel.Tests
             {
                 timer.Stop();
                 timer.Dispose();
+            }
+            if (answerError != null)
+            {
+                throw new Exception("dialog: " + answerError.Message + " (prompts: " + string.Join("|", messages) + ")", answerError);
             }
             return messages;
         }
@@ -136,6 +184,12 @@ namespace Solrerex.TreeExcel.Tests
         public static void Click(Control control)
         {
             typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>Calls a control's protected event method (OnMouseDown, OnKeyDown, …) as Windows would.</summary>
+        public static void Raise(Control control, string method, EventArgs e)
+        {
+            control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
         }
 
         public static void Pump()

@@ -70,13 +70,13 @@ CREATE TABLE [tCellControl](
 CREATE INDEX [idxtCellControl_NodeRID] ON [tCellControl]([D1], [NodeRID], [ColumnIndex], [NodeType]);
 
 CREATE TABLE [tTreeColumnConfig](
-  [D1] INT NOT NULL DEFAULT 0,
   [FieldName] NCHAR(25) NOT NULL,
   [VisibleIndex] BYTE NOT NULL DEFAULT 0,
   [ColumnWidth] SMALLINT NOT NULL DEFAULT 0,
   [AlignType] BYTE NOT NULL DEFAULT 0,
   [ColumnCaption] NCHAR(50) DEFAULT '',
   [S1] NCHAR(50) DEFAULT '',
+  [D1] INT NOT NULL DEFAULT 0,
   PRIMARY KEY([D1], [FieldName]));
 
 CREATE TABLE [tTreeDictionaries](

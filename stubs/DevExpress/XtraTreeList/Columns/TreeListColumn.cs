@@ -32,7 +32,7 @@ namespace DevExpress.XtraTreeList.Columns
             set
             {
                 mSortOrder = value;
-                TreeList?.ColumnSet(this);
+                TreeList?.SortSet(this);
             }
         }
         public int SortIndex { get; set; } = -1;
@@ -65,7 +65,7 @@ namespace DevExpress.XtraTreeList.Columns
             {
                 mVisibleIndex = value;
                 mVisible = value >= 0;
-                TreeList?.Invalidate();
+                TreeList?.VisibleIndexSet(this);
             }
         }
 
