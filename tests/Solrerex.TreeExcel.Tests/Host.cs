@@ -128,6 +128,10 @@ namespace Solrerex.TreeExcel.Tests
                 throw new Exception("no menu item " + caption + " in " + string.Join("|", Items(Tree.ShownMenu.Items).Select(i => i.Text)));
             }
             Tree.ShownMenu.Close();
+            if (!item.Enabled)
+            {
+                throw new Exception("menu item disabled: " + caption);
+            }
             item.PerformClick();
             Wait(100);
         }

@@ -311,5 +311,38 @@ namespace Solrerex.TreeExcel.Tests
                 Assert.Equal(new[] { "行0" }, host.SavedTopicsUnder(host.RID(host.Node("行1"))));
             });
         }
+
+        [Fact]
+        public void Tools_GenerateTheYearPlanByWeeks()
+        {
+            Ui.Run(() =>
+            {
+                Host host = new Host();
+                Ui.WithDialogs(() => host.RowMenu(host.Node("行2"), "按周生成年度计划"), form =>
+                {
+                    Ui.Field<ComboBoxEdit>(form, "comboBoxEdit1").EditValue = 2024;
+                    Ui.Field<Button>(form, "cmdOK").PerformClick();
+                });
+                Assert.NotEmpty(host.SavedTopicsUnder(host.RID(host.Node("行2"))));
+            });
+        }
+
+        [Fact]
+        public void PasteFromAnotherDocument_IsRefusedWithoutVip()
+        {
+            Ui.Run(() =>
+            {
+                Host source = new Host();
+                source.RowMenu(source.Node("行0"), "复制");
+                source.Close();
+                Host target = new Host();
+                target.Form.Activate();
+                target.Tree.Focus(); // the tree checks the clipboard when it gets the focus
+                Host.Wait(100);
+                var prompts = Ui.WithDialogs(() => target.RowMenu(target.Node("行2"), "粘贴 为子行"));
+                Assert.Equal(new[] { "文档间复制功能，需要升级到VIP会员版才能使用。" }, prompts);
+                Assert.Empty(target.SavedTopicsUnder(target.RID(target.Node("行2"))));
+            });
+        }
     }
 }
