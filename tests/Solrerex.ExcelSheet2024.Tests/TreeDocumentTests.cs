@@ -212,7 +212,7 @@ namespace Solrerex.ExcelSheet2024.Tests
         }
 
         [Fact]
-        public void ColumnWidthAndCaptionAreSavedAndRestored()
+        public void ColumnWidthOrderAndCaptionAreSavedAndRestored()
         {
             string file;
             using (var host = new TreeHost())
@@ -220,6 +220,7 @@ namespace Solrerex.ExcelSheet2024.Tests
                 file = host.DocumentFile;
                 var colB = host.TreeList.Columns["ColB"];
                 colB.Width = 155;
+                colB.VisibleIndex = 3;
                 Host.Pump();
                 host.TreeList.FocusedColumn = colB;
                 Prompts.Fill<frmColumnCaption>(() => host.Click("mnuChangeColumnCaption_Click"), form =>
@@ -234,6 +235,7 @@ namespace Solrerex.ExcelSheet2024.Tests
             {
                 var colB = host.TreeList.Columns["ColB"];
                 Assert.Equal(155, colB.Width);
+                Assert.Equal(3, colB.VisibleIndex);
                 Assert.Equal("Price", colB.Caption);
             }
         }
