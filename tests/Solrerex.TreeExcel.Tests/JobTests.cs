@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList.Nodes;
@@ -164,7 +165,7 @@ namespace Solrerex.TreeExcel.Tests
         }
 
         [Fact]
-        public void CellInput_FullSettings_AreSavedForTheColumn()
+        public void CellInput_FullSettings_AreSavedAndShownOverTheColumn()
         {
             Ui.Run(() =>
             {
@@ -178,6 +179,17 @@ namespace Solrerex.TreeExcel.Tests
                 System.Data.DataRow saved = LTAnalysisDAL.tCellControlSelect(host.Manager, Host.RootID).Rows.Cast<System.Data.DataRow>()
                     .Single(r => Convert.ToInt32(r["ColumnIndex"]) == host.Column("ColA").AbsoluteIndex);
                 Assert.Equal(101, Convert.ToInt32(saved["ControlType"]));
+                host.Reopen();
+                host.RowMenu(host.Node("合计"), "全部展开");
+                Host.Wait(300);
+                host.Tree.Refresh();
+                // the reopened document's engine shows a check box in column A of the row; checking it writes the cell
+                Rectangle cell = host.Tree.GetCellBounds(host.Node("行1"), host.Column("ColA"));
+                UCCheckEdit check = host.Document.Controls.OfType<UCCheckEdit>().First(c => c.Visible && c.Top == cell.Top + host.Tree.Top);
+                Ui.Click(Ui.Field<CheckEdit>(check, "checkEdit1"));
+                Host.Wait(100);
+                host.Reopen();
+                Assert.Equal("1", host.Node("行1").GetDisplayText("ColA").Trim());
             });
         }
 

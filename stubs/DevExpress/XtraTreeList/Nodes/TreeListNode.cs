@@ -115,8 +115,10 @@ namespace DevExpress.XtraTreeList.Nodes
             {
                 return;
             }
+            object oldValue;
+            mValues.TryGetValue(key, out oldValue);
             mValues[key] = value;
-            TreeList?.ValueSet(this, key);
+            TreeList?.ValueSet(this, key, oldValue, value);
         }
 
         public string GetDisplayText(object columnId)
