@@ -277,6 +277,7 @@ namespace Solrerex.ExcelSheet2024.Tests
             }
             using (var host = new TreeHost(file))
             {
+                Assert.Equal("1", host.Node("a")["ColA"]?.ToString());
                 Assert.Equal(40, host.TreeList.RowHeight);
                 Assert.Equal(14F, host.TreeList.Appearance.Row.Font.Size);
             }
