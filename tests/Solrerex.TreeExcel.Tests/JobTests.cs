@@ -194,6 +194,41 @@ namespace Solrerex.TreeExcel.Tests
         }
 
         [Fact]
+        public void CellInput_QuickSettings_AreSavedAndShownOverTheCell()
+        {
+            Ui.Run(() =>
+            {
+                Host host = new Host();
+                host.CellMenu(host.Node("行1"), "ColB", "单个单元格输入组件");
+                frmFastCellControl form = Application.OpenForms.OfType<frmFastCellControl>().Single();
+                Ui.Field<MemoEdit>(form, "memoEdit1").Text = "甲\r\n乙";
+                var prompts = Ui.WithDialogs(() => Ui.Click(Ui.Field<Control>(form, "cmdOK")));
+                Assert.Equal(new[] { "确定要保存吗？" }, prompts);
+                System.Data.DataRow saved = LTAnalysisDAL.tCellControlSelectOne(host.Manager, host.RID(host.Node("行1")), host.Column("ColB").AbsoluteIndex, 2, Host.RootID).Rows[0];
+                Assert.Equal("甲;乙", saved["ItemContent"]);
+                RadioGroup group = host.Show<RadioGroup>(host.Node("行1"), "ColB");
+                Assert.Equal(2, group.Properties.Items.Count);
+            });
+        }
+
+        [Fact]
+        public void Menu_SetsTheDefaultColumnOrderOfNewTrees_InAFlowChart()
+        {
+            Ui.Run(() =>
+            {
+                Host host = new Host();
+                host.Document.DocumentType = DocumentTypeEnum.FlowChart;
+                host.Column("ColB").VisibleIndex = 3;
+                Host.Wait(100);
+                var prompts = Ui.WithDialogs(() => host.CellMenu(host.Node("行0"), "ColA", "设置为默认列顺序"));
+                Assert.StartsWith("确定要将当前列的顺序设置为默认列顺序吗？", Assert.Single(prompts));
+                // a new tree (root 5) starts with the columns in the default order
+                System.Data.DataRow colB = LTAnalysisDAL.tTreeColumnConfigSelect(host.Manager, 5).Rows.Cast<System.Data.DataRow>().Single(r => r["FieldName"].ToString() == "ColB");
+                Assert.Equal(3, Convert.ToInt32(colB["VisibleIndex"]));
+            });
+        }
+
+        [Fact]
         public void MovingWithNoRowSelected_IsRefused()
         {
             Ui.Run(() =>
@@ -285,6 +320,20 @@ namespace Solrerex.TreeExcel.Tests
                 Assert.Equal(new[] { false, true, false }, host.Children.Select(c => c.Visible));
                 host.Document.cmdCancelFilter_Click(null, EventArgs.Empty);
                 Assert.Equal(new[] { true, true, true }, host.Children.Select(c => c.Visible));
+            });
+        }
+
+        [Fact]
+        public void Search_EnterInTheSearchBox_ShowsTheMatchingRows()
+        {
+            Ui.Run(() =>
+            {
+                Host host = new Host();
+                host.Document.mtxtSearch = new TextEdit { Text = "行2" };
+                host.Document.txtSearch_KeyDown(host.Document.mtxtSearch, new KeyEventArgs(Keys.Enter));
+                Host.Wait(100);
+                Assert.Equal(new[] { false, false, true }, host.Children.Select(c => c.Visible));
+                Assert.Equal("行2", host.Tree.FindFilterText);
             });
         }
 
