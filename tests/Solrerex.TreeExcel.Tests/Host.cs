@@ -19,7 +19,7 @@ namespace Solrerex.TreeExcel.Tests
     /// </summary>
     internal class Host : ITreeDataCopy
     {
-        public const int RootID = 0;
+        public readonly int RootID;
         public readonly Form Form = new Form { Size = new Size(1000, 600) };
         public DecsDocFileManager Manager;
         public TreeExcelConfig Config;
@@ -30,8 +30,9 @@ namespace Solrerex.TreeExcel.Tests
         public bool PasteEnabled;
         private readonly List<BaseCellControl> mCellControls = new List<BaseCellControl>();
 
-        public Host(DecsDocFileManager document = null, bool withRows = true)
+        public Host(DecsDocFileManager document = null, bool withRows = true, int rootID = 0)
         {
+            RootID = rootID;
             Manager = document ?? Solrerex.Foundation.Tests.Documents.NewLT();
             Config = new TreeExcelConfig(Manager, RootID);
             Open();

@@ -106,7 +106,7 @@ namespace Solrerex.TreeExcel.Tests
                 host.RowMenu(host.Node("行1"), "上升一级");
                 Assert.Equal(new[] { "行0", "行1", "行2" }, host.SavedTopicsUnder(host.RID(host.Parent)));
                 host.RowMenu(host.Node("行2"), "上升到顶");
-                Assert.Equal(new[] { "合计", "行2" }, host.SavedTopicsUnder(Host.RootID));
+                Assert.Equal(new[] { "合计", "行2" }, host.SavedTopicsUnder(host.RootID));
             });
         }
 
@@ -176,7 +176,7 @@ namespace Solrerex.TreeExcel.Tests
                     Ui.Field<Button>(form, "cmdOK").PerformClick();
                 });
                 Assert.Equal(new[] { "确定要保存吗？" }, prompts);
-                System.Data.DataRow saved = LTAnalysisDAL.tCellControlSelect(host.Manager, Host.RootID).Rows.Cast<System.Data.DataRow>()
+                System.Data.DataRow saved = LTAnalysisDAL.tCellControlSelect(host.Manager, host.RootID).Rows.Cast<System.Data.DataRow>()
                     .Single(r => Convert.ToInt32(r["ColumnIndex"]) == host.Column("ColA").AbsoluteIndex);
                 Assert.Equal(101, Convert.ToInt32(saved["ControlType"]));
                 host.Reopen();
@@ -204,7 +204,7 @@ namespace Solrerex.TreeExcel.Tests
                 Ui.Field<MemoEdit>(form, "memoEdit1").Text = "甲\r\n乙";
                 var prompts = Ui.WithDialogs(() => Ui.Click(Ui.Field<Control>(form, "cmdOK")));
                 Assert.Equal(new[] { "确定要保存吗？" }, prompts);
-                System.Data.DataRow saved = LTAnalysisDAL.tCellControlSelectOne(host.Manager, host.RID(host.Node("行1")), host.Column("ColB").AbsoluteIndex, 2, Host.RootID).Rows[0];
+                System.Data.DataRow saved = LTAnalysisDAL.tCellControlSelectOne(host.Manager, host.RID(host.Node("行1")), host.Column("ColB").AbsoluteIndex, 2, host.RootID).Rows[0];
                 Assert.Equal("甲;乙", saved["ItemContent"]);
                 RadioGroup group = host.Show<RadioGroup>(host.Node("行1"), "ColB");
                 Assert.Equal(2, group.Properties.Items.Count);
@@ -216,7 +216,7 @@ namespace Solrerex.TreeExcel.Tests
         {
             Ui.Run(() =>
             {
-                Host host = new Host();
+                Host host = new Host(rootID: 7);
                 host.Document.DocumentType = DocumentTypeEnum.FlowChart;
                 host.Column("ColB").VisibleIndex = 3;
                 Host.Wait(100);
