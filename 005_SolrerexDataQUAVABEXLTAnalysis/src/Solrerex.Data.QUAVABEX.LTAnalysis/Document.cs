@@ -73,7 +73,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
         /// <summary>
         /// 模板文档不存在或旧于同目录的架构脚本（main.sql）时，由该脚本建立。
         /// </summary>
-        internal static void CreateDBTempateFile(string TempateFile)
+        public static void CreateDBTempateFile(string TempateFile)
         {
             string SqlFile = System.IO.Path.ChangeExtension(TempateFile, ".sql");
             if (!System.IO.File.Exists(SqlFile) || (System.IO.File.Exists(TempateFile)
