@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.RadioGroup (DevExpress is not served here): a panel of WinForms RadioButtons, one
 // per Properties.Items entry; EditValue is the chosen item's Value. SelectedIndexChanged and EditValueChanged are raised
-// after the value has changed.
+// after the value has changed; items built after the value show it chosen.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -78,6 +78,10 @@ namespace DevExpress.XtraEditors
                 button.Dispose();
             }
             mButtons.Clear();
+            if (mEditValue != null)
+            {
+                mSelectedIndex = Properties.Items.GetItemIndexByValue(mEditValue);   // a value set before its item existed
+            }
             for (int i = 0; i < Properties.Items.Count; i++)
             {
                 RadioButton button = new RadioButton
