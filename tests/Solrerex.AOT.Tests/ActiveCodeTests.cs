@@ -7,6 +7,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using Solrerex.AOT.Client.ExcelAnaysis;
 using Solrerex.MyType.TreeExcel;
 using Xunit;
@@ -174,10 +176,12 @@ namespace Solrerex.AOT.Tests
                 Ui.Click(login, "cmdShowHistory");
 
                 frmOrdersList list = await Ui.WaitForForm<frmOrdersList>();
-                var grid = Ui.Get<DataGridView>(list, "grdOrders");
-                Assert.Equal(new[] { "ORDER-1", "ORDER-2" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["OrderNo"].Value));
+                var view = (GridView)Ui.Get<GridControl>(list, "grdOrders").MainView;
+                Assert.True(view.Columns["OrderNo"].Visible);
+                Assert.Equal(new[] { "ORDER-1", "ORDER-2" }, Enumerable.Range(0, view.RowCount).Select(i => view.GetDataRow(i)["OrderNo"]));
                 list.Close();
                 await Ui.WaitFor(() => form.Visible ? form : null);
+                Assert.True(form.Enabled);   // the login QR code ended by hiding itself: the form behind answers again
                 form.Close();
             });
         }

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraGrid.GridControl (DevExpress is not served here): shows its DataTable DataSource
 // through its GridView in a WinForms DataGridView (text, check-box and lookup columns, fixed columns, read-only
-// columns), and reports the user's moves and edits to the view and to the columns' editors.
+// columns; a view without columns gets one per data field), and reports the user's moves and edits to the view and
+// to the columns' editors.
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -69,6 +70,13 @@ namespace DevExpress.XtraGrid
             set
             {
                 mDataSource = value;
+                if (mMainView != null && mMainView.Columns.Count == 0 && mMainView.OptionsBehavior.AutoPopulateColumns && value is DataTable table)
+                {
+                    foreach (DataColumn dataColumn in table.Columns)   // a view with no columns shows every data field
+                    {
+                        mMainView.Columns.Add(new GridColumn { FieldName = dataColumn.ColumnName, Caption = dataColumn.ColumnName, Visible = true, VisibleIndex = dataColumn.Ordinal });
+                    }
+                }
                 mIsMoving = true;
                 try
                 {
