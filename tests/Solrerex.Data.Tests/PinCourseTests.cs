@@ -65,17 +65,5 @@ namespace Solrerex.Data.Tests
             Assert.Single(CourseDAL.tKnowlegeQASelect(7).Rows);
             Assert.Equal(0, CourseDAL.tKnowlegeQADelete(q2.RID));
         }
-
-        [Fact]
-        public void DBVersion_SelectAddUpdate()
-        {
-            using var connection = PinCourseDAL.GetNewDbConnection();
-            PinCourseDAL.tDBVersionSelect(connection, 30, null, out string version);
-            Assert.Equal("", version);
-            Assert.Equal(1, PinCourseDAL.tDBVersionAdd(connection, 30, null, "2.0"));
-            Assert.Equal(1, PinCourseDAL.tDBVersionUpdate(connection, 30, null, "2.1"));
-            PinCourseDAL.tDBVersionSelect(connection, 30, null, out version);
-            Assert.Equal("2.1", version);
-        }
     }
 }

@@ -14,11 +14,7 @@ namespace Solrerex.Data.QUAVABEX.PinCourse
         private static ReaderWriterLock readerWriterLock = new ReaderWriterLock();
         private static string mConnectionString;
         private static tDBVersion_Select dBVersionSelect;
-        private static tDBVersion_Add dBVersionAdd;
-        private static tDBVersion_Update dBVersionUpdate;
         private static readonly object oDBVersion_Select = new object();
-        private static readonly object oDBVersion_Add = new object();
-        private static readonly object oDBVersion_Update = new object();
 
         public static void BeginTransaction()
         {
@@ -71,74 +67,6 @@ namespace Solrerex.Data.QUAVABEX.PinCourse
                 catch (Exception e01)
                 {
                     ex = e01;
-                }
-            }
-            if (ex == null)
-            {
-                return result;
-            }
-            else
-            {
-                throw ex;
-            }
-        }
-
-        public static int tDBVersionAdd(DbConnection connection, int commandTimeout, DbTransaction transaction, string DBVersion)
-        {
-            int result = -1;
-            Exception ex = null;
-            lock (oDBVersion_Add)
-            {
-                readerWriterLock.AcquireWriterLock(10000);
-                try
-                {
-                    if (dBVersionAdd == null)
-                    {
-                        dBVersionAdd = new tDBVersion_Add();
-                    }
-                    result = dBVersionAdd.ChangetDBVersion((SQLiteConnection)connection, commandTimeout, transaction, DBVersion);
-                }
-                catch (Exception e02)
-                {
-                    ex = e02;
-                }
-                finally
-                {
-                    readerWriterLock.ReleaseWriterLock();
-                }
-            }
-            if (ex == null)
-            {
-                return result;
-            }
-            else
-            {
-                throw ex;
-            }
-        }
-
-        public static int tDBVersionUpdate(DbConnection connection, int commandTimeout, DbTransaction transaction, string DBVersion)
-        {
-            int result = -1;
-            Exception ex = null;
-            lock (oDBVersion_Update)
-            {
-                readerWriterLock.AcquireWriterLock(10000);
-                try
-                {
-                    if (dBVersionUpdate == null)
-                    {
-                        dBVersionUpdate = new tDBVersion_Update();
-                    }
-                    result = dBVersionUpdate.ChangetDBVersion((SQLiteConnection)connection, commandTimeout, transaction, DBVersion);
-                }
-                catch (Exception e03)
-                {
-                    ex = e03;
-                }
-                finally
-                {
-                    readerWriterLock.ReleaseWriterLock();
                 }
             }
             if (ex == null)
