@@ -62,6 +62,8 @@ namespace Solrerex.Agent.ChatGPT.Tests
             Assert.Equal("Reply to \"and three plus three\" after 4 messages (1 from the assistant).", rst.Reponse);
             Assert.Equal("gpt-test", rst.UsedModel);
             Assert.Equal("TotalTokens=26;PromptTokens=13;CompletionTokens=13", rst.TokensUsage);
+            string runLog = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", DateTime.Now.ToString("yyyy"), DateTime.Now.ToString("MM"), DateTime.Now.ToString("yyyyMMdd") + "_RunLog.txt");
+            Assert.Contains(" What is two plus two", File.ReadAllText(runLog));   // the run log keeps each message's text
         }
 
         [Fact]

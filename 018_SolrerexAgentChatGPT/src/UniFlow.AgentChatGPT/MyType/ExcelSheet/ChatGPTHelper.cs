@@ -80,7 +80,7 @@ namespace Solrerex.MyType.ExcelSheet
                         rst.EC = 99999;
                         foreach (var mg in messages)
                         {
-                            Solrerex.Common.Log.CommonLog.WriteRunLog($"{mg.Content}");
+                            Solrerex.Common.Log.CommonLog.WriteRunLog($"{mg.Content[0].Text}");
                         }
                         foreach (var mg in msg.Content)
                         {
