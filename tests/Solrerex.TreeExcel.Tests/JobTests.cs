@@ -261,6 +261,7 @@ namespace Solrerex.TreeExcel.Tests
                 });
                 TreeListNode year = host.Node("行1").Nodes.Single();
                 Assert.Equal(12, host.SavedTopicsUnder(host.RID(year)).Count);
+                Assert.True(host.Form.Enabled);   // the dialog ended by hiding itself: the host answers again
             });
         }
 
