@@ -10,10 +10,9 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// <summary>
     /// 单个勾选框组件：勾选时单元格值为 1，不勾选时为空
     /// </summary>
-    public class UCCheckEdit : BaseCellControl
+    public partial class UCCheckEdit : BaseCellControl
     {
         private bool mIsSettingEditValue;
-        private DevExpress.XtraEditors.CheckEdit checkEdit1;
 
         internal UCCheckEdit(Control.ControlCollection Controls, UCTreeExcel2024 tbFolder, DevExpress.Spreadsheet.CellRange ExcelCell)
             : base(Controls, tbFolder, ExcelCell)
@@ -94,22 +93,6 @@ namespace Solrerex.MyType.ExcelSheet2024
             c.BringToFront();
             c.Visible = false;
             return c;
-        }
-
-        private void InitializeComponent()
-        {
-            this.checkEdit1 = new DevExpress.XtraEditors.CheckEdit();
-            this.SuspendLayout();
-            this.checkEdit1.Location = new System.Drawing.Point(0, 0);
-            this.checkEdit1.Name = "checkEdit1";
-            this.checkEdit1.Properties.Caption = "";
-            this.checkEdit1.Size = new System.Drawing.Size(20, 20);
-            this.checkEdit1.TabIndex = 1;
-            this.Controls.Add(this.checkEdit1);
-            this.Name = "UCCheckEdit";
-            this.Size = new System.Drawing.Size(107, 56);
-            this.SizeChanged += new EventHandler(this.UCCheckEdit_SizeChanged);
-            this.ResumeLayout(false);
         }
     }
 }

@@ -13,11 +13,10 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// 下拉选项框组件：选项来自“选项数据”（;分隔）或字典表；
     /// 选中后单元格写入选项的顺序号（从1起），“字面值”时写入选项文本
     /// </summary>
-    public class UCComboxEdit : BaseCellControl
+    public partial class UCComboxEdit : BaseCellControl
     {
         protected bool mIsSettingEditValue;
         protected bool mIsUseText;
-        protected DevExpress.XtraEditors.ComboBoxEdit comboBoxEdit1;
 
         internal UCComboxEdit(Control.ControlCollection Controls, UCTreeExcel2024 tbFolder, DevExpress.Spreadsheet.CellRange ExcelCell)
             : base(Controls, tbFolder, ExcelCell)
@@ -135,20 +134,6 @@ namespace Solrerex.MyType.ExcelSheet2024
             c.BringToFront();
             c.Visible = false;
             return c;
-        }
-
-        private void InitializeComponent()
-        {
-            this.comboBoxEdit1 = new DevExpress.XtraEditors.ComboBoxEdit();
-            this.SuspendLayout();
-            this.comboBoxEdit1.Location = new System.Drawing.Point(0, 0);
-            this.comboBoxEdit1.Name = "comboBoxEdit1";
-            this.comboBoxEdit1.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.Controls.Add(this.comboBoxEdit1);
-            this.Name = "UCComboxEdit";
-            this.Size = new System.Drawing.Size(107, 56);
-            this.SizeChanged += new EventHandler(this.UCComboxEdit_SizeChanged);
-            this.ResumeLayout(false);
         }
     }
 }

@@ -10,11 +10,10 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// <summary>
     /// 日期组件（DateType=1 日期，2 日期时间），选择的值写入单元格
     /// </summary>
-    public class UCDate : BaseCellControl
+    public partial class UCDate : BaseCellControl
     {
         private bool mIsSettingEditValue;
         private int mDateType = 1;
-        private DevExpress.XtraEditors.DateEdit dateEdit1;
 
         internal UCDate(Control.ControlCollection Controls, UCTreeExcel2024 tbFolder, DevExpress.Spreadsheet.CellRange ExcelCell)
             : base(Controls, tbFolder, ExcelCell)
@@ -109,20 +108,6 @@ namespace Solrerex.MyType.ExcelSheet2024
             c.BringToFront();
             c.Visible = false;
             return c;
-        }
-
-        private void InitializeComponent()
-        {
-            this.dateEdit1 = new DevExpress.XtraEditors.DateEdit();
-            this.SuspendLayout();
-            this.dateEdit1.Location = new System.Drawing.Point(0, 0);
-            this.dateEdit1.Name = "dateEdit1";
-            this.dateEdit1.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.Controls.Add(this.dateEdit1);
-            this.Name = "UCDate";
-            this.Size = new System.Drawing.Size(107, 56);
-            this.SizeChanged += new EventHandler(this.UCDate_SizeChanged);
-            this.ResumeLayout(false);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// Excel 控件：显示文档中保存的工作簿（按 RGUID，或按树结点 RID 给出的数据），
     /// 编辑后保存回文档（tRowExcel，经 LTAnalysisDAL）
     /// </summary>
-    public class UCExcel2024 : DevExpress.XtraEditors.XtraUserControl
+    public partial class UCExcel2024 : DevExpress.XtraEditors.XtraUserControl
     {
         /// <summary>
         /// 工作簿内容改变（true）或已保存（false）
@@ -22,7 +22,6 @@ namespace Solrerex.MyType.ExcelSheet2024
         public event EventHandler DocumentLoaded;
 
         internal CellControlsManager CellControlsManager1;
-        internal SpreadsheetControl spreadsheetControl1;
 
         /// <summary>
         /// 是否已显示了文档中的 Excel 文件
@@ -38,7 +37,6 @@ namespace Solrerex.MyType.ExcelSheet2024
         private bool mIsVIP;
         private string mRGUID = "";
         private int mNodeRID = 0;
-        private Panel plExcel;
 
         public UCExcel2024()
         {
@@ -173,26 +171,6 @@ namespace Solrerex.MyType.ExcelSheet2024
         {
             this.spreadsheetControl1.CloseCellEditor(CellEditorEnterValueMode.Default);
             this.spreadsheetControl1.Refresh();
-        }
-
-        private void InitializeComponent()
-        {
-            this.plExcel = new Panel();
-            this.spreadsheetControl1 = new SpreadsheetControl();
-            this.plExcel.SuspendLayout();
-            this.SuspendLayout();
-            this.plExcel.Controls.Add(this.spreadsheetControl1);
-            this.plExcel.Dock = DockStyle.Fill;
-            this.plExcel.Location = new System.Drawing.Point(0, 0);
-            this.plExcel.Name = "plExcel";
-            this.spreadsheetControl1.Dock = DockStyle.Fill;
-            this.spreadsheetControl1.Location = new System.Drawing.Point(0, 0);
-            this.spreadsheetControl1.Name = "spreadsheetControl1";
-            this.Controls.Add(this.plExcel);
-            this.Name = "UCExcel2024";
-            this.Size = new System.Drawing.Size(800, 600);
-            this.plExcel.ResumeLayout(false);
-            this.ResumeLayout(false);
         }
     }
 }

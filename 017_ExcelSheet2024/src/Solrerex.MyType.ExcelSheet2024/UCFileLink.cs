@@ -12,7 +12,7 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// 文件链接组件：点按钮时由 OnSelectFileClicked 的处理者给出 SelectingFileName，
     /// 文件或文件夹存在时写入单元格并保存到组件配置的 CellValue
     /// </summary>
-    public class UCFileLink : UCTextCellControl
+    public partial class UCFileLink : UCTextCellControl
     {
         internal event Action<UCFileLink> OnSelectFileClicked;
 
@@ -21,12 +21,7 @@ namespace Solrerex.MyType.ExcelSheet2024
         internal UCFileLink(Control.ControlCollection Controls, UCTreeExcel2024 tbFolder, DevExpress.Spreadsheet.CellRange ExcelCell)
             : base(Controls, tbFolder, ExcelCell, new DevExpress.XtraEditors.ButtonEdit())
         {
-            this.Name = "UCFileLink";
-            var txtFileName = (DevExpress.XtraEditors.ButtonEdit)mTextEdit;
-            txtFileName.ReadOnly = true;
-            txtFileName.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
-            new DevExpress.XtraEditors.Controls.EditorButton()});
-            txtFileName.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.txtFileName_ButtonClick);
+            InitializeComponent();
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

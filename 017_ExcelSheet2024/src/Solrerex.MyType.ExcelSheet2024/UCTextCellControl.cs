@@ -11,7 +11,7 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// 文本类单元格控件（多行文本、网址链接、文件链接）：显示单元格的文本（单元格为空时用组件配置的 CellValue），
     /// 改变的文本写入单元格，并保存到组件配置的 CellValue
     /// </summary>
-    public abstract class UCTextCellControl : BaseCellControl
+    public abstract partial class UCTextCellControl : BaseCellControl
     {
         private bool mIsSettingEditValue;
         protected DevExpress.XtraEditors.TextEdit mTextEdit;
@@ -21,13 +21,7 @@ namespace Solrerex.MyType.ExcelSheet2024
             : base(Controls, tbFolder, ExcelCell)
         {
             mTextEdit = TextEdit1;
-            this.SuspendLayout();
-            mTextEdit.Location = new Point(0, 0);
-            mTextEdit.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.Controls.Add(mTextEdit);
-            this.Size = new Size(107, 56);
-            this.SizeChanged += new EventHandler(this.UCTextCellControl_SizeChanged);
-            this.ResumeLayout(false);
+            InitializeComponent();
             mTextEdit.EditValueChanged += new EventHandler(this.TextEdit_EditValueChanged);
         }
 

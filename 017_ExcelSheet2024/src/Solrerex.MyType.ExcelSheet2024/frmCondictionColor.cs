@@ -13,7 +13,7 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// 按条件改变单元格颜色的设置：条件单元格保存在选项数据（;分隔）的第2项，
     /// 颜色规则（比较符 = &gt; &lt; ≥ ≤、值、字体颜色、背景颜色 "R,G,B"，作用于单元格/行/列）以 JSON 保存在第5项
     /// </summary>
-    internal class frmCondictionColor : frmDialogBase
+    internal partial class frmCondictionColor : frmDialogBase
     {
         internal string WorksheetName = "";
         internal int RID;
@@ -23,22 +23,9 @@ namespace Solrerex.MyType.ExcelSheet2024
         internal SpreadsheetControl SpreadsheetControl1;
         private string mCellArea = "";
 
-        internal TextBox txtCondictionCell = new TextBox { Size = new Size(200, 28) };
-        internal ComboBox cboWhereCells = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(230, 40), Size = new Size(230, 28) };
-        internal DataGridView gvCondiction = new DataGridView { Location = new Point(12, 78), Size = new Size(448, 200) };
-
         public frmCondictionColor() : base("按条件改变单元格颜色", "条件单元格：", new Size(448, 238))
         {
-            AddInput(txtCondictionCell);
-            this.cboWhereCells.Items.AddRange(new object[] { "改变组件所在单元格", "改变组件所在行", "改变组件所在列" });
-            var colCompare = new DataGridViewComboBoxColumn { HeaderText = "比较", Width = 60 };
-            colCompare.Items.AddRange("=", ">", "<", "≥", "≤");
-            this.gvCondiction.Columns.Add(colCompare);
-            this.gvCondiction.Columns.Add("Value", "值");
-            this.gvCondiction.Columns.Add("FontColor", "字体颜色(R,G,B)");
-            this.gvCondiction.Columns.Add("BackColor", "背景颜色(R,G,B)");
-            this.Controls.Add(this.cboWhereCells);
-            this.Controls.Add(this.gvCondiction);
+            InitializeComponent();
         }
 
         internal static CellCondictionColor GetCellCondictionColor(string json)

@@ -7,14 +7,13 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// <summary>
     /// 在当前行下一次生成若干下级行
     /// </summary>
-    internal class frmCreateNodes : frmDialogBase
+    internal partial class frmCreateNodes : frmDialogBase
     {
         private UCDecsDocument mUCDecsDocument;
-        internal readonly TextEdit txtNodesCount = new TextEdit { Width = 120 };
 
         public frmCreateNodes() : base("生成下级行", "生成的行数（1到100）：", new Size(240, 30))
         {
-            AddInput(txtNodesCount);
+            InitializeComponent();
         }
 
         internal void Ini(UCDecsDocument ucDecsDocument)

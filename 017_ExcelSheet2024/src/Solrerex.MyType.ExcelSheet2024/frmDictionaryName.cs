@@ -11,17 +11,16 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// <summary>
     /// 选择组件的字典（“字典表”工作表第一行的列名），保存为组件的选项数据
     /// </summary>
-    internal class frmDictionaryName : frmDialogBase
+    internal partial class frmDictionaryName : frmDialogBase
     {
         private int mRID;
         private DataRow mCurrentRow;
         private DecsDocFileManager mDecsDocFileManager1;
         private UCTreeExcel2024 mUCTreeExcel1;
-        internal ListBox lstDictionaryName = new ListBox { Size = new Size(300, 200) };
 
         public frmDictionaryName() : base("选择字典", "“字典表”中的字典：", new Size(300, 200))
         {
-            AddInput(lstDictionaryName);
+            InitializeComponent();
         }
 
         internal static frmDictionaryName SelectDictionaryName(SpreadsheetControl spreadsheetControl1, NameManager NameManager1, int RID,

@@ -12,7 +12,7 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// <summary>
     /// 快速插入表单组件：在当前选中的单元格范围上，用第一个未使用的组件配置行建立组件
     /// </summary>
-    internal class frmFastCreateControl : frmDialogBase
+    internal partial class frmFastCreateControl : frmDialogBase
     {
         internal string WorksheetName = "";
         internal int mWorksheetID;
@@ -21,21 +21,12 @@ namespace Solrerex.MyType.ExcelSheet2024
         internal DecsDocFileManager DecsDocFileManager1;
         internal SpreadsheetControl SpreadsheetControl1;
 
-        internal TextBox txtCellArea = new TextBox { Size = new Size(388, 28) };
-        internal ComboBox cboControlType = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(12, 100), Size = new Size(388, 28) };
-        internal TextBox txtItemData = new TextBox { Location = new Point(12, 160), Size = new Size(388, 28) };
-
         public frmFastCreateControl() : base("插入表单组件", "单元格范围：", new Size(388, 150))
         {
-            AddInput(txtCellArea);
-            this.Controls.Add(new Label { Location = new Point(12, 75), Size = new Size(388, 24), Text = "输入组件类型：" });
-            this.Controls.Add(this.cboControlType);
-            this.Controls.Add(new Label { Location = new Point(12, 135), Size = new Size(388, 24), Text = "选项数据：" });
-            this.Controls.Add(this.txtItemData);
+            InitializeComponent();
             this.cboControlType.DataSource = UCLOCNewOpenShortForRecipe.GetControlType(false);
             this.cboControlType.DisplayMember = "DisplayName";
             this.cboControlType.ValueMember = "ID";
-            this.Load += frmFastCreateControl_Load;
         }
 
         private void frmFastCreateControl_Load(object sender, EventArgs e)

@@ -8,16 +8,15 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// <summary>
     /// 设置表单组件的单元格范围：默认是当前选中的单元格，确定后写入组件配置行并建立定义名称
     /// </summary>
-    internal class frmGetSelecton : frmDialogBase
+    internal partial class frmGetSelecton : frmDialogBase
     {
         internal NameManager NameManager1;
         internal string WorksheetName = "";
         internal DataRow CurrentDataRow;
-        internal TextBox txtCellArea = new TextBox { Size = new Size(360, 28) };
 
         public frmGetSelecton() : base("单元格范围", "单元格范围（例如 B2 或 B2:D4）：", new Size(360, 28))
         {
-            AddInput(txtCellArea);
+            InitializeComponent();
         }
 
         internal string ExcelSelectonRange

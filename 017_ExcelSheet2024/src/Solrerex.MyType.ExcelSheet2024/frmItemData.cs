@@ -9,17 +9,16 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// <summary>
     /// 编辑表单组件的选项数据（每行一个选项，保存为 ; 分隔）
     /// </summary>
-    internal class frmItemData : frmDialogBase
+    internal partial class frmItemData : frmDialogBase
     {
         internal string ExcelSelectonRange = "";
         internal string WorksheetName = "";
         internal DecsDocFileManager DecsDocFileManager1;
         private DataRow mCurrentDataRow;
-        internal TextBox txtItemData = new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical, Size = new Size(360, 220) };
 
         public frmItemData() : base("选项数据", "选项数据（每行一个选项）：", new Size(360, 220))
         {
-            AddInput(txtItemData);
+            InitializeComponent();
         }
 
         internal DataRow CurrentDataRow

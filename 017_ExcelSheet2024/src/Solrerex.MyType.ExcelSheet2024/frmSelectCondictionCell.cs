@@ -10,7 +10,7 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// <summary>
     /// 选择条件单元格：条件单元格的地址保存在组件选项数据（;分隔）的第2项
     /// </summary>
-    internal class frmSelectCondictionCell : frmDialogBase
+    internal partial class frmSelectCondictionCell : frmDialogBase
     {
         internal SpreadsheetControl SpreadsheetControl;
         internal NameManager NameManager1;
@@ -19,11 +19,10 @@ namespace Solrerex.MyType.ExcelSheet2024
         internal DataRow CurrentRow;
         internal DecsDocFileManager DecsDocFileManager1;
         internal UCTreeExcel2024 mUCTreeExcel1;
-        internal TextBox txtCondictionCell = new TextBox { Size = new Size(360, 28) };
 
         public frmSelectCondictionCell() : base("条件单元格", "条件单元格（其值为 1 时隐藏单元格内容）：", new Size(360, 28))
         {
-            AddInput(txtCondictionCell);
+            InitializeComponent();
         }
 
         /// <summary>

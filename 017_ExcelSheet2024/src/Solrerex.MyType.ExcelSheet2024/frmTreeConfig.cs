@@ -8,22 +8,17 @@ namespace Solrerex.MyType.ExcelSheet2024
     /// <summary>
     /// 树表设置：行高、行字体大小、标题字体大小，保存在文档中并立即用于树表
     /// </summary>
-    internal class frmTreeConfig : frmDialogBase
+    internal partial class frmTreeConfig : frmDialogBase
     {
         private readonly TreeExcelConfig mTreeExcelConfig;
         internal UCDecsDocument formTree;
         internal AppearanceObject FolderAppearanceHead;
         internal AppearanceObject FolderAppearanceRow;
-        internal readonly TextEdit txtRowHeight = new TextEdit { Location = new Point(0, 0), Width = 100 };
-        internal readonly TextEdit txtRowFontSize = new TextEdit { Location = new Point(110, 0), Width = 100 };
-        internal readonly TextEdit txtHeadFontSize = new TextEdit { Location = new Point(220, 0), Width = 100 };
 
         public frmTreeConfig(TreeExcelConfig treeExcelConfig) : base("树表设置", "行高、行字体大小、标题字体大小：", new Size(320, 30))
         {
             mTreeExcelConfig = treeExcelConfig;
-            System.Windows.Forms.Panel panel = new System.Windows.Forms.Panel { Size = new Size(320, 30) };
-            panel.Controls.AddRange(new System.Windows.Forms.Control[] { txtRowHeight, txtRowFontSize, txtHeadFontSize });
-            AddInput(panel);
+            InitializeComponent();
         }
 
         internal void Ini(int RowHeight)

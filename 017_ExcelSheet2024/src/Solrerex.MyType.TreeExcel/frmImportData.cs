@@ -12,24 +12,16 @@ namespace Solrerex.MyType.TreeExcel
     /// <summary>
     /// 导入数据：把选定的 .xlsx 文件第一个工作表的值，从当前单元格起写入当前工作表
     /// </summary>
-    internal class frmImportData : DevExpress.XtraEditors.XtraForm
+    internal partial class frmImportData : DevExpress.XtraEditors.XtraForm
     {
         internal TreeListNode mCurrentNode;
         internal SpreadsheetControl mSpreadsheetControl1;
         internal TreeExcelConfig TreeExcelConfig1;
         internal string mDecsFullFileName = "";
 
-        private Button cmdSelectFile;
-
         public frmImportData()
         {
-            this.cmdSelectFile = new Button();
-            this.cmdSelectFile.Text = "选择要导入的 Excel 文件 ...";
-            this.cmdSelectFile.Dock = DockStyle.Fill;
-            this.cmdSelectFile.Click += new EventHandler(this.cmdSelectFile_Click);
-            this.Controls.Add(this.cmdSelectFile);
-            this.ClientSize = new System.Drawing.Size(360, 80);
-            this.Text = "导入数据";
+            InitializeComponent();
         }
 
         private void cmdSelectFile_Click(object sender, EventArgs e)
