@@ -680,7 +680,7 @@ namespace Solrerex.MyType.ExcelSheet2024
                     firstSelectedNode = selectedNodes[0];
                     this.mSelectedSourceNodeParentNode = firstSelectedNode.ParentNode;
                 }
-                TreeListNode parentNode = firstSelectedNode.ParentNode;
+                TreeListNode parentNode = firstSelectedNode?.ParentNode;
                 if (parentNode != null)
                 {
                     List<TreeListNode> listNode = new List<TreeListNode>();
