@@ -18,7 +18,6 @@ namespace Solrerex.ExcelSheet2024.Tests
     internal sealed class Host : IDisposable
     {
         private static readonly object lockObject = new object();
-        private static string mTemplate;
         internal static readonly string LogPath = Path.Combine(Path.GetTempPath(), "xlslog" + Guid.NewGuid().ToString("N"));
 
         static Host()
@@ -149,21 +148,14 @@ namespace Solrerex.ExcelSheet2024.Tests
             }
         }
 
+        /// <summary>A new document, made as the example host makes one.</summary>
         internal static string NewDocumentFile()
         {
+            string path = NewPath("main");
             lock (lockObject)
             {
-                if (mTemplate == null)
-                {
-                    var manager = new DecsDocFileManager(NewPath("boot"), "");
-                    manager.mTreeExcelExePath = AppDomain.CurrentDomain.BaseDirectory;
-                    manager.IniDBTempateFile();
-                    manager.Close(false);
-                    mTemplate = manager.mMainDBTempateFile;
-                }
+                Solrerex.Examples.ExcelSheet2024Host.Program.CreateFromTemplate(path);
             }
-            string path = NewPath("main");
-            File.Copy(mTemplate, path);
             return path;
         }
 

@@ -11,6 +11,7 @@ namespace Solrerex.ExcelSheet2024.Tests
         [Fact]
         public void LoadShowsTheTreeAndAddedRowsAreKeptInTheDocument()
         {
+            string log = Host.ErrorLog();
             string file;
             using (var host = new TreeHost())
             {
@@ -30,6 +31,7 @@ namespace Solrerex.ExcelSheet2024.Tests
                 Assert.Equal(new[] { "first", "second", "回收站" }, host.Topics());
                 Assert.Equal(new[] { "child" }, host.Topics(host.Node("first").Nodes));
             }
+            Assert.Equal(log, Host.ErrorLog());
         }
 
         [Fact]
@@ -48,6 +50,24 @@ namespace Solrerex.ExcelSheet2024.Tests
                 host.TreeList.FocusedNode = host.Node("first");
                 Host.Pump();
                 Assert.Equal("of first", sheet.ActiveWorksheet.Cells["A1"].Value.ToString());
+            }
+        }
+
+        [Fact]
+        public void TheShownWorkbookIsSavedWhenTheWindowCloses()
+        {
+            string file;
+            using (var host = new TreeHost())
+            {
+                file = host.DocumentFile;
+                host.AddRows("first");
+                host.Select("first");
+                host.Excel.spreadsheetControl1.ActiveWorksheet.Cells["A1"].Value = "typed last";
+            }
+            using (var host = new TreeHost(file))
+            {
+                host.Select("first");
+                Assert.Equal("typed last", host.Excel.spreadsheetControl1.ActiveWorksheet.Cells["A1"].Value.ToString());
             }
         }
 
@@ -184,7 +204,8 @@ namespace Solrerex.ExcelSheet2024.Tests
             {
                 host.AddRows("apple", "banana");
                 host.Search.Text = "apple";
-                host.Tree.txtSearch_KeyDown(host.Search, new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Enter));
+                host.Search.GetType().GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(host.Search, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Enter) });
                 Host.Pump();
                 Assert.True(host.Node("apple").Visible);
                 Assert.False(host.Node("banana").Visible);

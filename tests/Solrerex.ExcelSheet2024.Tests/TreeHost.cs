@@ -5,54 +5,32 @@ using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Solrerex.Data.QUAVABEX.LTAnalysis;
+using Solrerex.Examples.ExcelSheet2024Host;
 using Solrerex.MyType.ExcelSheet2024;
 
 namespace Solrerex.ExcelSheet2024.Tests
 {
     /// <summary>
-    /// The short host of the 2024 tree document: a form with the tree (UCDecsDocument) on the left and the spreadsheet
-    /// pane (UCTreeExcel2024) showing the workbook of the selected row, on a document made from the shipped template.
+    /// The 2024 tree document as a user starts it: the example host's form (examples/ExcelSheet2024Host: the tree, the
+    /// spreadsheet pane showing the selected row's workbook, the search box) on a document made from the shipped template.
     /// </summary>
     internal sealed class TreeHost : IDisposable
     {
-        internal readonly Form Form;
-        internal readonly UCTreeExcel2024 Excel;
-        internal readonly UCDecsDocument Tree;
-        internal readonly DecsDocFileManager Document;
+        internal readonly HostForm Form;
         internal readonly string DocumentFile;
-        internal readonly DevExpress.XtraEditors.TextEdit Search;
 
         internal TreeHost(string documentFile = null, int userType = 1)
         {
             DocumentFile = documentFile ?? Host.NewDocumentFile();
-            Document = new DecsDocFileManager(DocumentFile, "");
-            Form = new Form { Width = 1400, Height = 900 };
-            Excel = new UCTreeExcel2024(true) { Dock = DockStyle.Fill };
-            Form.Controls.Add(Excel);
+            Form = new HostForm(new DecsDocFileManager(DocumentFile, ""), userType);
             Form.Show();
-            Excel.Ini();
-            Excel.OpenFile(Document, userType);
-            Excel.IniView();
-
-            var config = new TreeExcelConfig(Document);
-            Tree = new UCDecsDocument(Excel, userType, config) { Dock = DockStyle.Left, Width = 600 };
-            Tree.CurrentDecsDocFileManager = Document;
-            Tree.IniTreeListColumns(config);
-            Tree.onNodeRIDChangeed += (rid, topic) =>
-            {
-                Excel.AotoSaveExcelFile();
-                Excel.ShowExcelFile(rid, LTAnalysisDAL.tRowExcelSelectExcelFileWithNodeRID(Document, rid));
-            };
-            Search = new DevExpress.XtraEditors.TextEdit { Dock = DockStyle.Top };
-            Search.EditValueChanged += (s, e) => Tree.txtSearch_EditValueChanged(Search);
-            Search.KeyDown += Tree.txtSearch_KeyDown;
-            Form.Controls.Add(Tree);
-            Form.Controls.Add(Search);
-            Host.Pump();
-            //the window is laid out once the document is loaded (as when the program maximizes it): saved widths apply
-            Form.Height += 20;
             Host.Pump();
         }
+
+        internal UCTreeExcel2024 Excel => Form.Excel;
+        internal UCDecsDocument Tree => Form.Tree;
+        internal DecsDocFileManager Document => Form.Document;
+        internal DevExpress.XtraEditors.TextEdit Search => Form.Search;
 
         internal TreeList TreeList => Host.Field<TreeList>(Tree, "tlFolder");
 
