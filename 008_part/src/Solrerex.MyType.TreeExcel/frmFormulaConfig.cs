@@ -12,11 +12,8 @@ namespace Solrerex.MyType.TreeExcel
     /// <summary>
     /// 树结构公式设置：公式（TreeFormula 的 JSON）及可用的列
     /// </summary>
-    public class frmFormulaConfig : XtraForm
+    public partial class frmFormulaConfig : XtraForm
     {
-        private MemoEdit txtFormula;
-        private ListBoxControl lstColumns;
-        private LabelControl lblCaption;
         internal bool mIsCancle = true;
         internal TreeListColumnCollection FolderColumns;
         private TreeListNode mCurrentNode;
@@ -119,23 +116,6 @@ namespace Solrerex.MyType.TreeExcel
         {
             mIsCancle = true;
             this.Hide();
-        }
-
-        private void InitializeComponent()
-        {
-            lblCaption = new LabelControl { Location = new Point(12, 10), AutoSize = true };
-            txtFormula = new MemoEdit { Name = "txtFormula", Location = new Point(12, 35), Size = new Size(420, 260) };
-            lstColumns = new ListBoxControl { Name = "lstColumns", Location = new Point(442, 35), Size = new Size(180, 260) };
-            Button cmdOK = new Button { Name = "cmdOK", Text = "确定", Location = new Point(442, 305), Width = 85 };
-            Button cmdCancel = new Button { Name = "cmdCancel", Text = "放弃", Location = new Point(537, 305), Width = 85 };
-            cmdOK.Click += cmdOK_Click;
-            cmdCancel.Click += cmdCancel_Click;
-            this.Text = "树结构公式";
-            this.ClientSize = new Size(634, 340);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.CancelButton = cmdCancel;
-            this.Controls.AddRange(new Control[] { lblCaption, txtFormula, lstColumns, cmdOK, cmdCancel });
         }
     }
 }
