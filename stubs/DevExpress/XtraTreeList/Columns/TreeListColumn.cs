@@ -11,9 +11,21 @@ namespace DevExpress.XtraTreeList.Columns
         private bool mVisible = true;
         private int mVisibleIndex = -1;
         private int mWidth = 75;
+        private string mCaption = "";
 
         public string FieldName { get; set; } = "";
-        public string Caption { get; set; } = "";
+
+        /// <summary>The header's text; a new caption is shown at once.</summary>
+        public string Caption
+        {
+            get { return mCaption; }
+            set
+            {
+                mCaption = value;
+                TreeList?.Invalidate();
+            }
+        }
+
         public string Name { get; set; } = "";
         public int AbsoluteIndex { get; internal set; } = -1;
         public TreeList TreeList { get; internal set; }
