@@ -47,7 +47,8 @@ namespace Solrerex.MyType.TreeExcel
         {
             try
             {
-                string input = memoEdit1.Text.Replace("\n", "").Trim('\r', ' ');
+                // 每行一个标题，以 \r 分隔（Windows 的多行编辑以 \r\n 分行，Mono 的只以 \n）
+                string input = memoEdit1.Text.Replace("\r\n", "\r").Replace('\n', '\r').Trim('\r', ' ');
                 if (input == "")
                 {
                     DialogForm.ShowPrompt("请输入内容后重试，每行一个标题。", this);

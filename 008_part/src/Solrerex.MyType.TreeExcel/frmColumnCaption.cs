@@ -85,6 +85,9 @@ namespace Solrerex.MyType.TreeExcel
                 string sNewCaption = this.txtNewCaption.Text.Trim();
                 if (sNewCaption != "")
                 {
+                    // 从未改过列宽、未移动过的列还没有配置行：先如列宽、列序改变时那样加入
+                    Solrerex.Data.QUAVABEX.LTAnalysis.LTAnalysisDAL.tTreeColumnConfigAdd(this.mDecsDocFileManager, mFieldName, Convert.ToByte(this.CurrentColumn.VisibleIndex), this.CurrentColumn.Width, TreeExcelRootID,
+                        (this.CurrentColumn.AppearanceCell.TextOptions.HAlignment == DevExpress.Utils.HorzAlignment.Near) ? ((byte)1) : ((byte)2));
                     if (Solrerex.Data.QUAVABEX.LTAnalysis.LTAnalysisDAL.tTreeColumnConfigUpdateCaption(this.mDecsDocFileManager, sNewCaption, mFieldName, TreeExcelRootID) > 0)
                     {
                         this.CurrentColumn.Caption = sNewCaption;

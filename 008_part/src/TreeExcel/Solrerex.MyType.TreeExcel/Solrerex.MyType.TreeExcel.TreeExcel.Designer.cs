@@ -337,6 +337,8 @@ namespace Solrerex.MyType.TreeExcel
                 }
 
                 tlFolder.TopVisibleNodeIndex = theTopVisibleNodeIndex;
+                //单元格控件按删除后的可见行重新显示
+                RefreshFolder();
                 tlFolder.Focus();
                 #endregion
                 DBChangeCount++;
