@@ -36,6 +36,7 @@ public class RibbonMenu : ContextMenuStrip
 
     protected override void OnPaint(PaintEventArgs e)
     {
+        base.OnPaint(e);
     }
 
     protected override void OnPaintGrip(PaintEventArgs e)
