@@ -1,6 +1,7 @@
 // A short host of the TreeExcel document control (the host program is not in the repo): it makes or opens the document
 // given on the command line from the shipped template, creates the document control with its settings, docks it in a
-// form and closes the document on exit. Under Mono: xvfb-run -a mono TreeExcelHost.exe <document.db>
+// form, hands the form's keys to it and closes the document on exit.
+// Under Mono: xvfb-run -a mono TreeExcelHost.exe <document.db>
 using System;
 using System.Data;
 using System.Drawing;
@@ -37,17 +38,13 @@ namespace Solrerex.Examples.TreeExcelHost
             return 0;
         }
 
-        /// <summary>A new document is a copy of the template (Data/Template/main.db beside the program, made at first use).</summary>
+        /// <summary>A new document is a copy of the template (Data/Template/main.db beside the program, made from main.sql).</summary>
         private static void CreateFromTemplate(string path)
         {
-            string boot = Path.Combine(Path.GetTempPath(), "boot" + Guid.NewGuid().ToString("N") + ".db");
-            DecsDocFileManager bootManager = new DecsDocFileManager(boot, "");
-            bootManager.mTreeExcelExePath = AppDomain.CurrentDomain.BaseDirectory;
-            bootManager.IniDBTempateFile();
-            bootManager.Close(false);
-            File.Delete(boot);
+            string template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Template", "main.db");
+            DecsDocFileManager.CreateDBTempateFile(template);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.Copy(bootManager.mMainDBTempateFile, path);
+            File.Copy(template, path);
         }
     }
 
@@ -69,6 +66,9 @@ namespace Solrerex.Examples.TreeExcelHost
             mDocument.FolderStateImageList = StateImages();
             mDocument.IniTreeListColumns(config);
             Controls.Add(mDocument);
+            // the control's shortcuts (Enter, Insert, Delete, Ctrl+C …) come from its host's form
+            KeyPreview = true;
+            KeyDown += (s, e) => e.Handled = mDocument.frmTree_KeyDown(e);
             Shown += (s, e) => mDocument.Visible = true;
             FormClosed += (s, e) =>
             {
