@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
@@ -15,7 +16,8 @@ namespace Solrerex.TreeExcel.Tests
     /// <summary>
     /// The host's part, as the example host does it: a document from the shipped template, the document control made with
     /// the host, user type, settings and root, its manager set, its columns made, docked in a shown form (Load reads the
-    /// tree). For the cell controls, a parent row with three children is added as the batch add does.
+    /// tree) that hands its keys to the control. For the cell controls, a parent row with three children is added as the
+    /// batch add does.
     /// </summary>
     internal class Host : ITreeDataCopy
     {
@@ -35,6 +37,8 @@ namespace Solrerex.TreeExcel.Tests
             RootID = rootID;
             Manager = document ?? Solrerex.Foundation.Tests.Documents.NewLT();
             Config = new TreeExcelConfig(Manager, RootID);
+            Form.KeyPreview = true;
+            Form.KeyDown += (s, e) => e.Handled = Document.frmTree_KeyDown(e);
             Open();
             if (withRows)
             {
@@ -160,10 +164,30 @@ namespace Solrerex.TreeExcel.Tests
             Wait(100);
         }
 
-        /// <summary>A key pressed in the document control.</summary>
+        /// <summary>A key pressed in the tree or in its open editor: the form sees it first (KeyPreview), then the control
+        /// that has the focus. A test can't hold Ctrl or Shift down, so a key with them goes to the form's KeyDown only.</summary>
         public void Key(Keys keys)
         {
-            Document.frmTree_KeyDown(new KeyEventArgs(keys));
+            if ((keys & Keys.Modifiers) == Keys.None)
+            {
+                Control focused = (Control)Tree.ActiveEditor ?? Tree;
+                Message keyDown = Message.Create(focused.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)(int)keys, IntPtr.Zero);
+                typeof(Control).GetMethod("ProcessKeyMessage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(focused, new object[] { keyDown });
+            }
+            else
+            {
+                Ui.Raise(Form, "OnKeyDown", new KeyEventArgs(keys));
+            }
+            Wait(100);
+        }
+
+        /// <summary>A left click on the cell.</summary>
+        public void Click(TreeListNode node, string fieldName)
+        {
+            Rectangle cell = Tree.GetCellBounds(node, Column(fieldName));
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, cell.Left + 2, cell.Top + 2, 0);
+            Ui.Raise(Tree, "OnMouseDown", e);
+            Ui.Raise(Tree, "OnMouseUp", e);
             Wait(100);
         }
 

@@ -32,6 +32,37 @@ namespace Solrerex.TreeExcel.Tests
         }
 
         [Fact]
+        public void PlainCell_ClickedWhenFocused_IsTypedIntoAndSaved()
+        {
+            Ui.Run(() =>
+            {
+                Host host = new Host();
+                host.Click(host.Node("行1"), "ColC");
+                host.Click(host.Node("行1"), "ColC"); // a click on the focused cell opens its editor
+                host.Tree.ActiveEditor.Text = "12.5";
+                host.Key(Keys.Enter);
+                host.Reopen();
+                Assert.Equal("12.5", host.Node("行1").GetDisplayText("ColC").Trim());
+            });
+        }
+
+        [Fact]
+        public void EnterInTheTree_ReachesTheControlThroughTheForm_AndAddsARow()
+        {
+            Ui.Run(() =>
+            {
+                Host host = new Host();
+                host.Form.Activate();
+                host.Tree.Focus();
+                host.Tree.FocusedNode = host.Node("行1");
+                host.Key(Keys.Enter);
+                host.Tree.ActiveEditor.Text = "新";
+                host.Key(Keys.Enter);
+                Assert.Equal(new[] { "行0", "行1", "新", "行2" }, host.SavedTopicsUnder(host.RID(host.Parent)));
+            });
+        }
+
+        [Fact]
         public void Menu_AddsRowsBeforeAndAsChild()
         {
             Ui.Run(() =>
@@ -54,10 +85,11 @@ namespace Solrerex.TreeExcel.Tests
                 Host host = new Host();
                 Ui.WithDialogs(() => host.RowMenu(host.Node("行2"), "批量新增行"), form =>
                 {
-                    Ui.Field<Control>(form, "memoEdit1").Text = "甲\r\n乙";
+                    // three typed lines: Enter ends a line with the platform's new line ("\n" under Mono)
+                    Ui.Field<Control>(form, "memoEdit1").Text = string.Join(Environment.NewLine, "甲", "乙", "丙");
                     Ui.Field<Button>(form, "cmdSave").PerformClick();
                 });
-                Assert.Equal(new[] { "甲", "乙" }, host.SavedTopicsUnder(host.RID(host.Node("行2"))));
+                Assert.Equal(new[] { "甲", "乙", "丙" }, host.SavedTopicsUnder(host.RID(host.Node("行2"))));
             });
         }
 
@@ -147,15 +179,17 @@ namespace Solrerex.TreeExcel.Tests
             Ui.Run(() =>
             {
                 Host host = new Host();
-                // the width saves the column's settings row, which the caption then updates
+                // the caption of a column never resized or moved
+                var prompts = Ui.WithDialogs(() => host.CellMenu(host.Node("行0"), "ColA", "修改列标题"), form =>
+                {
+                    Ui.Field<Control>(form, "txtNewCaption").Text = "数量";
+                    Ui.Field<Button>(form, "cmdSave").PerformClick();
+                });
+                Assert.Empty(prompts);
+                Assert.Equal("数量", host.Column("ColA").Caption);
                 Ui.WithDialogs(() => host.CellMenu(host.Node("行0"), "ColA", "修改列宽"), form =>
                 {
                     Ui.Field<Control>(form, "txtWidth").Text = "123";
-                    Ui.Field<Button>(form, "cmdSave").PerformClick();
-                });
-                Ui.WithDialogs(() => host.CellMenu(host.Node("行0"), "ColA", "修改列标题"), form =>
-                {
-                    Ui.Field<Control>(form, "txtNewCaption").Text = "数量";
                     Ui.Field<Button>(form, "cmdSave").PerformClick();
                 });
                 host.Reopen();
