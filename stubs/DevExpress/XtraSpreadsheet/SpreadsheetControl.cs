@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraSpreadsheet.SpreadsheetControl (DevExpress is not served here): a WinForms control
 // that shows the active worksheet of its workbook (headers, cells with fills, fonts and values, hidden rows and
-// columns, zoom, sheet tabs), lets the user select and edit cells, insert/remove rows and columns and switch sheets,
+// columns, zoom, sheet tabs), lets the user select and edit cells (double-click, F2, Enter or typing on the selected
+// cell opens its editor), insert/remove rows and columns and switch sheets,
 // raises the events the project handles, gives cell bounds for overlay controls, and loads/saves real .xlsx.
 using System;
 using System.Drawing;
@@ -443,6 +444,22 @@ namespace DevExpress.XtraSpreadsheet
                 case Keys.Right:
                     Selection = new Cell(ActiveWorksheet, cell.RowIndex, cell.ColumnIndex + 1);
                     break;
+            }
+        }
+
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            base.OnKeyPress(e);
+            if (e.Handled || mEditedCell != null || char.IsControl(e.KeyChar) || (ModifierKeys & (Keys.Control | Keys.Alt)) != Keys.None)
+            {
+                return;
+            }
+            OpenCellEditor();
+            if (mEditedCell != null)
+            {
+                mEditor.Text = e.KeyChar.ToString();
+                mEditor.SelectionStart = 1;
+                e.Handled = true;
             }
         }
 
