@@ -64,12 +64,13 @@ namespace Solrerex.Common.Log
                 string strAppLogFileName = GetAppLogFileName() + "_" + logFileName;
                 if (strAppLogFileName != lastFileName)
                 {
-                    lastFileName = strAppLogFileName;
                     if (appLogTextFile != null)
                     {
                         appLogTextFile.Close();
+                        appLogTextFile = null;
                     }
                     appLogTextFile = File.AppendText(strAppLogFileName);
+                    lastFileName = strAppLogFileName;
                 }
                 string strLog = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:fff") + " " + logMessage + System.Environment.NewLine;
                 appLogTextFile.WriteLine(strLog);
