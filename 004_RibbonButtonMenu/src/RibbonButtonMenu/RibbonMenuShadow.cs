@@ -8,6 +8,8 @@ public class RibbonMenuShadow : Form
 {
     private int _radius = 8;
 
+    private Size _regionSize;
+
     public RibbonMenuShadow()
     {
         base.SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor | ControlStyles.DoubleBuffer, value: true);
@@ -25,7 +27,11 @@ public class RibbonMenuShadow : Form
 
         GraphicsPath gp_1 = new GraphicsPath();
         DrawArc(r_1, gp_1);
-        base.Region = new Region(gp_1);
+        if (_regionSize != base.Size)
+        {
+            _regionSize = base.Size;
+            base.Region = new Region(gp_1);
+        }
         Rectangle r_2 = new Rectangle(10, 10, 110, 110);
 
         gp_1 = new GraphicsPath();
