@@ -193,6 +193,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
                         XCorrection_SQLiteParameter.Value = drCellControl["XCorrection"];
                         YCorrection_SQLiteParameter.Value = drCellControl["YCorrection"];
                         ItemData_SQLiteParameter.Value = drCellControl["ItemData"];
+                        CellValue_SQLiteParameter.Value = drCellControl["CellValue"];
                         P1_SQLiteParameter.Value = drCellControl["P1"];
                         P2_SQLiteParameter.Value = drCellControl["P2"];
                         IsUseText_SQLiteParameter.Value = drCellControl["IsUseText"];
