@@ -730,13 +730,16 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             {
                 SQLiteCommand command = new SQLiteCommand();
                 command.CommandType = System.Data.CommandType.Text;
-                command.CommandText = "select min(ParentID) from  tTreeDocument  where RID=@ParentID";
+                command.CommandText = "with recursive anc(id) as (select ParentID from tTreeDocument where RID=@ParentID union select t.ParentID from tTreeDocument t join anc on t.RID=anc.id) select min(id) from anc where id=@RID";
 
 
                 SQLiteParameterCollection parameters = command.Parameters;
                 SQLiteParameter parameter;
                 parameter = new SQLiteParameter("ParentID", DbType.Int32);
                 parameter.Value = ParentID;
+                parameters.Add(parameter);
+                parameter = new SQLiteParameter("RID", DbType.Int32);
+                parameter.Value = RID;
                 parameters.Add(parameter);
 
 
