@@ -34,7 +34,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
                 }
                 else
                 {
-                    return 1;
+                    return tWorksheetsSelect0(connection, tRowExcelRID, WorksheetName);
                 }
                 SQLiteParameterCollection xSQLiteParameterCollection = xSQLiteCommand.Parameters;
 
