@@ -402,13 +402,14 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             {
                 SQLiteConnection connection = decsDocFileManager.GetNewDbConnection();
                 decsDocFileManager.BeginTransaction(20 * 1000);
-                if (connection.State == ConnectionState.Closed)
-                {
-                    connection.Open();
-                }
-                SQLiteTransaction transaction = connection.BeginTransaction();
+                SQLiteTransaction transaction = null;
                 try
                 {
+                    if (connection.State == ConnectionState.Closed)
+                    {
+                        connection.Open();
+                    }
+                    transaction = connection.BeginTransaction();
                     foreach (var item in dicRIDCellArea)
                     {
                         tCellControlForExcelSheetUpdateWithRID_CellArea(connection, transaction, item.Value, item.Key);

@@ -207,13 +207,14 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             SQLiteConnection connection = decsDocFileManager.GetNewDbConnection();
 
             int commandTimeout = 30;
-            if (connection.State == System.Data.ConnectionState.Closed)
-            {
-                connection.Open();
-            }
-            SQLiteTransaction transaction = connection.BeginTransaction();
+            SQLiteTransaction transaction = null;
             try
             {
+                if (connection.State == System.Data.ConnectionState.Closed)
+                {
+                    connection.Open();
+                }
+                transaction = connection.BeginTransaction();
                 string fieldName = "NodeRID";
                 string viewName = "tRowExcel";
                 bool isRowExcelTable = IsTableExistsColumn(decsDocFileManager, viewName, fieldName);
@@ -770,6 +771,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
                     productConnection.Open();
                 }
                 productConnection.ChangePassword(HashPassword);
+                rtn = true;
             }
             catch (Exception ex)
             {
@@ -850,6 +852,7 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
                     productConnection.Open();
                 }
                 productConnection.ChangePassword("");
+                rtn = true;
             }
             catch (Exception ex)
             {
