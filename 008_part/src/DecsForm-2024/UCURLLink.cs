@@ -422,6 +422,7 @@ namespace Solrerex.MyType.TreeExcel
             mCurrentControlsCount += VisibleNodesCount;
             mCheckEditHeight = mCheckEdits[0].Height;
             mFolder.SendToBack();
+            mUCDecsDocument.ResumeLayout();
         }
 
         private void CheckEdit_OnURLClicked(string obj)

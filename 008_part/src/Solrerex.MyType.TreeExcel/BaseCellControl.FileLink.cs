@@ -41,6 +41,7 @@ internal class FileLinkCellControl : BaseCellControl
 
         mCurrentControlsCount += VisibleNodesCount;
         mFolder.SendToBack();
+        mUCDecsDocument.ResumeLayout();
     }
 
     private void UcMultiCheckEdit_OnSelectFileClicked(UCFileLink UCFileLink1)

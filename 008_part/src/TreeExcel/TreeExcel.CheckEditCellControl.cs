@@ -40,6 +40,7 @@ namespace Solrerex.MyType.TreeExcel
             mCurrentControlsCount += VisibleNodesCount;
             mCheckEditHeight = mCheckEdits[0].Height;
             mFolder.SendToBack();
+            mUCDecsDocument.ResumeLayout();
         }
 
         private void CheckEdit_onCheckEditClicked(UCCheckEdit checkEdit)

@@ -54,6 +54,7 @@ namespace Solrerex.MyType.TreeExcel
             mCheckEditHeight = mComboBoxEdits[0].Height;
             mCurrentControlsCount += VisibleNodesCount;
             mFolder.SendToBack();
+            mUCDecsDocument.ResumeLayout();
         }
 
         private void ComboBoxEdit_SelectedIndexChanged(object sender, EventArgs e)

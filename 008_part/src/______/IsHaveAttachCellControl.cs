@@ -43,6 +43,7 @@ namespace Solrerex.MyType.TreeExcel
             mCheckEditHeight = mCheckEdits[0].Height;
 
             mFolder.SendToBack();
+            mUCDecsDocument.ResumeLayout();
         }
 
         private void checkEdit_Click(object sender, EventArgs e)
