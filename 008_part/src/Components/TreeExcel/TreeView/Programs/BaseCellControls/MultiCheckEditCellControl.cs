@@ -47,6 +47,7 @@ namespace Solrerex.MyType.TreeExcel
             }
             mCurrentControlsCount += VisibleNodesCount;
             mFolder.SendToBack();
+            mUCDecsDocument.ResumeLayout();
         }
 
         private void ucMultiCheckEdit_ValueChangedEvent(object sender, string Value)
