@@ -68,6 +68,7 @@ namespace Solrerex.MyType.TreeExcel
             this.mCheckEditHeight = rowHeight;
             mCurrentControlsCount += VisibleNodesCount;
             mFolder.SendToBack();
+            mUCDecsDocument.ResumeLayout();
         }
 
         private void radioGroup_SelectedIndexChanged(object sender, System.EventArgs e)
