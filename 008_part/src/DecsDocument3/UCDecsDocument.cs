@@ -45,9 +45,10 @@ public partial class UCDecsDocument : DevExpress.XtraEditors.XtraUserControl
                 for (num2 = 0; num2 < j; num2++)
                 {
                     text2 = aryData2[num2];
-                    if (text2.Length > num3)
+                    int num4 = Math.Min(num3, GetSpaceCount(text2));
+                    if (text2.Length > num4)
                     {
-                        text3 = text2.Substring(num3);
+                        text3 = text2.Substring(num4);
                     }
                     else
                     {
