@@ -47,7 +47,7 @@ namespace Solrerex.MyType.TreeExcel
                         FilePath = FilePath.Replace("？", "?").Replace(NotUseAB, "");
                         if (OnURLClicked != null)
                         {
-                            OnURLClicked.Invoke(hleURL.EditValue.ToString());
+                            OnURLClicked.Invoke(FilePath);
                         }
                     }
                     else
