@@ -104,6 +104,7 @@ namespace Solrerex.MyType.TreeExcel
                         string mContent1 = "";
                         //去掉换行,前后的空格
                         mLastFormulaConfigJson = "";
+                        mFormulaConfigJson = "";
                         if (v != "")
                         {
                             string[] vsa = v.Split(';', '\r');
@@ -147,6 +148,7 @@ namespace Solrerex.MyType.TreeExcel
                 else
                 {
                     mLastRID = 0;
+                    mFormulaConfigJson = "";
                 }
                 cmdClearConfig.Visible = RID > 0;
                 cmdClearConfig.Tag = RID;
@@ -736,6 +738,7 @@ namespace Solrerex.MyType.TreeExcel
                         case 4:
                             mControlID = 108;
                             mBaseControlID = 108;
+                            this.groupControl3.Controls.Remove(mControl);
                             mControl = null;
                             item.Tag = memoEdit1.Text;
                             memoEdit1.Text = DoubleForFormula;
@@ -746,6 +749,7 @@ namespace Solrerex.MyType.TreeExcel
                         if (item.Tag != null)
                         {
                             memoEdit1.Text = item.Tag.ToString();
+                            item.Tag = null;
                         }
                         else
                         {
