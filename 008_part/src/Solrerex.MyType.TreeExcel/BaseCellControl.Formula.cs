@@ -233,6 +233,8 @@ internal class FormulaCellControl : BaseCellControl
 
     protected internal override void Remove()
     {
+        if (mUCFormula1 == null)
+            return;
         mUCFormula1.Visible = false;
         mUCFormula1.Tag = null;
         mFormControls.Remove(mUCFormula1);
