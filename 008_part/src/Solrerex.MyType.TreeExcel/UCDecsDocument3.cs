@@ -57,6 +57,8 @@ namespace Solrerex.MyType.TreeExcel
 				//只开启一个事务
 				SQLiteConnection connection = mDecsDocFileManager.GetNewDbConnection();
 				SQLiteTransaction transaction = connection.BeginTransaction();
+				DevExpress.XtraTreeList.Nodes.TreeListNodes targetNodes = focusedNode != null ? focusedNode.Nodes : tlFolder.Nodes;
+				int oldNodesCount = targetNodes.Count;
 				try
 				{
 					mIsBatchUpdateDisplaySort = true;
@@ -69,6 +71,12 @@ namespace Solrerex.MyType.TreeExcel
 				{
 					transaction.Rollback();
 					Logger.WriteAppErrorLog(exception);
+					while (targetNodes.Count > oldNodesCount)
+					{
+						tlFolder.DeleteNode(targetNodes[targetNodes.Count - 1]);
+					}
+
+					return;
 				}
 				finally
 				{
@@ -162,7 +170,7 @@ namespace Solrerex.MyType.TreeExcel
 			catch (SQLiteException ex)
 			{
 				ProcessSQLiteException(ex, mDecsDocFileManager.DecsFullFileName);
-				return null;
+				throw;
 			}
 
 			if (ds)

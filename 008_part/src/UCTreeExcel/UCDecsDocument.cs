@@ -59,6 +59,7 @@ namespace Solrerex.MyType.TreeExcel
             catch (SQLiteException ex)
             {
                 this.ProcessSQLiteException(ex, this.mDecsDocFileManager.DecsFullFileName);
+                throw;
             }
 
             if ((IsSuccess))
