@@ -87,8 +87,12 @@ namespace Solrerex.MyType.TreeExcel
                 {
                     var dicId = Convert.ToInt32(id.Substring(1));
 
-                    if (_ParentDirectory_Search.ContainsKey(dicId))
-                        break;
+                    DevExpress.XtraTreeList.Nodes.TreeListNode cachedNode;
+                    if (_ParentDirectory_Search.TryGetValue(dicId, out cachedNode))
+                    {
+                        if (cachedNode == ParentNode)
+                            break;
+                    }
                     else
                         _ParentDirectory_Search.Add(dicId, ParentNode);
 
