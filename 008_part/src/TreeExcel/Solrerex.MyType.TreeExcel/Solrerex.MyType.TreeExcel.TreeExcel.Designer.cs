@@ -269,6 +269,7 @@ namespace Solrerex.MyType.TreeExcel
                     {
                         tran.Rollback();
                         Logger.WriteAppErrorLog(ex);
+                        return;
                     }
                     finally
                     {
