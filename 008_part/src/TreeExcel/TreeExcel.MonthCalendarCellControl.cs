@@ -56,6 +56,7 @@ internal class MonthCalendarCellControl : BaseCellControl
         mCheckEditHeight = mComboBoxEdits[0].Height;
         this.mCurrentControlsCount += VisibleNodesCount;
         this.mFolder.SendToBack();
+        mUCDecsDocument.ResumeLayout();
     }
 
     private void monthCalendar_DateChanged(object sender, DateRangeEventArgs e)
