@@ -695,7 +695,7 @@ namespace Solrerex.MyType.TreeExcel
                         ColOther = col.FieldName;
                         col.OptionsColumn.ReadOnly = true;
                     }
-                    else if (col.OptionsColumn.ReadOnly)
+                    else if (col.OptionsColumn.ReadOnly && col.OptionsColumn.AllowEdit && col.Caption != "有Excel")
                     {
                         col.OptionsColumn.ReadOnly = false;
                     }
@@ -704,7 +704,7 @@ namespace Solrerex.MyType.TreeExcel
                         CoLY = col.FieldName;
                         col.OptionsColumn.ReadOnly = true;
                     }
-                    else if (col.OptionsColumn.ReadOnly)
+                    else if (col.OptionsColumn.ReadOnly && col.OptionsColumn.AllowEdit && col.Caption != "有备注")
                     {
                         col.OptionsColumn.ReadOnly = false;
                     }
