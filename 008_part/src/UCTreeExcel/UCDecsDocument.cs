@@ -721,7 +721,7 @@ namespace Solrerex.MyType.TreeExcel
                 int topVisibleNodeIndex = tlFolder.TopVisibleNodeIndex;
                 TreeListNode focusedNode = GetCurrentNode();
                 int focusedIndex = tlFolder.GetNodeIndex(focusedNode);
-                int parentRID = GetNodeRID(focusedNode.ParentNode);
+                int parentRID = GetNodeRID(focusedNode != null ? focusedNode.ParentNode : null);
                 //在选中的前面插入就是[Idx]，后面插入就是[Idx+1]。
                 if (!isInsertBefore)
                 {
@@ -731,7 +731,7 @@ namespace Solrerex.MyType.TreeExcel
                 if (isAddSubNode)
                 {
                     parentNode = focusedNode;
-                    if (parentNode.HasChildren)
+                    if (parentNode != null && parentNode.HasChildren)
                     {
                         //添加到最后一个子孙行
                         TreeListNode subLastNode = parentNode.Nodes[parentNode.Nodes.Count - 1];
