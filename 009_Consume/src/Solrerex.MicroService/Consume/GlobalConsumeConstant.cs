@@ -31,6 +31,8 @@ namespace Solrerex.gRPCClient.OpenIDToken
             Solrerex.Protocol.gRPC.ApiData_gRPC result = new Protocol.gRPC.ApiData_gRPC();
             Solrerex.Protocol.gRPC.gRPC.gRPCClient CurrentConnection = null;
             CurrentConnection = ConnectionObjectPool1.Get();
+            if (CurrentConnection == null)
+                throw new TimeoutException("No gRPC connection became available in the pool.");
 
             if (CurrentConnection != null)
             {
@@ -55,6 +57,8 @@ namespace Solrerex.gRPCClient.OpenIDToken
             Solrerex.Protocol.gRPC.ApiData_gRPC result = new Protocol.gRPC.ApiData_gRPC();
             Solrerex.Protocol.gRPC.gRPC.gRPCClient CurrentConnection = null;
             CurrentConnection = ConnectionObjectPool1.Get();
+            if (CurrentConnection == null)
+                throw new TimeoutException("No gRPC connection became available in the pool.");
 
             if (CurrentConnection != null)
             {
