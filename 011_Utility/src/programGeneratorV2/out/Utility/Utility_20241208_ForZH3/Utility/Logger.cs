@@ -10,6 +10,7 @@ namespace Solrerex.EvneVan.Utility
     {
         public static void SetAppPath(string value, int LogType)
         {
+            if (mLogType != LogType) mIsIni = false;
             mLogType = LogType;
 
             if (!mIsIni)
