@@ -15,10 +15,13 @@ namespace Solrerex.EvneVan.Utility
             int iRandCharCount = 1;
             DateTime dtRand = DateTime.Now;
             Random rdPinyin;
-            //初始化随机数种子
-            rdPinyin = new Random(dtRand.Year + dtRand.DayOfYear * 10 + dtRand.Hour * 100
-                + dtRand.Minute * 1000 + dtRand.Second * 10000 + dtRand.Millisecond);
-            int rand = rdPinyin.Next(1, 300000);
+            //使用共享的随机数生成器
+            rdPinyin = mrdShared;
+            int rand;
+            lock (mrdShared)
+            {
+                rand = rdPinyin.Next(1, 300000);
+            }
             if (rand > 200000)
             {
                 iRandCharCount = 3;
@@ -43,9 +46,7 @@ namespace Solrerex.EvneVan.Utility
         {
             string sRandPinyin = "";
 
-            DateTime dtRand = DateTime.Now;
-            Random rdPinyin = new Random(dtRand.Year + dtRand.DayOfYear * 10 + dtRand.Hour * 100
-                + dtRand.Minute * 1000 + dtRand.Second * 10000 + dtRand.Millisecond);
+            Random rdPinyin = mrdShared;
             int iRandPinyinIndex;
             bool isConflicPinyin;
             int iAryConflicCount = aryRandPinyin.Length;
@@ -53,7 +54,10 @@ namespace Solrerex.EvneVan.Utility
             string[] maryAllPinyin = maryAllPinyin1;
             do
             {
-                iRandPinyinIndex = rdPinyin.Next(0, 2200000) / 100000;
+                lock (mrdShared)
+                {
+                    iRandPinyinIndex = rdPinyin.Next(0, 2200000) / 100000;
+                }
 
                 curPiniyn = maryAllPinyin[iRandPinyinIndex];
                 isConflicPinyin = false;
@@ -83,15 +87,16 @@ namespace Solrerex.EvneVan.Utility
         {
             int iRandPinyin = -1;
 
-            DateTime dtRand = DateTime.Now;
-            Random rdPinyin = new Random(dtRand.Year + dtRand.DayOfYear * 10 + dtRand.Hour * 100
-                + dtRand.Minute * 1000 + dtRand.Second * 10000 + dtRand.Millisecond);
+            Random rdPinyin = mrdShared;
             int iCurRandPinyin;
             bool isConflicPinyin;
             int iAryConflicCount = aryRandPinyin.Length;
             do
             {
-                iCurRandPinyin = rdPinyin.Next(0, 400000) / 100000;
+                lock (mrdShared)
+                {
+                    iCurRandPinyin = rdPinyin.Next(0, 400000) / 100000;
+                }
 
                 isConflicPinyin = false;
                 for (int i = 0; i < iAryConflicCount; ++i)
@@ -111,6 +116,8 @@ namespace Solrerex.EvneVan.Utility
 
             return iRandPinyin;
         }
+
+        private static readonly Random mrdShared = new Random();
 
         //字母(除i、u、v之外）
         private static string[] maryAllPinyin1 = { "A", "B", "C", "D", "E", "F", "G", "H", "J",  "K", "L", "M", "N", "O", "P",  "Q", "R", "S", "T", "W", "X",   "Y", "Z" };
