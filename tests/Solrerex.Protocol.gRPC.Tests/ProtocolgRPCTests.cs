@@ -30,11 +30,9 @@ public class ProtocolgRPCTests
     }
 
     [Fact]
-    public void DataTable2XML_BadPayload_GivesEmptyTable()
+    public void DataTable2XML_BadPayload_GivesNull()
     {
-        DataTable dt = DataTable2XML.GetDataTableFromXML(new byte[] { 1, 2, 3 });
-        Assert.Empty(dt.Columns);
-        Assert.Empty(dt.Rows);
+        Assert.Null(DataTable2XML.GetDataTableFromXML(new byte[] { 1, 2, 3 }));
     }
 
     [Fact]

@@ -67,7 +67,7 @@ namespace Solrerex.Protocol.gRPC
                 dt.ReadXml(ms);
                 dt.EndLoadData();
             }
-            catch (Exception) { }
+            catch (Exception) { dt = null; }
             return dt;
         }
 
