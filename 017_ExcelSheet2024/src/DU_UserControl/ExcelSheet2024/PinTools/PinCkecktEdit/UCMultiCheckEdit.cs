@@ -18,7 +18,7 @@ namespace Solrerex.MyType.ExcelSheet2024
         static UCMultiCheckEdit()
         {
             MaxValue = 65536;
-            MaxValue = Convert.ToInt32(Math.Pow(2, 19));
+            MaxValue = Convert.ToInt32(Math.Pow(2, 20)) - 1;
         }
         List<CheckEdit> mCheckEdits = new List<CheckEdit>();
 
@@ -95,7 +95,7 @@ namespace Solrerex.MyType.ExcelSheet2024
 
 
             Font font2 = BaseCellControl.GetFirstCellFont(mExcelCell, scale);
-            Font font3 = new Font(font2.Name, font2.Size * scale);
+            Font font3 = new Font(font2.Name, font2.Size);
 
 
             this.CheckeditFont = font3;
