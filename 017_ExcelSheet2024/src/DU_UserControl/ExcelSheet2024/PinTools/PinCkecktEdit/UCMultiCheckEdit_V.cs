@@ -19,7 +19,7 @@ namespace Solrerex.MyType.ExcelSheet2024
         static UCMultiCheckEdit_V()
         {
             MaxValue = 65536;
-            MaxValue = Convert.ToInt32(Math.Pow(2, 19));
+            MaxValue = Convert.ToInt32(Math.Pow(2, 20)) - 1;
         }
         List<CheckEdit> mCheckEdits = new List<CheckEdit>();
 
@@ -96,7 +96,7 @@ namespace Solrerex.MyType.ExcelSheet2024
 
 
             Font font2 = BaseCellControl.GetFirstCellFont(mExcelCell, scale);
-            Font font3 = new Font(font2.Name, font2.Size * scale);
+            Font font3 = new Font(font2.Name, font2.Size);
 
 
             this.CheckeditFont = font3;
@@ -105,12 +105,12 @@ namespace Solrerex.MyType.ExcelSheet2024
 
             int texBoxsCount = aryComboBox.Count;
 
-            int Left = 0;
+            int Top = 2;
             for (int i = 0; i < texBoxsCount; i++)
             {
                 CheckEdit box = aryComboBox[i];
-                box.Left = Left;
-                Left += box.Width + 1;
+                box.Top = Top;
+                Top += box.Height + 5;
             }
         }
 
