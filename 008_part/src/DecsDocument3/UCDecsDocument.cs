@@ -732,7 +732,7 @@ public partial class UCDecsDocument : DevExpress.XtraEditors.XtraUserControl
                             {
                                 if (this.tlFolder.FocusedColumn.FieldName == "Topic")
                                 {
-                                    if (IsGarbageNode(focusedNode) == true)
+                                    if (IsGarbageNode(focusedNode) == false)
                                     {
                                         column.OptionsColumn.AllowEdit = true;
                                         this.tlFolder.ShowEditor();

@@ -119,7 +119,7 @@ namespace Solrerex.MyType.ExcelSheet2024
                                 {
                                     if (tlFolder.FocusedColumn.FieldName == "Topic")
                                     {
-                                        if (IsGarbageNode(tln))
+                                        if (!IsGarbageNode(tln))
                                         {
                                             tlColumn.OptionsColumn.AllowEdit = true;
                                             tlFolder.ShowEditor();
