@@ -997,6 +997,7 @@ namespace Solrerex.MyType.ExcelSheet2024
 
         public void ShowExcelFile(string RGUID,int tRowExcelRID)
         {
+            mtRowExcelRID = tRowExcelRID;
             ucExcel1.IsShowExcelFile = false;
             ucExcel1.ShowExcelFile(RGUID);
 
