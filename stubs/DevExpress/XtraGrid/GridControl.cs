@@ -230,7 +230,7 @@ namespace DevExpress.XtraGrid
             switch (column?.ColumnEdit)
             {
                 case RepositoryItemLookUpEdit lookUp:
-                    lookUp.RaiseEditValueChanged(lookUp, new ChangingEventArgs(null, newValue));
+                    lookUp.RaiseEditValueChanged(new DevExpress.XtraEditors.BaseEdit { EditValue = newValue }, EventArgs.Empty);
                     break;
                 case RepositoryItemCheckEdit check:
                     check.RaiseEditValueChanged(check, new ChangingEventArgs(null, newValue));

@@ -187,7 +187,7 @@ namespace Solrerex.MyType.ExcelSheet2024
         {
             try
             {
-                var v = (DevExpress.XtraEditors.Controls.ChangingEventArgs)e;
+                var v = new DevExpress.XtraEditors.Controls.ChangingEventArgs(null, ((DevExpress.XtraEditors.BaseEdit)sender).EditValue);
                 var tControlType = 0;
                 int.TryParse(v.NewValue.ToString(), out tControlType);
                 if (this.GetIsNeedChangeFocusedColumn(tControlType))

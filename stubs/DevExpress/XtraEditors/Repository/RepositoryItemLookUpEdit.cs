@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.Repository.RepositoryItemLookUpEdit (DevExpress is not served here): a
 // drop-down editor choosing a ValueMember value from a DataSource shown by its DisplayMember; a grid raises
-// EditValueChanged (with ChangingEventArgs) when the user picks another entry.
+// EditValueChanged, with its cell editor as sender, when the user picks another entry.
 using System;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
@@ -25,7 +25,7 @@ namespace DevExpress.XtraEditors.Repository
 
         public event EventHandler EditValueChanged;
 
-        internal void RaiseEditValueChanged(object sender, ChangingEventArgs e)
+        internal void RaiseEditValueChanged(object sender, EventArgs e)
         {
             EditValueChanged?.Invoke(sender, e);
         }
