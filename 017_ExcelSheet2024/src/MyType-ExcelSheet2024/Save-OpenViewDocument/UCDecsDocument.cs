@@ -280,7 +280,7 @@ namespace Solrerex.MyType.ExcelSheet2024
 				case 1:
 					if (mSubNodesControls.ContainsKey(nodeRID))
 					{
-						mSubNodesControls.Remove(nodeRID);
+						mSubNodesControls[nodeRID].Remove(columnIndex);
 					}
 					break;
 				case 2:
