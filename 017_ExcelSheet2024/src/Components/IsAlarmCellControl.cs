@@ -44,6 +44,7 @@ namespace Solrerex.MyType.ExcelSheet2024
             mCurrentControlsCount += VisibleNodesCount; //当前总数, 可见的和不可见的个数
             mCheckEditHeight = (mCheckEdits[0] as System.Windows.Forms.Control).Height;
             ((System.Windows.Forms.Control)this.mFolder).SendToBack();
+            mForm.ResumeLayout();
         }
 
 

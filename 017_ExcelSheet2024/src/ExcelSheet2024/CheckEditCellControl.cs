@@ -47,6 +47,7 @@ namespace Solrerex.MyType.ExcelSheet2024
 
             mCheckEditHeight=mCheckEdits[0].Height;
             mFolder.SendToBack(); //这句很关键，这样用户就无法通过鼠标单击了
+            mForm.ResumeLayout();
 
         }
 

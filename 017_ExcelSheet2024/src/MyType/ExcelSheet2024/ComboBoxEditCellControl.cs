@@ -59,6 +59,7 @@ namespace Solrerex.MyType.ExcelSheet2024 {
             mCheckEditHeight = mComboBoxEdits[0].Height;
             mCurrentControlsCount += VisibleNodesCount;
             mFolder.SendToBack();
+            mForm.ResumeLayout();
         }
 
         #endregion // Create Controls

@@ -54,6 +54,7 @@ internal class MonthCalendarCellControl : BaseCellControl2
         mCheckEditHeight = mComboBoxEdits[0].Height;
         this.mCurrentControlsCount += VisibleNodesCount;
         this.mFolder.SendToBack();
+        mForm.ResumeLayout();
     }
 
     private void monthCalendar_DateChanged(object sender, DateRangeEventArgs e)
