@@ -259,25 +259,7 @@ namespace Solrerex.MyType.ExcelSheet2024
                                         dicItemData.Add(RID1, ItemData);
                                 }
 
-                                // 如果dicSSChange還有資料,代表是不在非Space的陳述語句.先前只有RefersTo="" 所以沒有進入dicCellArea,這裡補上		
-                                foreach (System.Collections.Generic.KeyValuePair<int, int> item in dicSSChange)
-                                {
-                                    int key = item.Value;
-                                    if (dv[0]["CellArea"].ToString().Trim() != "")
-                                    {
-                                        dv.RowFilter = "RID=" + key.ToString();
-                                        if (dv.Count == 1)
-                                        {
-                                            if (dicCellArea.ContainsKey(key))
-                                                dicCellArea[key] = "";
-                                            else
-                                                dicCellArea.Add(key, "");
 
-                                            dv[0]["CellArea"] = "";
-                                        }
-                                    }
-
-                                }
 
 
 
@@ -290,6 +272,25 @@ namespace Solrerex.MyType.ExcelSheet2024
                         }
                     }
 
+
+                    // 如果dicSSChange還有資料,代表是不在非Space的陳述語句.先前只有RefersTo="" 所以沒有進入dicCellArea,這裡補上
+                    foreach (System.Collections.Generic.KeyValuePair<int, int> item in dicSSChange)
+                    {
+                        int key = item.Value;
+                        dv.RowFilter = "RID=" + key.ToString();
+                        if (dv.Count == 1)
+                        {
+                            if (dv[0]["CellArea"].ToString().Trim() != "")
+                            {
+                                if (dicCellArea.ContainsKey(key))
+                                    dicCellArea[key] = "";
+                                else
+                                    dicCellArea.Add(key, "");
+
+                                dv[0]["CellArea"] = "";
+                            }
+                        }
+                    }
 
                     if (dicCellArea.Count > 0 || dicItemData.Count > 0)
                     {
