@@ -94,7 +94,7 @@ namespace Solrerex.MyType.ExcelSheet2024
                 }
             }
 
-            if (StartRow > 0 && EndRow > StartRow)
+            if (StartRow >= 0 && EndRow > StartRow)
             {
                 WorldRange1 = GetCellRange(Worksheet1, StartRow, EndRow, StartColumn, EndColumn);
             }
