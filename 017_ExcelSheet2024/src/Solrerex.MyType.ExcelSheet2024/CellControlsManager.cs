@@ -499,6 +499,11 @@ namespace Solrerex.MyType.ExcelSheet2024
 
                                     }
 
+                                    if (UCTreeExcel1 == null)
+                                    {
+                                        continue;
+                                    }
+
                                     //第一个单元格
                                     CellRange RefersToCellRange1 = (CellRange)definedName1.Range;
                                    int TopRowIndex1 = RefersToCellRange1.BottomRowIndex - RefersToCellRange1.RowCount + 1;
