@@ -78,7 +78,7 @@ namespace Solrerex.MyType.ExcelSheet2024
         internal override void ExcelZoomChanged(float scale)
         {
             var tFnt = GetFirstCellFont(mExcelCell, scale);
-            this.dateEdit1.Font = new Font(tFnt.Name, tFnt.Size * scale);
+            this.dateEdit1.Font = tFnt;
         }
 
         internal override void CellValueChanged(SpreadsheetCellEventArgs e)
