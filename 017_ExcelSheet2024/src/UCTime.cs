@@ -107,7 +107,7 @@ namespace Solrerex.MyType.ExcelSheet2024
         internal override void ExcelZoomChanged(float scale)
         {
             var tFnt = GetFirstCellFont(mExcelCell, scale);
-            var tFntNew = new System.Drawing.Font(tFnt.Name, tFnt.Size * scale);
+            var tFntNew = new System.Drawing.Font(tFnt.Name, tFnt.Size);
             CheckeditFont = tFntNew;
         }
 
