@@ -50,6 +50,7 @@ internal class MultiCheckEditCellControl : BaseCellControl2
         }
         this.mCurrentControlsCount += VisibleNodesCount;
         this.mFolder.SendToBack();
+        mForm.ResumeLayout();
     }
 
     private void ucMultiCheckEdit_ValueChangedEvent(object sender, string Value)
