@@ -72,6 +72,7 @@ internal class RadioGroupCellControl : BaseCellControl2
         mCheckEditHeight = iHeight0;
         this.mCurrentControlsCount += VisibleNodesCount;
         this.mFolder.SendToBack();
+        mForm.ResumeLayout(false);
     }
 
     private void radioGroup_SelectedIndexChanged(object sender, System.EventArgs e)
