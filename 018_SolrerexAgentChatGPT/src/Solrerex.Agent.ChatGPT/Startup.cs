@@ -1,3 +1,4 @@
+using System;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Cors.Infrastructure;
 using Microsoft.AspNetCore.Hosting;
@@ -18,7 +19,7 @@ namespace ChatSample
                 options.AddPolicy("any",
                                   builder =>
                                   {
-                                      builder.WithOrigins("http://*:9763").
+                                      builder.SetIsOriginAllowed(origin => Uri.TryCreate(origin, UriKind.Absolute, out var uri) && uri.Scheme == Uri.UriSchemeHttp && uri.Port == 9763).
                                           AllowAnyMethod().
                                           AllowAnyHeader().
                                           AllowCredentials();
