@@ -1567,6 +1567,12 @@ namespace Solrerex.Data.FileAssistant.SQLite
                 }
                 throw ex;
             }
+
+            finally
+            {
+                connection.Close();
+
+            }
         }
 
         /// <summary>
@@ -1680,6 +1686,7 @@ namespace Solrerex.Data.FileAssistant.SQLite
 
             finally
             {
+                connection.Close();
                 FileAssistantDAL.EndTransaction();
 
             }
@@ -1745,6 +1752,7 @@ namespace Solrerex.Data.FileAssistant.SQLite
 
             finally
             {
+                connection.Close();
                 FileAssistantDAL.EndTransaction();
 
             }
