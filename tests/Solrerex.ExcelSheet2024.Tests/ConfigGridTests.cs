@@ -67,6 +67,27 @@ namespace Solrerex.ExcelSheet2024.Tests
         }
 
         [Fact]
+        public void PickingAControlTypeWithOptionsInTheGridGoesOnToTheOptions()
+        {
+            using (var host = new Host())
+            {
+                var view = Host.Field<GridView>(host.Config, "gridView2");
+                var grid = Host.Field<System.Windows.Forms.DataGridView>(Host.Field<DevExpress.XtraGrid.GridControl>(host.Config, "gcPower"), "mGrid");
+                var controlType = grid.Columns.Cast<System.Windows.Forms.DataGridViewColumn>()
+                    .First(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == "ControlType");
+                view.FocusedRowHandle = 0;
+
+                bool isOptionsShown = false;
+                Prompts.Fill<frmItemData>(() => grid.Rows[0].Cells[controlType.Index].Value = 2, f =>
+                {
+                    isOptionsShown = true;
+                    f.Close();
+                });
+                Assert.True(isOptionsShown);
+            }
+        }
+
+        [Fact]
         public void DictionaryControlsTakeTheirOptionsFromTheDictionarySheet()
         {
             using (var host = new Host())

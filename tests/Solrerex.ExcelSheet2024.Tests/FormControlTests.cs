@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using DevExpress.Spreadsheet;
 using DevExpress.XtraEditors;
 using Solrerex.MyType.ExcelSheet2024;
@@ -46,6 +47,22 @@ namespace Solrerex.ExcelSheet2024.Tests
                 Assert.Equal(3, Cell(host, "B4").NumericValue);
                 Assert.Equal("y", Cell(host, "B5").TextValue);
                 Assert.Equal(2, Cell(host, "B6").NumericValue);
+            }
+        }
+
+        [Fact]
+        public void TwentyOptionsKeepEveryCheckedOneWhenTheControlIsMade()
+        {
+            using (var host = new Host())
+            {
+                var multiRow = host.SetControl(1, "B2", 2, string.Join(";", Enumerable.Range(1, 20)));
+                host.Sheet.ActiveWorksheet.Cells["B2"].Value = 524289;
+                host.ShowControls();
+                var checks = Host.Field<List<CheckEdit>>(host.CellControl<UCMultiCheckEdit>(multiRow), "mCheckEdits");
+
+                Assert.True(checks[0].Checked);
+                Assert.True(checks[19].Checked);
+                Assert.Equal(524289, Cell(host, "B2").NumericValue);
             }
         }
 
@@ -116,11 +133,15 @@ namespace Solrerex.ExcelSheet2024.Tests
         {
             using (var host = new Host())
             {
+                int errors = Host.ErrorLog().Length;
                 var checkRow = host.SetControl(1, "C4", 1);
+                host.SetControl(2, "C6", 12); // an image control puts nothing over its cell
                 host.ShowControls();
                 var check = host.CellControl<UCCheckEdit>(checkRow);
                 host.Sheet.Refresh();
                 Host.Pump();
+
+                Assert.Equal(errors, Host.ErrorLog().Length);
 
                 Rectangle cell = host.Sheet.GetCellBounds(3, 2);
                 Assert.True(check.Visible);

@@ -70,6 +70,7 @@ namespace Solrerex.Foundation.Tests
             Assert.Equal(-1, LTAnalysisDAL.tTreeDocumentUpdateParentIDAndDisplaySortWithRID(connection, root, a, 1));
             Assert.Equal(1, LTAnalysisDAL.tTreeDocumentUpdateParentIDAndDisplaySortWithRID(connection, b, a, 5));
             Assert.Equal(a, Convert.ToInt32(Node(doc, b)["ParentID"]));
+            Assert.Equal(-1, LTAnalysisDAL.tTreeDocumentUpdateParentIDAndDisplaySortWithRID(connection, root, b, 1));
             LTAnalysisDAL.tTreeDocumentUpdateExchangeDisplaySort(doc, a, 1, b, 5);
             Assert.Equal(5, Convert.ToInt32(Node(doc, a)["DisplaySort"]));
             Assert.Equal(1, Convert.ToInt32(Node(doc, b)["DisplaySort"]));

@@ -83,5 +83,18 @@ namespace Solrerex.Foundation.Tests
             Assert.Contains(files, f => f.EndsWith("_RunLog.txt") && File.ReadAllText(f).Contains("run line"));
             Assert.Contains(files, f => f.EndsWith("_AppError.txt") && File.ReadAllText(f).Contains("boom"));
         }
+
+        [Fact]
+        public void TextLog_WritesAgainAfterTheDaysFileCouldNotBeOpened()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "textlog" + Guid.NewGuid().ToString("N"));
+            string file = Path.Combine(dir, "Log", DateTime.Now.ToString("yyyy"), DateTime.Now.ToString("MM"), DateTime.Now.ToString("yyyyMMdd") + "_AppError.txt");
+            Directory.CreateDirectory(file);
+            var log = new Solrerex.Common.Log.TextLog(false) { AppPath = dir };
+            log.Write("lost");
+            Directory.Delete(file);
+            log.Write("kept");
+            Assert.Contains("kept", File.ReadAllText(file));
+        }
     }
 }

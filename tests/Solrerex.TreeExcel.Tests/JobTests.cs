@@ -90,6 +90,14 @@ namespace Solrerex.TreeExcel.Tests
                     Ui.Field<Button>(form, "cmdSave").PerformClick();
                 });
                 Assert.Equal(new[] { "甲", "乙", "丙" }, host.SavedTopicsUnder(host.RID(host.Node("行2"))));
+
+                // the first line marked a level deeper than the next ones: those keep their whole text
+                Ui.WithDialogs(() => host.RowMenu(host.Node("行1"), "批量新增行"), form =>
+                {
+                    Ui.Field<Control>(form, "memoEdit1").Text = string.Join(Environment.NewLine, "--丁", "戊", "己");
+                    Ui.Field<Button>(form, "cmdSave").PerformClick();
+                });
+                Assert.Equal(new[] { "丁", "戊", "己" }, host.SavedTopicsUnder(host.RID(host.Node("行1"))));
             });
         }
 
