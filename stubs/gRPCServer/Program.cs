@@ -1,4 +1,4 @@
-// Stand-in for the gRPC server that Solrerex.gRPCClient.OpenIDToken.QAgRPCClient (009) talks to, which is not in the repo.
+// Stand-in for the gRPC server that Solrerex.gRPCClient.OpenIDToken.QAgRPCClient talks to, which is not in the repo.
 // It serves the service `gRPC` of Solrerex.Protocol.gRPC/gRPC.proto on 127.0.0.1:<port given on the command line>:
 // ReadWrite reads the DataTable carried in the request (plain or GZip XML, as DataTable2XML writes it) and returns
 // that table, in the same form, with its row count in the table's extended property "RowCount".
