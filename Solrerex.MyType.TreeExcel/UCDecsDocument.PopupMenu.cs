@@ -8,88 +8,88 @@ namespace Solrerex.MyType.TreeExcel;
 
 public partial class UCDecsDocument : DevExpress.XtraEditors.XtraUserControl
 {
-    internal static DataTable ConverToDataTable(string[] aryData2)
+    internal static DataTable ConverToDataTable(string[] lines)
     {
-        int j = aryData2.Length;
-        string text2;
-        string text3;
-        int num;
-        List<string> list2 = new List<string>();
-        int num2;
-        for (num2 = 0; num2 < j; num2++)
+        int lineCount = lines.Length;
+        string line;
+        string markedLine;
+        int nonEmptyCount;
+        List<string> markedLines = new List<string>();
+        int index;
+        for (index = 0; index < lineCount; index++)
         {
-            aryData2[num2] = aryData2[num2].Replace("＝", "=").Replace("－", "-").Replace("＋", "+").Replace("—", "_");
+            lines[index] = lines[index].Replace("＝", "=").Replace("－", "-").Replace("＋", "+").Replace("—", "_");
         }
 
-        for (num2 = 0; num2 < j; num2++)
+        for (index = 0; index < lineCount; index++)
         {
-            if (aryData2[num2].Replace("\n", "").Replace("-", "").Replace("=", "").Replace("+", "").Replace("_", "").Trim() != "")
+            if (lines[index].Replace("\n", "").Replace("-", "").Replace("=", "").Replace("+", "").Replace("_", "").Trim() != "")
             {
-                text2 = aryData2[num2].TrimEnd().Replace("\n", "");
-                text3 = text2.TrimStart();
-                if (text2.Length - text3.Length > 0)
+                line = lines[index].TrimEnd().Replace("\n", "");
+                markedLine = line.TrimStart();
+                if (line.Length - markedLine.Length > 0)
                 {
-                    text3 = text3.PadLeft(text2.Length, '=');
+                    markedLine = markedLine.PadLeft(line.Length, '=');
                 }
-                list2.Add(text3);
+                markedLines.Add(markedLine);
             }
         }
-        aryData2 = list2.ToArray();
-        j = aryData2.Length;
+        lines = markedLines.ToArray();
+        lineCount = lines.Length;
 
-        if (j > 1)
+        if (lineCount > 1)
         {
-            int num3 = GetSpaceCount(aryData2[0]);
-            if (num3 > 0)
+            int firstIndent = GetSpaceCount(lines[0]);
+            if (firstIndent > 0)
             {
-                for (num2 = 0; num2 < j; num2++)
+                for (index = 0; index < lineCount; index++)
                 {
-                    text2 = aryData2[num2];
-                    int num4 = Math.Min(num3, GetSpaceCount(text2));
-                    if (text2.Length > num4)
+                    line = lines[index];
+                    int indent = Math.Min(firstIndent, GetSpaceCount(line));
+                    if (line.Length > indent)
                     {
-                        text3 = text2.Substring(num4);
+                        markedLine = line.Substring(indent);
                     }
                     else
                     {
-                        text3 = "";
+                        markedLine = "";
                     }
-                    aryData2[num2] = text3;
+                    lines[index] = markedLine;
                 }
             }
         }
 
-        num = 0;
-        for (num2 = 0; num2 < j; num2++)
+        nonEmptyCount = 0;
+        for (index = 0; index < lineCount; index++)
         {
-            if (aryData2[num2].Trim() != "")
+            if (lines[index].Trim() != "")
             {
-                num++;
+                nonEmptyCount++;
             }
         }
 
-        var array = new string[num];
-        int num2_Assistant = 0;
+        var nonEmptyLines = new string[nonEmptyCount];
+        int nonEmptyIndex = 0;
 
-        for (num2 = 0; num2 < j; num2++)
+        for (index = 0; index < lineCount; index++)
         {
-            if (aryData2[num2].Trim() != "")
+            if (lines[index].Trim() != "")
             {
-                array[num2_Assistant] = aryData2[num2].Replace("\n", "");
-                num2_Assistant++;
+                nonEmptyLines[nonEmptyIndex] = lines[index].Replace("\n", "");
+                nonEmptyIndex++;
             }
         }
-        j = num;
-        DataTable dataTable2 = GetIniDecsDataTable();
+        lineCount = nonEmptyCount;
+        DataTable dtNodes = GetIniDecsDataTable();
         try
         {
-            int[] NodeLevelArray = new int[j];
+            int[] NodeLevelArray = new int[lineCount];
             int CurrentLevel = 0;
             int AfterLevel = 1;
 
-            for (int ii = 0; ii < j; ii++)
+            for (int ii = 0; ii < lineCount; ii++)
             {
-                CurrentLevel = GetLineLevel(array[ii]);
+                CurrentLevel = GetLineLevel(nonEmptyLines[ii]);
                 if (CurrentLevel >= 30)
                 {
                     CurrentLevel = 29;
@@ -106,9 +106,9 @@ public partial class UCDecsDocument : DevExpress.XtraEditors.XtraUserControl
                 NodeLevelArray[ii] = CurrentLevel;
             }
 
-            int CurrentID2 = 0;
-            int RootID2 = 0;
-            int testSort = 0;
+            int CurrentID = 0;
+            int LastID = 0;
+            int displaySort = 0;
             int ParentID = 0;
 
             AfterLevel = 1;
@@ -116,7 +116,7 @@ public partial class UCDecsDocument : DevExpress.XtraEditors.XtraUserControl
             int[] DisplaySortArray = new int[30];
             int[] ParentIDArray = new int[30];
 
-            for (int ii = 0; ii < j; ii++)
+            for (int ii = 0; ii < lineCount; ii++)
             {
                 CurrentLevel = NodeLevelArray[ii];
                 if (CurrentLevel != AfterLevel)
@@ -128,7 +128,7 @@ public partial class UCDecsDocument : DevExpress.XtraEditors.XtraUserControl
                     }
                     else if (CurrentLevel > AfterLevel)
                     {
-                        ParentIDArray[CurrentLevel] = RootID2;
+                        ParentIDArray[CurrentLevel] = LastID;
                     }
                 }
 
@@ -138,10 +138,10 @@ public partial class UCDecsDocument : DevExpress.XtraEditors.XtraUserControl
                 }
                 DisplaySortArray[CurrentLevel] = DisplaySortArray[CurrentLevel] + 10;
 
-                string text6 = GetTopicFromBatchInput(array[ii].Trim());
-                if (text6 != "")
+                string topic = GetTopicFromBatchInput(nonEmptyLines[ii].Trim());
+                if (topic != "")
                 {
-                    testSort = DisplaySortArray[CurrentLevel];
+                    displaySort = DisplaySortArray[CurrentLevel];
                     if (CurrentLevel != 1)
                     {
                         ParentID = ParentIDArray[CurrentLevel];
@@ -151,20 +151,20 @@ public partial class UCDecsDocument : DevExpress.XtraEditors.XtraUserControl
                         ParentID = 0;
                     }
 
-                    RootID2++;
+                    LastID++;
 
-                    CurrentID2 = RootID2;
+                    CurrentID = LastID;
 
-                    WriteNodeData(dataTable2, text6, testSort, CurrentID2, ParentID);
+                    WriteNodeData(dtNodes, topic, displaySort, CurrentID, ParentID);
                 }
                 AfterLevel = CurrentLevel;
             }
-            dataTable2.AcceptChanges();
+            dtNodes.AcceptChanges();
         }
         catch (Exception)
         {
         }
-        return dataTable2;
+        return dtNodes;
     }
 
     private static string GetTopicFromBatchInput(string NodeText)

@@ -55,13 +55,13 @@ namespace Solrerex.Data.QUAVABEX.LTAnalysis
             command.CommandType = CommandType.Text;
             command.CommandText = "Update tTreeDocument Set DisplaySort=@DisplaySort where RID=@RID";
             command.Parameters.Add(new SQLiteParameter("RID", DbType.Int32) { Value = RID });
-            SQLiteParameter sQLiteParameter = new SQLiteParameter("DisplaySort", DbType.Int32);
+            SQLiteParameter displaySortParameter = new SQLiteParameter("DisplaySort", DbType.Int32);
             if (DisplaySort == int.MaxValue)
             {
                 DisplaySort = 0;
             }
-            sQLiteParameter.Value = DisplaySort;
-            command.Parameters.Add(sQLiteParameter);
+            displaySortParameter.Value = DisplaySort;
+            command.Parameters.Add(displaySortParameter);
             command.Connection = connection;
 
             if (command.CommandTimeout != commandTimeout)

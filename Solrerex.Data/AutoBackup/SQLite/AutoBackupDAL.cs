@@ -18,15 +18,15 @@ namespace Solrerex.Data.AutoBackup.SQLite
 
 		public static int tAutoBackupConfigAdd(AutoBackupConfigEntity autoBackupConfigEntity)
 		{
-			int num = -1;
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
-			SQLiteTransaction sQLiteTransaction = null;
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			int rid = -1;
+			SQLiteConnection connection = GetNewDbConnection();
+			SQLiteTransaction transaction = null;
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "Insert into tAutoBackupConfig(BackupName,SourceFolder,StoreFolder,EableSyncBackup1,BackupCycle1,BackupFileType1,NoBackupFileType1,NoBackupSubFolderName1,IsStopAutoBackup,ParameterCheckResult1,LastBackckSuccess1,StartBackupTime1,LastRunResult1,EableSyncBackup2,BackupCycle2,BackupFileType2,NoBackupFileType2,NoBackupSubFolderName2,ParameterCheckResult2,LastBackckSuccess2,StartBackupTime2,LastRunResult2,EableSyncBackup3,BackupCycle3,BackupFileType3,NoBackupFileType3,NoBackupSubFolderName3,ParameterCheckResult3,LastBackckSuccess3,StartBackupTime3,LastRunResult3,ModifyDate,S1,S2,S3,S4,S5) Values (@BackupName,@SourceFolder,@StoreFolder,@EableSyncBackup1,@BackupCycle1,@BackupFileType1,@NoBackupFileType1,@NoBackupSubFolderName1,@IsStopAutoBackup,@ParameterCheckResult1,@LastBackckSuccess1,@StartBackupTime1,@LastRunResult1,@EableSyncBackup2,@BackupCycle2,@BackupFileType2,@NoBackupFileType2,@NoBackupSubFolderName2,@ParameterCheckResult2,@LastBackckSuccess2,@StartBackupTime2,@LastRunResult2,@EableSyncBackup3,@BackupCycle3,@BackupFileType3,@NoBackupFileType3,@NoBackupSubFolderName3,@ParameterCheckResult3,@LastBackckSuccess3,@StartBackupTime3,@LastRunResult3,@ModifyDate,@S1,@S2,@S3,@S4,@S5);SELECT last_insert_rowid();"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("BackupName", DbType.String, 30)
 			{
 				Value = autoBackupConfigEntity.BackupName
@@ -212,39 +212,39 @@ namespace Solrerex.Data.AutoBackup.SQLite
 				Value = autoBackupConfigEntity.S5
 			};
 			parameters.Add(item37);
-			sQLiteCommand.Connection = sQLiteConnection;
+			command.Connection = connection;
 			try
 			{
 				EnterWriteLock();
-				sQLiteConnection.Open();
-				sQLiteTransaction = sQLiteConnection.BeginTransaction();
-				sQLiteCommand.Transaction = sQLiteTransaction;
-				num = Convert.ToInt32(sQLiteCommand.ExecuteScalar());
-				autoBackupConfigEntity.RID = num;
-				sQLiteTransaction.Commit();
-				return num;
+				connection.Open();
+				transaction = connection.BeginTransaction();
+				command.Transaction = transaction;
+				rid = Convert.ToInt32(command.ExecuteScalar());
+				autoBackupConfigEntity.RID = rid;
+				transaction.Commit();
+				return rid;
 			}
 			catch (Exception ex)
 			{
-				sQLiteTransaction.Rollback();
+				transaction.Rollback();
 				throw ex;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 				ExitWriteLock();
 			}
 		}
 
 		public static int tAutoBackupConfigUpdate(AutoBackupConfigEntity autoBackupConfigEntity)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteConnection connection = GetNewDbConnection();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "Update tAutoBackupConfig Set BackupName=@BackupName,SourceFolder=@SourceFolder,StoreFolder=@StoreFolder,EableSyncBackup1=@EableSyncBackup1,BackupCycle1=@BackupCycle1,BackupFileType1=@BackupFileType1,NoBackupFileType1=@NoBackupFileType1,NoBackupSubFolderName1=@NoBackupSubFolderName1,IsStopAutoBackup=@IsStopAutoBackup,ParameterCheckResult1=@ParameterCheckResult1,EableSyncBackup2=@EableSyncBackup2,BackupCycle2=@BackupCycle2,BackupFileType2=@BackupFileType2,NoBackupFileType2=@NoBackupFileType2,NoBackupSubFolderName2=@NoBackupSubFolderName2,ParameterCheckResult2=@ParameterCheckResult2,EableSyncBackup3=@EableSyncBackup3,BackupCycle3=@BackupCycle3,BackupFileType3=@BackupFileType3,NoBackupFileType3=@NoBackupFileType3,NoBackupSubFolderName3=@NoBackupSubFolderName3,ParameterCheckResult3=@ParameterCheckResult3,ModifyDate=@ModifyDate,S1=@S1,S2=@S2,S3=@S3,S4=@S4,S5=@S5 where RID=@RID"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("BackupName", DbType.String, 50)
 			{
 				Value = autoBackupConfigEntity.BackupName
@@ -390,11 +390,11 @@ namespace Solrerex.Data.AutoBackup.SQLite
 				Value = autoBackupConfigEntity.RID
 			};
 			parameters.Add(item29);
-			sQLiteCommand.Connection = sQLiteConnection;
+			command.Connection = connection;
 			try
 			{
-				sQLiteConnection.Open();
-				return sQLiteCommand.ExecuteNonQuery();
+				connection.Open();
+				return command.ExecuteNonQuery();
 			}
 			catch (Exception ex)
 			{
@@ -402,19 +402,19 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static int tAutoBackupConfig_UpdateSyncBackupLastBackckSuccessTime(string LastRunResult1, DateTime LastBackckSuccess1, int RID)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteConnection connection = GetNewDbConnection();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "Update tAutoBackupConfig Set LastRunResult1=@LastRunResult1,LastBackckSuccess1=@LastBackckSuccess1 where RID=@RID"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("LastRunResult1", DbType.String, 200)
 			{
 				Value = LastRunResult1
@@ -430,11 +430,11 @@ namespace Solrerex.Data.AutoBackup.SQLite
 				Value = RID
 			};
 			parameters.Add(item3);
-			sQLiteCommand.Connection = sQLiteConnection;
+			command.Connection = connection;
 			try
 			{
-				sQLiteConnection.Open();
-				return sQLiteCommand.ExecuteNonQuery();
+				connection.Open();
+				return command.ExecuteNonQuery();
 			}
 			catch (Exception ex)
 			{
@@ -442,19 +442,19 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static int tAutoBackupConfig_UpdateCopyBackupLastBackckSuccessTime(string LastRunResult2, DateTime LastBackckSuccess2, int RID)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteConnection connection = GetNewDbConnection();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "Update tAutoBackupConfig Set LastRunResult2=@LastRunResult2,LastBackckSuccess2=@LastBackckSuccess2 where RID=@RID"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("LastRunResult2", DbType.String, 200)
 			{
 				Value = LastRunResult2
@@ -470,11 +470,11 @@ namespace Solrerex.Data.AutoBackup.SQLite
 				Value = RID
 			};
 			parameters.Add(item3);
-			sQLiteCommand.Connection = sQLiteConnection;
+			command.Connection = connection;
 			try
 			{
-				sQLiteConnection.Open();
-				return sQLiteCommand.ExecuteNonQuery();
+				connection.Open();
+				return command.ExecuteNonQuery();
 			}
 			catch (Exception ex)
 			{
@@ -482,19 +482,19 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static int tAutoBackupConfig_UpdateChangeBackupLastBackckSuccessTime(string LastRunResult3, DateTime LastBackckSuccess3, int RID)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteConnection connection = GetNewDbConnection();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "Update tAutoBackupConfig Set LastBackckSuccess3=@LastBackckSuccess3,LastRunResult3=@LastRunResult3 where RID=@RID"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("LastBackckSuccess3", DbType.Int64)
 			{
 				Value = WyzCommon.GetSecondsForSecondFieldType(LastBackckSuccess3)
@@ -510,11 +510,11 @@ namespace Solrerex.Data.AutoBackup.SQLite
 				Value = RID
 			};
 			parameters.Add(item3);
-			sQLiteCommand.Connection = sQLiteConnection;
+			command.Connection = connection;
 			try
 			{
-				sQLiteConnection.Open();
-				return sQLiteCommand.ExecuteNonQuery();
+				connection.Open();
+				return command.ExecuteNonQuery();
 			}
 			catch (Exception ex)
 			{
@@ -522,19 +522,19 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static int tAutoBackupConfig_UpdateStartBackupTime1(DateTime StartBackupTime1, int RID)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteConnection connection = GetNewDbConnection();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "Update tAutoBackupConfig Set StartBackupTime1=@StartBackupTime1,LastRunResult1='开始备份' where RID=@RID"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("StartBackupTime1", DbType.Int64)
 			{
 				Value = WyzCommon.GetSecondsForSecondFieldType(StartBackupTime1)
@@ -545,11 +545,11 @@ namespace Solrerex.Data.AutoBackup.SQLite
 				Value = RID
 			};
 			parameters.Add(item2);
-			sQLiteCommand.Connection = sQLiteConnection;
+			command.Connection = connection;
 			try
 			{
-				sQLiteConnection.Open();
-				return sQLiteCommand.ExecuteNonQuery();
+				connection.Open();
+				return command.ExecuteNonQuery();
 			}
 			catch (Exception ex)
 			{
@@ -557,19 +557,19 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static int tAutoBackupConfig_UpdateStartBackupTime2(DateTime StartBackupTime1, int RID)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteConnection connection = GetNewDbConnection();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "Update tAutoBackupConfig Set StartBackupTime2=@StartBackupTime2,LastRunResult2='开始备份' where RID=@RID"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("StartBackupTime2", DbType.Int64)
 			{
 				Value = WyzCommon.GetSecondsForSecondFieldType(StartBackupTime1)
@@ -580,11 +580,11 @@ namespace Solrerex.Data.AutoBackup.SQLite
 				Value = RID
 			};
 			parameters.Add(item2);
-			sQLiteCommand.Connection = sQLiteConnection;
+			command.Connection = connection;
 			try
 			{
-				sQLiteConnection.Open();
-				return sQLiteCommand.ExecuteNonQuery();
+				connection.Open();
+				return command.ExecuteNonQuery();
 			}
 			catch (Exception ex)
 			{
@@ -592,19 +592,19 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static int tAutoBackupConfig_UpdateStartBackupTime3(DateTime StartBackupTime1, int RID)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteConnection connection = GetNewDbConnection();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "Update tAutoBackupConfig Set StartBackupTime3=@StartBackupTime3 ,LastRunResult3='开始备份' where RID=@RID"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("StartBackupTime3", DbType.Int64)
 			{
 				Value = WyzCommon.GetSecondsForSecondFieldType(StartBackupTime1)
@@ -615,11 +615,11 @@ namespace Solrerex.Data.AutoBackup.SQLite
 				Value = RID
 			};
 			parameters.Add(item2);
-			sQLiteCommand.Connection = sQLiteConnection;
+			command.Connection = connection;
 			try
 			{
-				sQLiteConnection.Open();
-				return sQLiteCommand.ExecuteNonQuery();
+				connection.Open();
+				return command.ExecuteNonQuery();
 			}
 			catch (Exception ex)
 			{
@@ -627,19 +627,19 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static int tAutoBackupConfig_UpdateLastRunResult3(string LastRunResult3, int RID)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteConnection connection = GetNewDbConnection();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "Update tAutoBackupConfig Set LastRunResult3=@LastRunResult3 where RID=@RID"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("LastRunResult3", DbType.String, 200)
 			{
 				Value = LastRunResult3
@@ -650,11 +650,11 @@ namespace Solrerex.Data.AutoBackup.SQLite
 				Value = RID
 			};
 			parameters.Add(item2);
-			sQLiteCommand.Connection = sQLiteConnection;
+			command.Connection = connection;
 			try
 			{
-				sQLiteConnection.Open();
-				return sQLiteCommand.ExecuteNonQuery();
+				connection.Open();
+				return command.ExecuteNonQuery();
 			}
 			catch (Exception ex)
 			{
@@ -662,29 +662,29 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static int tAutoBackupConfigDelete(int RID)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteConnection connection = GetNewDbConnection();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "Delete from tAutoBackupConfig where RID=@RID"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("RID", DbType.Int32)
 			{
 				Value = RID
 			};
 			parameters.Add(item);
-			sQLiteCommand.Connection = sQLiteConnection;
+			command.Connection = connection;
 			try
 			{
-				sQLiteConnection.Open();
-				return sQLiteCommand.ExecuteNonQuery();
+				connection.Open();
+				return command.ExecuteNonQuery();
 			}
 			catch (Exception ex)
 			{
@@ -692,81 +692,81 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static DataTable tAutoBackupConfigSelect()
 		{
-			SQLiteDataAdapter sQLiteDataAdapter = new SQLiteDataAdapter();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteDataAdapter dataAdapter = new SQLiteDataAdapter();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "select * From tAutoBackupConfig"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
-			sQLiteDataAdapter = new SQLiteDataAdapter(sQLiteCommand);
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
+			SQLiteParameterCollection parameters = command.Parameters;
+			dataAdapter = new SQLiteDataAdapter(command);
+			SQLiteConnection connection = GetNewDbConnection();
 			try
 			{
-				sQLiteCommand.Connection = sQLiteConnection;
+				command.Connection = connection;
 				DataTable dataTable = new DataTable("T0");
-				sQLiteDataAdapter.Fill(dataTable);
+				dataAdapter.Fill(dataTable);
 				return dataTable;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static DataTable tAutoBackupConfigSelect(int RID)
 		{
-			SQLiteDataAdapter sQLiteDataAdapter = new SQLiteDataAdapter();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteDataAdapter dataAdapter = new SQLiteDataAdapter();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "select LastBackckSuccess1,StartBackupTime1,LastRunResult1 ,LastBackckSuccess2,StartBackupTime2,LastRunResult2,LastBackckSuccess3,StartBackupTime3,LastRunResult3 From tAutoBackupConfig where RID=@RID limit 1"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("RID", DbType.Int32)
 			{
 				Value = RID
 			};
 			parameters.Add(item);
-			sQLiteDataAdapter = new SQLiteDataAdapter(sQLiteCommand);
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
+			dataAdapter = new SQLiteDataAdapter(command);
+			SQLiteConnection connection = GetNewDbConnection();
 			try
 			{
-				sQLiteCommand.Connection = sQLiteConnection;
+				command.Connection = connection;
 				DataTable dataTable = new DataTable("T0");
-				sQLiteDataAdapter.Fill(dataTable);
+				dataAdapter.Fill(dataTable);
 				return dataTable;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static int tAutoBackupConfigGetRowCount()
 		{
 			int result = -1;
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "select count(*) From tAutoBackupConfig"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
+			SQLiteParameterCollection parameters = command.Parameters;
+			SQLiteConnection connection = GetNewDbConnection();
 			try
 			{
-				sQLiteCommand.Connection = sQLiteConnection;
-				if (sQLiteConnection.State == ConnectionState.Closed)
+				command.Connection = connection;
+				if (connection.State == ConnectionState.Closed)
 				{
-					sQLiteConnection.Open();
+					connection.Open();
 				}
-				object obj = sQLiteCommand.ExecuteScalar();
+				object obj = command.ExecuteScalar();
 				if (obj != DBNull.Value)
 				{
 					result = Convert.ToInt32(obj);
@@ -775,7 +775,7 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
@@ -803,13 +803,13 @@ namespace Solrerex.Data.AutoBackup.SQLite
 		{
 			set
 			{
-				SQLiteConnectionStringBuilder sQLiteConnectionStringBuilder = new SQLiteConnectionStringBuilder();
+				SQLiteConnectionStringBuilder connectionStringBuilder = new SQLiteConnectionStringBuilder();
 				string value2 = value;
-				sQLiteConnectionStringBuilder.JournalMode = SQLiteJournalModeEnum.Default;
-				sQLiteConnectionStringBuilder.DateTimeFormat = SQLiteDateFormats.Ticks;
-				sQLiteConnectionStringBuilder.Pooling = false;
-				sQLiteConnectionStringBuilder.DataSource = Path.Combine(value2, "main.db");
-				mConnectionString = sQLiteConnectionStringBuilder.ToString();
+				connectionStringBuilder.JournalMode = SQLiteJournalModeEnum.Default;
+				connectionStringBuilder.DateTimeFormat = SQLiteDateFormats.Ticks;
+				connectionStringBuilder.Pooling = false;
+				connectionStringBuilder.DataSource = Path.Combine(value2, "main.db");
+				mConnectionString = connectionStringBuilder.ToString();
 				mReaderWriterLockSlim = new ReaderWriterLockSlim();
 			}
 		}
@@ -829,29 +829,29 @@ namespace Solrerex.Data.AutoBackup.SQLite
 
 		internal static void ExecuteNonQueryWithTransaction(string sql, System.Data.Common.DbConnection connection)
 		{
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteCommand command = new SQLiteCommand
 			{
 				Connection = (SQLiteConnection)connection,
 				CommandType = CommandType.Text,
 				CommandText = sql
 			};
-			sQLiteCommand.ExecuteNonQuery();
+			command.ExecuteNonQuery();
 		}
 
 		public static int tFileExtensionsAdd(string FileExtension, string FileTypeName, int DisplaySort)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
-			sQLiteConnection.Open();
-			SQLiteTransaction sQLiteTransaction = null;
-			int num2 = tFileExtensionsExists(sQLiteConnection, FileExtension);
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteConnection connection = GetNewDbConnection();
+			connection.Open();
+			SQLiteTransaction transaction = null;
+			int existingRID = tFileExtensionsExists(connection, FileExtension);
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
-			if (num2 == 0)
+			SQLiteParameterCollection parameters = command.Parameters;
+			if (existingRID == 0)
 			{
-				sQLiteCommand.CommandText = "Insert into tFileExtensions(FileExtension,FileTypeName,DisplaySort) Values (@FileExtension,@FileTypeName,@DisplaySort)";
+				command.CommandText = "Insert into tFileExtensions(FileExtension,FileTypeName,DisplaySort) Values (@FileExtension,@FileTypeName,@DisplaySort)";
 				SQLiteParameter item = new SQLiteParameter("FileExtension", DbType.String, 10)
 				{
 					Value = FileExtension
@@ -870,7 +870,7 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			else
 			{
-				sQLiteCommand.CommandText = "Update tFileExtensions Set FileTypeName=@FileTypeName where RID=@RID";
+				command.CommandText = "Update tFileExtensions Set FileTypeName=@FileTypeName where RID=@RID";
 				SQLiteParameter item4 = new SQLiteParameter("FileTypeName", DbType.String, 20)
 				{
 					Value = FileTypeName
@@ -878,28 +878,28 @@ namespace Solrerex.Data.AutoBackup.SQLite
 				parameters.Add(item4);
 				SQLiteParameter item5 = new SQLiteParameter("RID", DbType.Int32)
 				{
-					Value = num2
+					Value = existingRID
 				};
 				parameters.Add(item5);
 			}
-			sQLiteCommand.Connection = sQLiteConnection;
+			command.Connection = connection;
 			try
 			{
 				EnterWriteLock();
-				sQLiteTransaction = sQLiteConnection.BeginTransaction();
-				sQLiteCommand.Transaction = sQLiteTransaction;
-				int result = Convert.ToInt32(sQLiteCommand.ExecuteNonQuery());
-				sQLiteTransaction.Commit();
+				transaction = connection.BeginTransaction();
+				command.Transaction = transaction;
+				int result = Convert.ToInt32(command.ExecuteNonQuery());
+				transaction.Commit();
 				return result;
 			}
 			catch (Exception ex)
 			{
-				sQLiteTransaction.Rollback();
+				transaction.Rollback();
 				throw ex;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 				ExitWriteLock();
 			}
 		}
@@ -907,19 +907,19 @@ namespace Solrerex.Data.AutoBackup.SQLite
 		public static int tFileExtensionsExists(SQLiteConnection connection, string FileExtension)
 		{
 			int result = -1;
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "select RID From tFileExtensions where FileExtension=@FileExtension"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("FileExtension", DbType.String, 10)
 			{
 				Value = FileExtension
 			};
 			parameters.Add(item);
-			sQLiteCommand.Connection = connection;
-			object obj = sQLiteCommand.ExecuteScalar();
+			command.Connection = connection;
+			object obj = command.ExecuteScalar();
 			if (obj != DBNull.Value)
 			{
 				result = Convert.ToInt32(obj);
@@ -929,23 +929,23 @@ namespace Solrerex.Data.AutoBackup.SQLite
 
 		public static int tFileExtensionsDelete(string FileExtension)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteConnection connection = GetNewDbConnection();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "Delete from tFileExtensions where FileExtension=@FileExtension"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("FileExtension", DbType.String, 10)
 			{
 				Value = FileExtension
 			};
 			parameters.Add(item);
-			sQLiteCommand.Connection = sQLiteConnection;
+			command.Connection = connection;
 			try
 			{
-				sQLiteConnection.Open();
-				return sQLiteCommand.ExecuteNonQuery();
+				connection.Open();
+				return command.ExecuteNonQuery();
 			}
 			catch (Exception ex)
 			{
@@ -953,66 +953,66 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static DataTable tFileExtensionsSelect()
 		{
-			SQLiteDataAdapter sQLiteDataAdapter = new SQLiteDataAdapter();
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteDataAdapter dataAdapter = new SQLiteDataAdapter();
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "select FileExtension,FileTypeName From tFileExtensions"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
-			sQLiteDataAdapter = new SQLiteDataAdapter(sQLiteCommand);
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
+			SQLiteParameterCollection parameters = command.Parameters;
+			dataAdapter = new SQLiteDataAdapter(command);
+			SQLiteConnection connection = GetNewDbConnection();
 			try
 			{
-				sQLiteCommand.Connection = sQLiteConnection;
+				command.Connection = connection;
 				DataTable dataTable = new DataTable("T0");
-				sQLiteDataAdapter.Fill(dataTable);
+				dataAdapter.Fill(dataTable);
 				return dataTable;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static string tConfigSelectValueWithKey(string VKey)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
+			SQLiteConnection connection = GetNewDbConnection();
 			int commandTimeOut = 30;
-			SQLiteTransaction sQLiteTransaction = null;
+			SQLiteTransaction transaction = null;
 			try
 			{
 				new SQLiteDataAdapter();
-				SQLiteCommand sQLiteCommand = new SQLiteCommand
+				SQLiteCommand command = new SQLiteCommand
 				{
 					CommandType = CommandType.Text,
 					CommandText = "select KValue From tConfig where VKey=@VKey limit 1"
 				};
-				SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+				SQLiteParameterCollection parameters = command.Parameters;
 				SQLiteParameter item = new SQLiteParameter("@VKey", DbType.String)
 				{
 					Value = VKey
 				};
 				parameters.Add(item);
-				SQLiteDataAdapter sQLiteDataAdapter = new SQLiteDataAdapter();
-				sQLiteDataAdapter.SelectCommand = sQLiteCommand;
-				sQLiteCommand.Connection = sQLiteConnection;
-				if (sQLiteTransaction != null)
+				SQLiteDataAdapter dataAdapter = new SQLiteDataAdapter();
+				dataAdapter.SelectCommand = command;
+				command.Connection = connection;
+				if (transaction != null)
 				{
-					sQLiteCommand.Transaction = sQLiteTransaction;
+					command.Transaction = transaction;
 				}
-				if (sQLiteCommand.CommandTimeout != commandTimeOut)
+				if (command.CommandTimeout != commandTimeOut)
 				{
-					sQLiteCommand.CommandTimeout = commandTimeOut;
+					command.CommandTimeout = commandTimeOut;
 				}
 				DataTable dataTable = new DataTable("T0");
-				sQLiteDataAdapter.Fill(dataTable);
+				dataAdapter.Fill(dataTable);
 				string result = "";
 				if (dataTable.Rows.Count == 1)
 				{
@@ -1022,45 +1022,45 @@ namespace Solrerex.Data.AutoBackup.SQLite
 			}
 			catch (Exception ex)
 			{
-				if (sQLiteTransaction != null && sQLiteTransaction.Connection != null)
+				if (transaction != null && transaction.Connection != null)
 				{
-					sQLiteTransaction.Rollback();
+					transaction.Rollback();
 				}
 				throw ex;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 		}
 
 		public static int tConfigUpdate(string VKey, string KValue)
 		{
-			int num = -1;
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
+			int result = -1;
+			SQLiteConnection connection = GetNewDbConnection();
 			int commandTimeOut = 30;
-			SQLiteTransaction sQLiteTransaction = null;
+			SQLiteTransaction transaction = null;
 			try
 			{
 				EnterWriteLock();
-				if (sQLiteConnection.State == ConnectionState.Closed)
+				if (connection.State == ConnectionState.Closed)
 				{
-					sQLiteConnection.Open();
+					connection.Open();
 				}
-				bool flag = tConfigExitsVKey(sQLiteConnection, VKey);
-				SQLiteCommand sQLiteCommand = new SQLiteCommand
+				bool isKeyExists = tConfigExitsVKey(connection, VKey);
+				SQLiteCommand command = new SQLiteCommand
 				{
 					CommandType = CommandType.Text
 				};
-				if (flag)
+				if (isKeyExists)
 				{
-					sQLiteCommand.CommandText = "Update tConfig Set KValue=@KValue where VKey=@VKey";
+					command.CommandText = "Update tConfig Set KValue=@KValue where VKey=@VKey";
 				}
 				else
 				{
-					sQLiteCommand.CommandText = "Insert into tConfig(VKey,KValue) Values (@VKey,@KValue)";
+					command.CommandText = "Insert into tConfig(VKey,KValue) Values (@VKey,@KValue)";
 				}
-				SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+				SQLiteParameterCollection parameters = command.Parameters;
 				SQLiteParameter item = new SQLiteParameter("@VKey", DbType.String, 30)
 				{
 					Value = VKey
@@ -1071,31 +1071,31 @@ namespace Solrerex.Data.AutoBackup.SQLite
 					Value = KValue
 				};
 				parameters.Add(item2);
-				sQLiteCommand.Connection = sQLiteConnection;
-				if (sQLiteTransaction != null)
+				command.Connection = connection;
+				if (transaction != null)
 				{
-					sQLiteCommand.Transaction = sQLiteTransaction;
+					command.Transaction = transaction;
 				}
-				if (sQLiteCommand.CommandTimeout != commandTimeOut)
+				if (command.CommandTimeout != commandTimeOut)
 				{
-					sQLiteCommand.CommandTimeout = commandTimeOut;
+					command.CommandTimeout = commandTimeOut;
 				}
-				num = sQLiteCommand.ExecuteNonQuery();
-				sQLiteCommand.Connection = null;
-				return num;
+				result = command.ExecuteNonQuery();
+				command.Connection = null;
+				return result;
 			}
 			catch (Exception ex)
 			{
-				num = -1;
-				if (sQLiteTransaction != null && sQLiteTransaction.Connection != null)
+				result = -1;
+				if (transaction != null && transaction.Connection != null)
 				{
-					sQLiteTransaction.Rollback();
+					transaction.Rollback();
 				}
 				throw ex;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 				ExitWriteLock();
 			}
 		}
@@ -1103,19 +1103,19 @@ namespace Solrerex.Data.AutoBackup.SQLite
 		private static bool tConfigExitsVKey(SQLiteConnection connection, string VKey)
 		{
 			bool result = false;
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "select count(*) From tConfig where VKey=@VKey"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("@VKey", DbType.String, 30)
 			{
 				Value = VKey
 			};
 			parameters.Add(item);
-			sQLiteCommand.Connection = connection;
-			object obj = sQLiteCommand.ExecuteScalar();
+			command.Connection = connection;
+			object obj = command.ExecuteScalar();
 			if (obj != null && Convert.ToInt32(obj) > 0)
 			{
 				result = true;
@@ -1125,49 +1125,49 @@ namespace Solrerex.Data.AutoBackup.SQLite
 
 		public static int tVIPNosAdd(string VIPNo)
 		{
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
+			SQLiteConnection connection = GetNewDbConnection();
 			int commandTimeOut = 30;
-			SQLiteTransaction sQLiteTransaction = null;
+			SQLiteTransaction transaction = null;
 			try
 			{
 				EnterWriteLock();
-				SQLiteCommand sQLiteCommand = new SQLiteCommand
+				SQLiteCommand command = new SQLiteCommand
 				{
 					CommandType = CommandType.Text,
 					CommandText = "Insert into tVIPNos(VIPNo) Values (@VIPNo)"
 				};
-				SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+				SQLiteParameterCollection parameters = command.Parameters;
 				SQLiteParameter item = new SQLiteParameter("VIPNo", DbType.String, 39)
 				{
 					Value = VIPNo
 				};
 				parameters.Add(item);
-				sQLiteCommand.Connection = sQLiteConnection;
-				if (sQLiteTransaction != null)
+				command.Connection = connection;
+				if (transaction != null)
 				{
-					sQLiteCommand.Transaction = sQLiteTransaction;
+					command.Transaction = transaction;
 				}
-				if (sQLiteCommand.CommandTimeout != commandTimeOut)
+				if (command.CommandTimeout != commandTimeOut)
 				{
-					sQLiteCommand.CommandTimeout = commandTimeOut;
+					command.CommandTimeout = commandTimeOut;
 				}
-				if (sQLiteConnection.State == ConnectionState.Closed)
+				if (connection.State == ConnectionState.Closed)
 				{
-					sQLiteConnection.Open();
+					connection.Open();
 				}
-				return sQLiteCommand.ExecuteNonQuery();
+				return command.ExecuteNonQuery();
 			}
 			catch (Exception ex)
 			{
-				if (sQLiteTransaction != null && sQLiteTransaction.Connection != null)
+				if (transaction != null && transaction.Connection != null)
 				{
-					sQLiteTransaction.Rollback();
+					transaction.Rollback();
 				}
 				throw ex;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 				ExitWriteLock();
 			}
 		}
@@ -1176,52 +1176,52 @@ namespace Solrerex.Data.AutoBackup.SQLite
 		{
 			string item = "";
 			int item2 = 0;
-			SQLiteConnection sQLiteConnection = GetNewDbConnection();
+			SQLiteConnection connection = GetNewDbConnection();
 			int commandTimeOut = 30;
-			SQLiteTransaction sQLiteTransaction = null;
+			SQLiteTransaction transaction = null;
 			try
 			{
 				EnterWriteLock();
-				sQLiteConnection.Open();
-				sQLiteTransaction = sQLiteConnection.BeginTransaction();
+				connection.Open();
+				transaction = connection.BeginTransaction();
 				new SQLiteDataAdapter();
-				SQLiteCommand sQLiteCommand = new SQLiteCommand
+				SQLiteCommand command = new SQLiteCommand
 				{
 					CommandType = CommandType.Text,
 					CommandText = "select VIPNo,UserID From tVIPNos limit 1"
 				};
-				SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
-				SQLiteDataAdapter sQLiteDataAdapter = new SQLiteDataAdapter();
-				sQLiteDataAdapter.SelectCommand = sQLiteCommand;
-				sQLiteCommand.Connection = sQLiteConnection;
-				if (sQLiteCommand.CommandTimeout != commandTimeOut)
+				SQLiteParameterCollection parameters = command.Parameters;
+				SQLiteDataAdapter dataAdapter = new SQLiteDataAdapter();
+				dataAdapter.SelectCommand = command;
+				command.Connection = connection;
+				if (command.CommandTimeout != commandTimeOut)
 				{
-					sQLiteCommand.CommandTimeout = commandTimeOut;
+					command.CommandTimeout = commandTimeOut;
 				}
 				DataTable dataTable = new DataTable("T0");
-				sQLiteDataAdapter.Fill(dataTable);
+				dataAdapter.Fill(dataTable);
 				if (dataTable.Rows.Count == 1)
 				{
 					item = dataTable.Rows[0][0].ToString();
 					item2 = Convert.ToInt32(dataTable.Rows[0][1]);
-					if (tVIPNosDelete(item, sQLiteConnection, sQLiteTransaction) < 1)
+					if (tVIPNosDelete(item, connection, transaction) < 1)
 					{
 						throw new Exception("删除卡号时失败：" + item);
 					}
 				}
-				sQLiteTransaction.Commit();
+				transaction.Commit();
 			}
 			catch (Exception ex)
 			{
-				if (sQLiteTransaction != null && sQLiteTransaction.Connection != null)
+				if (transaction != null && transaction.Connection != null)
 				{
-					sQLiteTransaction.Rollback();
+					transaction.Rollback();
 				}
 				throw ex;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 				ExitWriteLock();
 			}
 			return (item, item2);
@@ -1229,23 +1229,23 @@ namespace Solrerex.Data.AutoBackup.SQLite
 
 		public static int tVIPNosDelete(string VIPNo, SQLiteConnection connection, SQLiteTransaction transaction)
 		{
-			SQLiteCommand sQLiteCommand = new SQLiteCommand
+			SQLiteCommand command = new SQLiteCommand
 			{
 				CommandType = CommandType.Text,
 				CommandText = "Delete from tVIPNos where VIPNo=@VIPNo"
 			};
-			SQLiteParameterCollection parameters = sQLiteCommand.Parameters;
+			SQLiteParameterCollection parameters = command.Parameters;
 			SQLiteParameter item = new SQLiteParameter("VIPNo", DbType.String, 39)
 			{
 				Value = VIPNo
 			};
 			parameters.Add(item);
-			sQLiteCommand.Connection = connection;
+			command.Connection = connection;
 			if (transaction != null)
 			{
-				sQLiteCommand.Transaction = transaction;
+				command.Transaction = transaction;
 			}
-			return sQLiteCommand.ExecuteNonQuery();
+			return command.ExecuteNonQuery();
 		}
 	}
 }
