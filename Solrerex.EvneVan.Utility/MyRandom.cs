@@ -13,7 +13,6 @@ namespace Solrerex.EvneVan.Utility
         public static int Get1To3Rand()
         {
             int iRandCharCount = 1;
-            DateTime dtRand = DateTime.Now;
             Random rdPinyin;
             //使用共享的随机数生成器
             rdPinyin = mrdShared;
