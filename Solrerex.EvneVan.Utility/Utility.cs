@@ -49,7 +49,7 @@ namespace Solrerex.EvneVan.Utility
 
         public static byte[] GetHash_SHA1(string ASCIIData)
         {
-            return GetHash_SHA256(System.Text.Encoding.ASCII.GetBytes(ASCIIData));
+            return GetHash_SHA1(System.Text.Encoding.ASCII.GetBytes(ASCIIData));
         }
         public static byte[] GetHash_SHA256_Unicode(string UnicodeData)
         {

@@ -16,6 +16,7 @@ namespace Solrerex.Foundation.Tests
             byte[] abc = Encoding.ASCII.GetBytes("abc");
             Assert.Equal("ungWv48Bz+pBQUDeXa4iI7ADYaOWF3qctBD/YfIAFa0=", Convert.ToBase64String(Utility.GetHash_SHA256(abc)));
             Assert.Equal("qZk+NkcGgWq6PiVxeFDCbJzQ2J0=", Convert.ToBase64String(Utility.GetHash_SHA1(abc)));
+            Assert.Equal("qZk+NkcGgWq6PiVxeFDCbJzQ2J0=", Convert.ToBase64String(Utility.GetHash_SHA1("abc")));
             Assert.Equal("kAFQmDzST7DWlj99KOF/cg==", Convert.ToBase64String(Utility.GetHash_MD5(abc)));
         }
 
